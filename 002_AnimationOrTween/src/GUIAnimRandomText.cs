@@ -1,0 +1,61 @@
+using UnityEngine;
+
+using Holoville.HOTween;
+
+/// <summary>
+/// Makes a label's text scramble while it fades in. A positive animDur means the animation is
+/// running, -1 means it is idle, and the value in between marks the frame where the text is
+/// restored.
+/// </summary>
+public class GUIAnimRandomText : MonoBehaviour
+{
+		public string oriText = string.Empty;
+		public float animDur = 0;
+		public float maxAnimDur = 0.5f;
+		public bool isFadeOnly = false;
+
+		private UILabel owner;
+
+		void Awake ()
+		{
+				this.owner = gameObject.GetComponent<UILabel> ();
+				this.oriText = this.owner.text;
+		}
+	
+		// Use this for initialization
+		void Start ()
+		{
+	
+		}
+	
+		// Update is called once per frame
+		void Update ()
+		{
+				if (this.animDur > 0) {
+						this.animDur -= Time.deltaTime;
+						if (this.owner.text.Length > 0 && !this.isFadeOnly) {
+								this.owner.text = Utils.getRandomString (this.owner.text.Length, true, false);
+						}
+				} else if (this.animDur > -1) {
+						if (!this.isFadeOnly) {
+								this.owner.text = this.oriText;
+						}
+						this.animDur = -1;
+				}
+		}
+	
+		public void playAnim (float dur = -1)
+		{
+				if (dur > 0) {
+						this.maxAnimDur = dur;
+				}
+				this.oriText = this.owner.text;
+				this.animDur = this.maxAnimDur;
+		
+				// Kills any running fade on the label first, so an earlier tween cannot fight the
+				// new one.
+				HOTween.Kill (this.owner);
+				this.owner.alpha = 0;
+				HOTween.To (this.owner, this.maxAnimDur, "alpha", 1);
+		}
+}

@@ -1,0 +1,13 @@
+// Stands in for UnityEngine.GUI (immediate-mode buttons drawn in OnGUI): a button returns true when
+// the host pressed it (Engine.PressGuiButton); the engine records the texts drawn each frame.
+namespace UnityEngine
+{
+	public static class GUI
+	{
+		public static bool Button(Rect position, string text)
+		{
+			Engine.drawnGuiButtons.Add(text);
+			return Engine.pressedGuiButtons.Remove(text);
+		}
+	}
+}

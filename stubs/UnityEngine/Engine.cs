@@ -398,7 +398,7 @@ namespace UnityEngine
 		// components keep all their state.
 		static bool Serialized(FieldInfo f, Type declaring)
 		{
-			if (f.IsNotSerialized) return false;
+			if (f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
 			if (declaring.Namespace == "UnityEngine") return true;
 			return !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && SerializableType(f.FieldType);
 		}
@@ -413,7 +413,7 @@ namespace UnityEngine
 
 		static bool PlainSerializable(Type t)
 		{
-			return t.IsSerializable && !typeof(Delegate).IsAssignableFrom(t) && (t.Namespace == null || !t.Namespace.StartsWith("System"));
+			return t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t) && (t.Namespace == null || !t.Namespace.StartsWith("System"));
 		}
 
 		static object CopyValue(object value, Dictionary<Object, Object> map)

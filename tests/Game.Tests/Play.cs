@@ -1,0 +1,19 @@
+// Test start: a clean engine, a fresh save folder, then the host loads the scene or hosts the
+// component named by arg. The tests do not run in parallel: the engine is one static world.
+using System;
+using System.IO;
+using UnityEngine;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+static class Play
+{
+	public static void Begin(string arg)
+	{
+		Engine.Reset();
+		string save = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(save);
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", save);
+		Host.Start(arg);
+	}
+}

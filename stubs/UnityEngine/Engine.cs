@@ -259,8 +259,9 @@ namespace UnityEngine
 					foreach (Component c in g.components) Kill(c);
 				}
 			}
-			else if (component != null && !(component is Transform))
+			else if (component != null)
 			{
+				if (component is Transform) return;
 				if (Live(component.owner)) Disable(component);
 				component.owner.components.Remove(component);
 				Kill(component);

@@ -111,8 +111,6 @@ namespace UnityEngine
 			return Normalize(q);
 		}
 
-		public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
-
 		// Spherical interpolation the short way round, t clamped to 0..1.
 		public static Quaternion Slerp(Quaternion a, Quaternion b, float t)
 		{
@@ -147,18 +145,6 @@ namespace UnityEngine
 			Vector3 t = 2f * Vector3.Cross(u, v);
 			return v + q.w * t + Vector3.Cross(u, t);
 		}
-
-		// Unity treats rotations this close to each other as equal.
-		public static bool operator ==(Quaternion a, Quaternion b) { return Dot(a, b) > 0.999999f; }
-		public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
-
-		public override bool Equals(object other)
-		{
-			return other is Quaternion && x.Equals(((Quaternion)other).x) && y.Equals(((Quaternion)other).y)
-				&& z.Equals(((Quaternion)other).z) && w.Equals(((Quaternion)other).w);
-		}
-
-		public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
 
 		public override string ToString()
 		{

@@ -1,4 +1,4 @@
-// Stands in for UnityEngine.Vector2: a 2D point or drag delta, convertible to and from Vector3.
+// Stands in for UnityEngine.Vector2: a 2D point or drag delta.
 using System.Globalization;
 
 namespace UnityEngine
@@ -10,12 +10,6 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 
 		public static Vector2 zero { get { return new Vector2(0f, 0f); } }
-
-		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
-
-		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0f); }
 
 		public override string ToString()
 		{

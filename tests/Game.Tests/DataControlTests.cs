@@ -10,7 +10,7 @@ public class DataControlTests
 	static string FreshRun()
 	{
 		Engine.Reset();
-		string folder = Path.Combine(Path.GetTempPath(), "data-tests-" + Guid.NewGuid().ToString("N"));
+		string folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
 		DataControl.fetchAll(false);
 		return Path.Combine(Application.persistentDataPath, "sd");

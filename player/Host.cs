@@ -17,7 +17,7 @@ public static class Host
 	};
 
 	// Each printer gives the lines `show` prints for what is on screen.
-	public static readonly List<Func<IEnumerable<string>>> Printers = new List<Func<IEnumerable<string>>> { GuiTexts, MaterialColours };
+	public static readonly List<Func<IEnumerable<string>>> Printers = new List<Func<IEnumerable<string>>> { GuiTexts, MaterialColours, Widgets };
 
 	// Loads the scene named by arg, or hosts the component of that type alone on a new object.
 	public static string Start(string arg)
@@ -45,8 +45,73 @@ public static class Host
 			case "key": Engine.PressKey(arg); Engine.Step(FrameTime); return "";
 			case "load": Application.LoadLevel(arg); Engine.Step(FrameTime); return "";
 			case "show": return Show();
+			case "gui": Engine.PressGuiButton(arg); Engine.Step(FrameTime); return "";
+			case "touch": Engine.SetMouse(Point(arg), true); Engine.Step(FrameTime); return "";
+			case "release": Engine.SetMouse(Input.mousePosition, false); Engine.Step(FrameTime); return "";
+		}
+		string[] args = arg.Split(' ');
+		GameObject go = Find(args[0]);
+		if (go == null) return "no object " + args[0] + "\n";
+		switch (words[0])
+		{
+			case "click": UICamera.Press(go, true); UICamera.Press(go, false); UICamera.Click(go); break;
+			case "dclick": UICamera.Press(go, true); UICamera.Press(go, false); UICamera.DoubleClick(go); break;
+			case "drag":
+				Vector3 delta = Point(args[1] + " " + args[2]);
+				UICamera.Press(go, true);
+				UICamera.Drag(go, new Vector2(delta.x, delta.y));
+				UICamera.Press(go, false);
+				break;
+			case "drop":
+				GameObject target = Find(args[1]);
+				if (target == null) return "no object " + args[1] + "\n";
+				UICamera.Press(go, true);
+				UICamera.Drag(go, Vector2.zero);
+				UICamera.Drop(go, target);
+				break;
+			case "type":
+				go.GetComponent<UIInput>().text = arg.Substring(args[0].Length).Trim();
+				UICamera.Submit(go);
+				break;
 			default: return "unknown command: " + line + "\n";
 		}
+		Engine.Step(FrameTime);
+		return "";
+	}
+
+	static Vector3 Point(string xy)
+	{
+		string[] v = xy.Split(' ');
+		return new Vector3(float.Parse(v[0], CultureInfo.InvariantCulture), float.Parse(v[1], CultureInfo.InvariantCulture), 0f);
+	}
+
+	// An active object by path: NAME, NAME/CHILD/..., where a part NAME[i] takes the i-th of that name.
+	public static GameObject Find(string path)
+	{
+		List<GameObject> found = null;
+		foreach (string part in path.Split('/'))
+		{
+			string name = part;
+			int index = 0;
+			int bracket = part.IndexOf('[');
+			if (bracket > 0)
+			{
+				name = part.Substring(0, bracket);
+				index = int.Parse(part.Substring(bracket + 1).TrimEnd(']'));
+			}
+			List<GameObject> next = new List<GameObject>();
+			if (found == null)
+			{
+				foreach (GameObject go in Engine.AllObjects())
+					if (go.name == name && go.activeInHierarchy) next.Add(go);
+			}
+			else if (found.Count > 0)
+				foreach (Transform child in found[0].transform)
+					if (child.name == name && child.gameObject.activeInHierarchy) next.Add(child.gameObject);
+			if (index >= next.Count) return null;
+			found = new List<GameObject> { next[index] };
+		}
+		return found == null || found.Count == 0 ? null : found[0];
 	}
 
 	public static void Wait(float seconds)
@@ -79,6 +144,19 @@ public static class Host
 			Renderer renderer = go.renderer;
 			if (go.activeInHierarchy && renderer != null && renderer.enabled)
 				yield return "colour " + go.name + ": " + renderer.material.color;
+		}
+	}
+
+	// Each visible label's text and sprite's name (active, and not faded out by its panels).
+	static IEnumerable<string> Widgets()
+	{
+		foreach (GameObject go in Engine.AllObjects())
+		{
+			if (!go.activeInHierarchy) continue;
+			UIWidget widget = go.GetComponent<UIWidget>();
+			if (widget == null || !widget.enabled || widget.finalAlpha <= 0f) continue;
+			if (widget is UILabel && ((UILabel)widget).text != "") yield return "label " + go.name + ": " + ((UILabel)widget).text;
+			else if (widget is UISprite) yield return "sprite " + go.name + ": " + ((UISprite)widget).spriteName;
 		}
 	}
 }

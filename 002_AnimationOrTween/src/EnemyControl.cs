@@ -143,8 +143,8 @@ public class EnemyControl : BaseUnit {
 				// Sound data is keyed by the base name, so "Hellion_3" looks up "Hellion".
 				string dataSoundUnitName =  unitType.Replace("_2","").Replace("_3","");
 				
-				audioDie = Utils.assignSound(gameObject,out clipsDie,(AudioClip[]) DataControl.dataSounds["creeps"][dataSoundUnitName]["die"]);
-				audioAttack = Utils.assignSound(gameObject,out clipsAttack,(AudioClip[]) DataControl.dataSounds["creeps"][dataSoundUnitName]["attack"]);
+				audioDie = Utils.assignSound(gameObject,out clipsDie,DataControl.dataSounds["creeps"][dataSoundUnitName]["die"]);
+				audioAttack = Utils.assignSound(gameObject,out clipsAttack,DataControl.dataSounds["creeps"][dataSoundUnitName]["attack"]);
 			}
 			
 		 	switch (unitType) {
@@ -236,7 +236,7 @@ public class EnemyControl : BaseUnit {
 				case ENEMY_BOSS_3:
 					
 					// Every boss tier uses the "Boss" ready sounds.
-					audioReady = Utils.assignSound(gameObject,out clipsReady,(AudioClip[]) DataControl.dataSounds["creeps"][ENEMY_BOSS]["ready"]);
+					audioReady = Utils.assignSound(gameObject,out clipsReady,DataControl.dataSounds["creeps"][ENEMY_BOSS]["ready"]);
 					
 					iconOffsetZ += -3.6f;
 					

@@ -55,7 +55,7 @@ public class EngineerZap : MonoBehaviour {
 		zapImpact = (GameObject)Instantiate(Prefabs.instance.pfParticle_Engineer_bullet_imp);
 		
 		if(wc.ownerBU.gameObject.GetComponent<PlayerControl>()!=null)
-			Utils.tintParticleColor(zapImpact,(Color)DataControl.dataParticles["heroes"][2]["color"][Mathf.FloorToInt(wc.ownerBU.gameObject.GetComponent<PlayerControl>().dataBaseUnit.weaponLevel/5.0f)]);
+			Utils.tintParticleColor(zapImpact,DataControl.dataParticles["heroes"][2]["color"][Mathf.FloorToInt(wc.ownerBU.gameObject.GetComponent<PlayerControl>().dataBaseUnit.weaponLevel/5.0f)]);
 		
 		zapImpact.transform.parent 		= target2.transform;
 		zapImpact.transform.position 	= target2.transform.position;

@@ -121,7 +121,7 @@ public class EventControl : MonoBehaviour {
 			bc.bulletTypeID = bulletType;
 			bulletPool[bulletType].Add(newBullet);
 			toReturn.Add(newBullet);
-			newBullet.setActive(false);
+			newBullet.SetActive(false);
 			this.bulletPoolID++;
 		}
 		return toReturn;

@@ -98,11 +98,11 @@ public class ExplosionControl : BaseGameObject {
 				goParticleExplosion = (GameObject) Object.Instantiate(particleExplosionPrefab);
 				goParticleExplosion.transform.parent = transform;
 				goParticleExplosion.transform.position = transform.position;
-				goParticleExplosion.multiplyParticleSize(radius*particleScaleFactor);
+				Utils.multiplyParticleSize(goParticleExplosion, radius*particleScaleFactor);
 				
 				if (wc != null && wc.ownerBU.gameObject.GetComponent<PlayerControl>() != null) {
 					// The color index steps up every 5 weapon levels, e.g. level 12 picks index 2.
-					goParticleExplosion.tintParticleColor(DataControl.dataParticles["heroes"][1]["color"][Mathf.FloorToInt(wc.ownerBU.gameObject.GetComponent<PlayerControl>().dataBaseUnit.weaponLevel/5f)]);
+					Utils.tintParticleColor(goParticleExplosion, DataControl.dataParticles["heroes"][1]["color"][Mathf.FloorToInt(wc.ownerBU.gameObject.GetComponent<PlayerControl>().dataBaseUnit.weaponLevel/5f)]);
 				}
 			}
 			goParticleExplosion.particleSystem.Play(true);

@@ -214,13 +214,13 @@ public class GUIHero : MonoBehaviour {
 		buttonShop = GameObject.Find("ButtonRight").GetComponent<MG_UIImageButton>();
 		buttonShop.gameObject.GetComponent<GUIButtonDrag>().oriPos = buttonShop.transform.localPosition;
 		buttonShop.gameObject.GetComponent<GUIButtonDrag>().maxX = -30;
-		buttonShop.gameObject.GetComponent<GUIButtonDrag>().callback = onClickButtonShop;		
+		buttonShop.gameObject.GetComponent<GUIButtonDrag>().callback = () => onClickButtonShop();		
 		UIEventListener.Get(buttonShop.gameObject).onClick = onClickButtonShop;	
 
 		buttonQuest = GameObject.Find("ButtonLeft").GetComponent<MG_UIImageButton>();
 		buttonQuest.gameObject.GetComponent<GUIButtonDrag>().oriPos = buttonQuest.transform.localPosition;
 		buttonQuest.gameObject.GetComponent<GUIButtonDrag>().maxX = 30;
-		buttonQuest.gameObject.GetComponent<GUIButtonDrag>().callback = onClickButtonQuest;		
+		buttonQuest.gameObject.GetComponent<GUIButtonDrag>().callback = () => onClickButtonQuest();		
 		UIEventListener.Get(buttonQuest.gameObject).onClick = onClickButtonQuest;			
 		
 		

@@ -9,6 +9,9 @@ using System.Collections.Generic;
 public class QuestControl : MonoBehaviour {
 	public static QuestControl instance;
 
+	// Quest ids by name; the shop-item quests start at 34, one per shop item.
+	public enum QUEST_DATE { ITEM_COBMOTIME_USED = 34 }
+
 	public TooltipControl tooltip;
 
 	List<QuestDisplayData> displayingQueue;

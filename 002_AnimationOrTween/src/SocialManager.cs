@@ -105,6 +105,9 @@ public class SocialManager : MonoBehaviour {
 		FacebookManager.sessionOpenedEvent += sessionOpenedEvent;
 		FacebookManager.loginFailedEvent += loginFailedEvent;
 		FacebookManager.reauthorizationSucceededEvent += reauthorizationSucceededEvent;
+		IABAndroidManager.purchaseSucceededEvent += purchaseSucceededEvent;
+		IABAndroidManager.purchaseFailedEvent += purchaseFailedEvent;
+		IABAndroidManager.transactionsRestoredEvent += GUINetPreloader.hide;
 	}
 		
 	
@@ -113,6 +116,9 @@ public class SocialManager : MonoBehaviour {
 		FacebookManager.sessionOpenedEvent -= sessionOpenedEvent;
 		FacebookManager.loginFailedEvent -= loginFailedEvent;
 		FacebookManager.reauthorizationSucceededEvent -= reauthorizationSucceededEvent;
+		IABAndroidManager.purchaseSucceededEvent -= purchaseSucceededEvent;
+		IABAndroidManager.purchaseFailedEvent -= purchaseFailedEvent;
+		IABAndroidManager.transactionsRestoredEvent -= GUINetPreloader.hide;
 		
 	}
 	
@@ -159,6 +165,22 @@ public class SocialManager : MonoBehaviour {
 		if (txtDebug != null) txtDebug.text += "Facebook login failed: "+ error +"\n";
 		DataControl.isFacebookConnecting = false;
 		// Failure clears the connecting flag and hides the preloader shown by fbLogin.
+		GUINetPreloader.hide();
+	}
+
+	void purchaseSucceededEvent( string productId )
+	{
+		// The bought item is the shop entry with that shopID; it is credited and saved, then the
+		// preloader shown by GUIHero.onBuyGold is hidden.
+		for (int i = 0; i < DataControl.dataShop.list.Count; i++)
+			if (DataControl.dataShop[i]["shopID"] != null && DataControl.dataShop[i]["shopID"].str == productId)
+				DataControl.addShopItem(i);
+		DataControl.savePlayerData();
+		GUINetPreloader.hide();
+	}
+
+	void purchaseFailedEvent( string error )
+	{
 		GUINetPreloader.hide();
 	}
 	#endregion//event handling

@@ -23,6 +23,7 @@ public static class Host
 	public static string Start(string arg)
 	{
 		Engine.SceneBuilder = Scenes.Load;
+		Engine.ResourceFallback = Assets.Load;
 		Engine.SceneNames = Scenes.Names;
 		Type type = typeof(Engine).Assembly.GetType(arg);
 		if (type == null || !typeof(MonoBehaviour).IsAssignableFrom(type)) return Run("load " + arg);

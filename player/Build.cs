@@ -1,0 +1,44 @@
+// Building blocks for what the engine would load from scene and prefab files: named objects with
+// the components the scripts look up. A child is parented before its components are added, so a
+// prefab's parts stay outside the scene until Instantiate copies them.
+using UnityEngine;
+
+public static class Build
+{
+	// A new object under parent, or a scene root when parent is null.
+	public static GameObject Obj(string name, GameObject parent = null)
+	{
+		GameObject go = new GameObject(name);
+		if (parent != null) go.transform.parent = parent.transform;
+		return go;
+	}
+
+	public static UILabel Label(GameObject parent, string name, string text = "")
+	{
+		UILabel label = Obj(name, parent).AddComponent<UILabel>();
+		label.text = text;
+		return label;
+	}
+
+	public static UISprite Sprite(GameObject parent, string name, string spriteName = "")
+	{
+		UISprite sprite = Obj(name, parent).AddComponent<UISprite>();
+		sprite.spriteName = spriteName;
+		return sprite;
+	}
+
+	public static UIPanel Panel(GameObject parent, string name)
+	{
+		return Obj(name, parent).AddComponent<UIPanel>();
+	}
+
+	// A clickable image button: a collider, the sprite "Background" as its target and a "Label".
+	public static MG_UIImageButton Button(GameObject parent, string name, string text = "")
+	{
+		GameObject go = Obj(name, parent);
+		go.AddComponent<BoxCollider>();
+		Sprite(go, "Background", name);
+		Label(go, "Label", text);
+		return go.AddComponent<MG_UIImageButton>();
+	}
+}

@@ -17,6 +17,7 @@ public static partial class Assets
 		MethodInfo maker = Maker("Resource_" + path.Replace('/', '_'));
 		if (maker != null) found = (Object)maker.Invoke(null, null);
 		else if (path.StartsWith("Sounds/")) found = new AudioClip { name = path };
+		else if (path.StartsWith("Particles/Prefabs/HeroBullet/")) found = HeroBullet(path);
 		else return null;
 		return built[path] = found;
 	}

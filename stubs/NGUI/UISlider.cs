@@ -1,4 +1,5 @@
-// Stands in for NGUI's UISlider: a value from 0 to 1 that tells a delegate when it changes.
+// Stands in for NGUI's UISlider: a value from 0 to 1 that tells a delegate when it changes, and that a
+// drag along the slider moves.
 using UnityEngine;
 
 public class UISlider : MonoBehaviour
@@ -8,6 +9,9 @@ public class UISlider : MonoBehaviour
 	public OnValueChange onValueChange;
 
 	float mValue = 1f;
+
+	// The slider's length in pixels: a drag along it moves the value by the dragged share of it.
+	public Vector2 fullSize = new Vector2(100f, 20f);
 
 	public float sliderValue
 	{
@@ -19,5 +23,10 @@ public class UISlider : MonoBehaviour
 			mValue = val;
 			if (onValueChange != null) onValueChange(mValue);
 		}
+	}
+
+	void OnDrag(Vector2 delta)
+	{
+		sliderValue = mValue + delta.x / fullSize.x;
 	}
 }

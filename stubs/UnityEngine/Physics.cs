@@ -1,6 +1,7 @@
 // Stands in for UnityEngine's physics, kept small: colliders whose overlaps (box bounds, at least
-// one side with a Rigidbody) raise OnTriggerEnter/Stay/Exit on a fixed step of scaled time, and
-// Physics.Raycast against them. Rigidbodies keep their values; nothing moves by itself.
+// one side with a Rigidbody, their layers not set to ignore each other as the project's settings
+// say) raise OnTriggerEnter/Stay/Exit on a fixed step of scaled time, and Physics.Raycast against
+// them. Rigidbodies keep their values; nothing moves by itself.
 using System;
 using System.Collections.Generic;
 
@@ -86,6 +87,14 @@ namespace UnityEngine
 		public const int DefaultRaycastLayers = ~(1 << 2);
 		static float unsimulated;
 		static List<KeyValuePair<Collider, Collider>> touching = new List<KeyValuePair<Collider, Collider>>();
+		static readonly HashSet<int> ignoredLayers = new HashSet<int>();
+
+		// The layer collision matrix (the project's physics settings): layers whose objects never touch.
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+		{
+			if (ignore) { ignoredLayers.Add(layer1 * 32 + layer2); ignoredLayers.Add(layer2 * 32 + layer1); }
+			else { ignoredLayers.Remove(layer1 * 32 + layer2); ignoredLayers.Remove(layer2 * 32 + layer1); }
+		}
 
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo)
 		{
@@ -154,7 +163,8 @@ namespace UnityEngine
 			List<KeyValuePair<Collider, Collider>> now = new List<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
-					if (all[i].owner != all[j].owner && (HasBody(all[i]) || HasBody(all[j])) && bounds[i].Intersects(bounds[j]))
+					if (all[i].owner != all[j].owner && !ignoredLayers.Contains(all[i].gameObject.layer * 32 + all[j].gameObject.layer)
+						&& (HasBody(all[i]) || HasBody(all[j])) && bounds[i].Intersects(bounds[j]))
 						now.Add(new KeyValuePair<Collider, Collider>(all[i], all[j]));
 			foreach (KeyValuePair<Collider, Collider> pair in now)
 				Send(pair, Contains(touching, pair) ? "OnTriggerStay" : "OnTriggerEnter");

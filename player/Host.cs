@@ -10,14 +10,8 @@ public static class Host
 {
 	public const float FrameTime = 1f / 30f;
 
-	// What a hosted component's object also holds, as its scene file would give it.
-	static readonly Dictionary<string, Type[]> Companions = new Dictionary<string, Type[]>
-	{
-		{ "WackyColor", new[] { typeof(MeshRenderer) } }
-	};
-
 	// Each printer gives the lines `show` prints for what is on screen.
-	public static readonly List<Func<IEnumerable<string>>> Printers = new List<Func<IEnumerable<string>>> { GuiTexts, MaterialColours, Widgets };
+	public static readonly List<Func<IEnumerable<string>>> Printers = new List<Func<IEnumerable<string>>> { GuiTexts, MaterialColours, Widgets, Hosted.State };
 
 	// Loads the scene named by arg, or hosts the component of that type alone on a new object.
 	public static string Start(string arg)
@@ -27,11 +21,7 @@ public static class Host
 		Engine.SceneNames = Scenes.Names;
 		Type type = typeof(Engine).Assembly.GetType(arg);
 		if (type == null || !typeof(MonoBehaviour).IsAssignableFrom(type)) return Run("load " + arg);
-		GameObject go = new GameObject(arg);
-		Type[] companions;
-		if (Companions.TryGetValue(arg, out companions))
-			foreach (Type companion in companions) go.AddComponent(companion);
-		go.AddComponent(type);
+		Hosted.Add(type);
 		return "";
 	}
 

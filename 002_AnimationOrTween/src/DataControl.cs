@@ -78,9 +78,7 @@ public static class DataControl {
 		dataQuest = load("quest");
 		dataAchievement = load("achievement");
 		dataSounds = load("sounds");
-		// The file of GUIMain.language ("en_us"), named here so that this class builds without the
-		// screens.
-		dataLanguage = load("lang_en_us");
+		dataLanguage = load("lang_" + GUIMain.language);
 
 		if(File.Exists(savePath)){
 			loadPlayerDataOffline();

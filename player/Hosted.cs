@@ -4,6 +4,7 @@
 // its job changes that labels and sprites do not show.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public static class Hosted
@@ -52,7 +53,7 @@ public static class Hosted
 		{ "GUIEndGameHeroButton", go => new[] { Colour(go.transform.Find("LabelLevelUp")) } },
 		{ "GUIEffectBlink", go => new[] { Colour(go.transform) } },
 		{ "RotateSky", go => new[] { "rotation " + go.name + ": " + go.transform.eulerAngles } },
-		{ "UIViewport", go => new[] { "viewport " + go.name + ": " + go.camera.rect + " size " + go.camera.orthographicSize.ToString("0.00") } },
+		{ "UIViewport", go => new[] { "viewport " + go.name + ": " + go.camera.rect + " size " + go.camera.orthographicSize.ToString("0.00", CultureInfo.InvariantCulture) } },
 		{ "UITiledSprite", go => new[] { "type " + go.name + ": " + go.GetComponent<UISprite>().type } },
 		{ "GUIHeroHeroButton", go =>
 			{
@@ -61,7 +62,7 @@ public static class Hosted
 				{
 					Transform ring = skill.levelContainer.transform;
 					lines.Add("skill button at " + skill.transform.localPosition + ": " + skill.imageButton.target.color + ", ring turned "
-						+ ring.localRotation.eulerAngles.z.ToString("0") + " scale " + ring.localScale.x.ToString("0.0") + " alpha " + skill.levelContainer.alpha.ToString("0.00"));
+						+ ring.localRotation.eulerAngles.z.ToString("0", CultureInfo.InvariantCulture) + " scale " + ring.localScale.x.ToString("0.0", CultureInfo.InvariantCulture) + " alpha " + skill.levelContainer.alpha.ToString("0.00", CultureInfo.InvariantCulture));
 				}
 				return lines.ToArray();
 			} }

@@ -57,4 +57,32 @@ public static partial class Assets
 		go.AddComponent<GUIQuickSettings>();
 		return go;
 	}
+
+	// A row of the friend list: its name, score, picture and the mark of a friend picked to invite.
+	static GameObject Prefab_pfFriendListItem()
+	{
+		GameObject go = Engine.NewPrefab("pfFriendListItem");
+		go.AddComponent<BoxCollider>();
+		Build.Sprite(go, "Separator");
+		Build.Label(go, "LabelName");
+		Build.Label(go, "LabelScore");
+		Build.Obj("Icon", go).AddComponent<UITexture>();
+		Build.Sprite(go, "Select", "Select");
+		go.AddComponent<MG_UIImageButton>();
+		go.AddComponent<GUIFriendListItem>();
+		return go;
+	}
+
+	// A cell of the achievement grid: its icon is the button's target, above a background and a focus frame.
+	static GameObject Prefab_pfGUIAchievementItem()
+	{
+		GameObject go = Engine.NewPrefab("pfGUIAchievementItem");
+		go.AddComponent<BoxCollider>();
+		Build.Sprite(go, "Background");
+		Build.Sprite(go, "Focus", "Focus");
+		UISprite icon = Build.Sprite(go, "Icon");
+		go.AddComponent<MG_UIImageButton>().target = icon;
+		go.AddComponent<AchievementItem>();
+		return go;
+	}
 }

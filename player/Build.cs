@@ -41,4 +41,13 @@ public static class Build
 		Label(go, "Label", text);
 		return go.AddComponent<MG_UIImageButton>();
 	}
+
+	// The moving scan line over the background strokes that the menu screens fade out on leaving.
+	public static BGScan Scan(GameObject parent = null)
+	{
+		GameObject go = Obj("BGScan", parent);
+		Sprite(go, "Scan");
+		Sprite(go, "Strokes");
+		return go.AddComponent<BGScan>();
+	}
 }

@@ -62,6 +62,7 @@ public class GUIMain : MonoBehaviour {
 		// Fetches player data at load, called with false here and with true before opening the
 		// hero screen.
 		DataControl.fetchAll(false);
+		EventControl.isHDon = DataControl.dataPlayer["settings"][3].b;
 		
 		// HD uses Fast quality, otherwise Fastest; it is only set when different, to avoid a
 		// needless quality switch.

@@ -1,0 +1,200 @@
+// The jobs of the menu screens (main, achievement, endgame), each from its real start through the host.
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class MainScreensTests
+{
+	// A new run of the game: the statics are as a new process has them, and the host starts main.
+	static void Begin()
+	{
+		Close();
+		Facebook.instance = new Facebook();
+		FacebookAndroid.shownDialogs.Clear();
+		DataControl.isFacebookLoggedIn = false;
+		DataControl.currentScreen = 0;
+		EventControl.isBGMon = EventControl.isSFXon = EventControl.isVIBon = EventControl.isHDon = true;
+		Play.Begin("main");
+		Host.Wait(0.1f);
+	}
+
+	// The objects left are switched off, so that the managers drop their Facebook handlers as a
+	// destroyed object does (Engine.Reset destroys without OnDisable).
+	static void Close()
+	{
+		foreach (GameObject go in Engine.AllObjects())
+			if (go.transform.parent == null) go.SetActive(false);
+	}
+
+	static string Label(string path)
+	{
+		return Host.Find(path).GetComponent<UILabel>().text;
+	}
+
+	[Fact]
+	public void StartButtonSavesAndOpensHero()
+	{
+		Begin();
+		Host.Run("click ButtonStart");
+		Assert.Equal("main", Application.loadedLevelName);
+		Host.Wait(0.6f);
+		Assert.Equal("hero", Application.loadedLevelName);
+		Assert.True(File.Exists(Application.persistentDataPath + "/sd"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void EscapeOnMainQuits()
+	{
+		Begin();
+		Host.Run("key escape");
+		Assert.True(Engine.QuitRequested);
+	}
+
+	[Fact]
+	public void LoginListsScoresToFilterPageAndInvite()
+	{
+		Begin();
+		string[] names = { "Alice", "Bob", "Carol", "Dave", "Eve" };
+		int[] scores = { 300, 900, 100, 500, 50 };
+		for (int i = 0; i < names.Length; i++) Facebook.instance.addFriend("f" + i, names[i], true, scores[i]);
+		Facebook.instance.addFriend("z", "Zed", false);
+
+		Host.Run("click FriendList/ButtonLogin");
+		Assert.Equal("FACEBOOK LOGIN", Label("PopUpMessage/Title"));
+		Assert.Equal(DataControl.dataLanguage["misc"]["facebookLoginDesc"].str, Label("PopUpMessage/Body"));
+		Host.Run("click PopUpMessage/ButtonNo");
+		Host.Wait(0.1f);
+		Assert.Contains("publish_actions", FacebookAndroid.getSessionPermissions());
+		Assert.Contains("label LabelName: 1. Bob\nlabel LabelScore: 900\n", Host.Show());
+		Assert.Contains("4. Carol", Host.Show());
+		Assert.DoesNotContain("Eve", Host.Show());
+
+		Host.Run("click ButtonNext");
+		Assert.Contains("5. Eve", Host.Show());
+		Assert.DoesNotContain("Bob", Host.Show());
+		Host.Run("click ButtonBack");
+		Assert.Contains("1. Bob", Host.Show());
+
+		Host.Run("type InputFilter a");
+		Assert.Contains("2. Dave", Host.Show());
+		Assert.DoesNotContain("Bob", Host.Show());
+		Host.Run("click ButtonNext");
+		Assert.Contains("2. Dave", Host.Show());
+		Host.Run("type InputFilter xyz");
+		Assert.DoesNotContain("LabelName", Host.Show());
+		Host.Run("type InputFilter");
+		Assert.Contains("1. Bob", Host.Show());
+
+		Host.Run("click ButtonInvite");
+		Assert.Equal("BACK", Label("ButtonInvite/Label"));
+		Assert.Contains("1. Zed", Host.Show());
+		Assert.Null(Host.Find("ButtonSendInvite"));
+		Host.Run("click ItemContainer/pfFriendListItem(Clone)");
+		Assert.Contains("label LabelScore: SELECTED", Host.Show());
+		Host.Run("click ButtonSendInvite");
+		Assert.Equal("apprequests", FacebookAndroid.shownDialogs[0].Key);
+		Assert.Equal("z", FacebookAndroid.shownDialogs[0].Value["to"]);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void QuickSettingsAreSavedAndReadBack()
+	{
+		Begin();
+		foreach (string setting in new[] { "BGM", "SFX", "Vibration", "HD" })
+			Host.Run("click QuickSettings/ButtonSetting" + setting);
+		Host.Wait(0.2f);
+		Assert.Equal(0f, BGMControl.instance.getVolume());
+		Assert.Equal(QualityLevel.Fastest, QualitySettings.currentLevel);
+		Assert.Contains("\"settings\":[false,false,false,false]", File.ReadAllText(Application.persistentDataPath + "/sd").Replace(" ", ""));
+
+		// The next start: a new process, the same save.
+		Close();
+		Engine.Reset();
+		EventControl.isBGMon = EventControl.isSFXon = EventControl.isVIBon = EventControl.isHDon = true;
+		Host.Start("main");
+		Host.Wait(0.1f);
+		foreach (string setting in new[] { "BGM", "SFX", "Vibration", "HD" })
+			Assert.Equal(Color.gray, Host.Find("QuickSettings/ButtonSetting" + setting + "/Background").GetComponent<UISprite>().color);
+		Assert.Equal(0f, BGMControl.instance.getVolume());
+		Assert.Equal(QualityLevel.Fastest, QualitySettings.currentLevel);
+		Host.Run("click QuickSettings/ButtonSettingBGM");
+		Assert.Equal(1f, BGMControl.instance.getVolume());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AchievementsShowLockedAndUnlockedWithTooltip()
+	{
+		Begin();
+		DataControl.dataPlayer["achievements"].list[1] = new JSONObject(true);
+		Host.Run("load achievement");
+		Host.Wait(1.5f);
+		string shown = Host.Show();
+		Assert.Contains("sprite Icon: Achievement_02", shown);
+		Assert.Equal(9, shown.Split("sprite Icon: ").Length - 1);
+		Assert.Equal(8, shown.Split("sprite Icon: Achievement_lock").Length - 1);
+		Host.Run("click Panel/pfGUIAchievementItem(Clone)[2]");
+		Assert.Equal(DataControl.dataAchievement[2]["name"].str, Label("Tooltip/Title"));
+		Assert.Equal(DataControl.dataAchievement[2]["desc"].str, Label("Tooltip/Desc"));
+		Host.Run("key escape");
+		Host.Wait(1.1f);
+		Assert.Equal("main", Application.loadedLevelName);
+		Assert.Empty(Engine.Errors);
+	}
+
+	static void EndRun(float distance, params float[] quests)
+	{
+		GUIEndGame.gameResult = new GameResult { distanceTraveled = distance, goldCollected = 75, questResult = new List<float>(quests) };
+		Host.Run("load endgame");
+		Host.Wait(4f);
+	}
+
+	[Fact]
+	public void EndGameShowsResultsAndLeaves()
+	{
+		Begin();
+		EndRun(1234.4f, 120, 0);
+		string shown = Host.Show();
+		Assert.Contains("label Value: 1234m", shown);
+		Assert.Contains("label Value: 75G", shown);
+		Assert.Contains("label Value: 120\n", shown);
+		Assert.Contains("label Value: INCOMPLETED", shown);
+		Assert.Contains("label Value: NOT AVAILABLE", shown);
+		Assert.Contains("label Record: Record: 0m", shown);
+		Assert.Equal(DataControl.dataPlayer["gold"].n.ToString(), Label("Gold/Label"));
+
+		Host.Run("key escape");
+		Host.Wait(1.1f);
+		Assert.Equal("main", Application.loadedLevelName);
+		EndRun(10);
+		Host.Run("click ButtonHome");
+		Host.Wait(1.1f);
+		Assert.Equal("main", Application.loadedLevelName);
+		EndRun(10);
+		Host.Run("click ButtonRetry");
+		Host.Wait(1.1f);
+		Assert.Equal("hero", Application.loadedLevelName);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ScoreButtonLogsInPostsOnceThenReportsLowScore()
+	{
+		Begin();
+		EndRun(500);
+		Host.Run("click ButtonScore");
+		Assert.Contains("SCORE POSTED", Label("ButtonScore/Label"));
+		Host.Run("click ButtonScore");
+		Assert.Contains("SCORE POSTED", Label("ButtonScore/Label"));
+
+		Host.Run("click ButtonHome");
+		Host.Wait(1.1f);
+		Assert.Contains("label LabelName: 1. Player\nlabel LabelScore: 500\n", Host.Show());
+		EndRun(400);
+		Assert.Contains("LOW SCORE", Label("ButtonScore/Label"));
+		Assert.Empty(Engine.Errors);
+	}
+}

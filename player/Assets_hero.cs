@@ -10,7 +10,7 @@ public static partial class Assets
 	{
 		GameObject go = Engine.NewPrefab("pfGUIHeroClassButton");
 		go.AddComponent<BoxCollider>();
-		Build.Sprite(go, "Background");
+		Build.Sprite(go, "Background", "ClassButton");
 		Build.Sprite(go, "IconLock", "IconLock");
 		go.AddComponent<MG_UIImageButton>();
 		go.AddComponent<GUIButtonClass>();
@@ -23,7 +23,7 @@ public static partial class Assets
 	{
 		GameObject go = Engine.NewPrefab("pfGUICircleMenuItem5");
 		MG_UIImageButton button = Build.Button(go, "ItemContainer");
-		Build.Sprite(button.gameObject, "Glow");
+		Build.Sprite(button.gameObject, "Glow", "Glow");
 		go.AddComponent<GUICircleMenuItem>();
 		return go;
 	}
@@ -31,7 +31,7 @@ public static partial class Assets
 	static GameObject Prefab_pfGUIHeroStatLevelItem()
 	{
 		GameObject go = Engine.NewPrefab("pfGUIHeroStatLevelItem");
-		go.AddComponent<UISprite>();
+		go.AddComponent<UISprite>().spriteName = "LevelItem";
 		return go;
 	}
 
@@ -39,7 +39,7 @@ public static partial class Assets
 	{
 		GameObject go = Engine.NewPrefab("pfGUIShopItem");
 		go.AddComponent<BoxCollider>();
-		Build.Sprite(go, "Background");
+		Build.Sprite(go, "Background", "ShopItem");
 		Build.Sprite(go, "Icon");
 		Build.Sprite(go, "Focus");
 		Build.Label(go, "Label");

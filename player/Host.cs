@@ -11,7 +11,7 @@ public static class Host
 	public const float FrameTime = 1f / 30f;
 
 	// Each printer gives the lines `show` prints for what is on screen.
-	public static readonly List<Func<IEnumerable<string>>> Printers = new List<Func<IEnumerable<string>>> { GuiTexts, MaterialColours, Widgets, Hosted.State };
+	public static readonly List<Func<IEnumerable<string>>> Printers = new List<Func<IEnumerable<string>>> { GuiTexts, MaterialColours, Widgets, GuiButtons, Hosted.State };
 
 	// Loads the scene named by arg, or hosts the component of that type alone on a new object.
 	public static string Start(string arg)
@@ -126,6 +126,12 @@ public static class Host
 			if (go.activeInHierarchy && label != null && label.enabled && !string.IsNullOrEmpty(label.text))
 				yield return "text " + go.name + ": " + label.text;
 		}
+	}
+
+	// The OnGUI buttons drawn in the last frame (the debug menu).
+	static IEnumerable<string> GuiButtons()
+	{
+		foreach (string text in Engine.GuiButtons) yield return "button " + text;
 	}
 
 	static IEnumerable<string> MaterialColours()

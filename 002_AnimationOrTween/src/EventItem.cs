@@ -176,7 +176,7 @@ public class EventItem : MonoBehaviour {
 						} else {
 							posZ -= i * this.formVspace * thisEnemy.unitScale;
 						}
-						posX = thisEnemy.transform.position.x + (i * this.formHspace*thisEnemy.unitScale - Mathf.Floor(quantity/2f) * this.formHspace * thisEnemy.unitScale);
+						posX = positionX + (i * this.formHspace*thisEnemy.unitScale - Mathf.Floor(quantity/2f) * this.formHspace * thisEnemy.unitScale);
 						break;
 				}
 				thisEnemy.transform.position = new Vector3(posX, 0, posZ);

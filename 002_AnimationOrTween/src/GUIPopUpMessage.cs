@@ -31,7 +31,7 @@ public class GUIPopUpMessage : MonoBehaviour
 			if(value < minHeight) value = minHeight;
 			_height = value;
 	        background.localScale = new Vector3 (background.localScale.x, _height + 94f, background.localScale.z);
-	        buttonAnchor.localScale = new Vector3 (buttonAnchor.localScale.x, background.localScale.y - 145f, buttonAnchor.localScale.z);
+	        buttonAnchor.localPosition = new Vector3 (buttonAnchor.localPosition.x, background.localScale.y - 145f, buttonAnchor.localPosition.z);
 		}
 	}
     

@@ -1,6 +1,7 @@
 // The jobs of the menu screens (main, achievement, endgame), each from its real start through the host.
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -9,22 +10,21 @@ public class MainScreensTests
 	// A new run of the game: the statics are as a new process has them, and the host starts main.
 	static void Begin()
 	{
-		Close();
+		NewProcess();
 		Facebook.instance = new Facebook();
 		FacebookAndroid.shownDialogs.Clear();
 		DataControl.isFacebookLoggedIn = false;
 		DataControl.currentScreen = 0;
-		EventControl.isBGMon = EventControl.isSFXon = EventControl.isVIBon = EventControl.isHDon = true;
 		Play.Begin("main");
 		Host.Wait(0.1f);
 	}
 
-	// The objects left are switched off, so that the managers drop their Facebook handlers as a
-	// destroyed object does (Engine.Reset destroys without OnDisable).
-	static void Close()
+	// What a new process starts with: no Facebook handlers (Engine.Reset destroys the managers that
+	// hold them without their OnDisable) and the settings' defaults.
+	static void NewProcess()
 	{
-		foreach (GameObject go in Engine.AllObjects())
-			if (go.transform.parent == null) go.SetActive(false);
+		foreach (FieldInfo handlers in typeof(FacebookManager).GetFields(BindingFlags.NonPublic | BindingFlags.Static)) handlers.SetValue(null, null);
+		EventControl.isBGMon = EventControl.isSFXon = EventControl.isVIBon = EventControl.isHDon = true;
 	}
 
 	static string Label(string path)
@@ -111,9 +111,8 @@ public class MainScreensTests
 		Assert.Contains("\"settings\":[false,false,false,false]", File.ReadAllText(Application.persistentDataPath + "/sd").Replace(" ", ""));
 
 		// The next start: a new process, the same save.
-		Close();
 		Engine.Reset();
-		EventControl.isBGMon = EventControl.isSFXon = EventControl.isVIBon = EventControl.isHDon = true;
+		NewProcess();
 		Host.Start("main");
 		Host.Wait(0.1f);
 		foreach (string setting in new[] { "BGM", "SFX", "Vibration", "HD" })

@@ -46,8 +46,8 @@ public static class Build
 	public static BGScan Scan(GameObject parent = null)
 	{
 		GameObject go = Obj("BGScan", parent);
-		Sprite(go, "Scan");
-		Sprite(go, "Strokes");
+		Sprite(go, "Scan", "Scan");
+		Sprite(go, "Strokes", "Strokes");
 		return go.AddComponent<BGScan>();
 	}
 }

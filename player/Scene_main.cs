@@ -12,7 +12,7 @@ public static partial class Scenes
 		GameObject bottom = Build.Obj("BottomContainer");
 		bottom.AddComponent<UIPanel>();
 		MG_UIImageButton start = Build.Button(bottom, "ButtonStart", "TAP TO START");
-		Build.Sprite(start.gameObject, "Border");
+		Build.Sprite(start.gameObject, "Border", "Border");
 		start.gameObject.AddComponent<GUIButtonStart>();
 		GameObject quickSettings = (GameObject)Object.Instantiate(Assets.Prefab("pfGUIQuickSettings"));
 		quickSettings.name = "QuickSettings";

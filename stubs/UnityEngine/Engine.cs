@@ -102,6 +102,9 @@ namespace UnityEngine
 
 		public static void Reset()
 		{
+			// As a destroy does, live scripts get OnDisable (and drop the handlers they hold).
+			foreach (GameObject go in objects.FindAll(Live))
+				foreach (Component c in go.components.ToArray()) Disable(c);
 			foreach (GameObject go in objects)
 			{
 				go.destroyed = true;

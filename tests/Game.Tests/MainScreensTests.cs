@@ -1,7 +1,6 @@
 // The jobs of the menu screens (main, achievement, endgame), each from its real start through the host.
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -19,11 +18,9 @@ public class MainScreensTests
 		Host.Wait(0.1f);
 	}
 
-	// What a new process starts with: no Facebook handlers (Engine.Reset destroys the managers that
-	// hold them without their OnDisable) and the settings' defaults.
+	// What a new process starts with: the settings' defaults.
 	static void NewProcess()
 	{
-		foreach (FieldInfo handlers in typeof(FacebookManager).GetFields(BindingFlags.NonPublic | BindingFlags.Static)) handlers.SetValue(null, null);
 		EventControl.isBGMon = EventControl.isSFXon = EventControl.isVIBon = EventControl.isHDon = true;
 	}
 

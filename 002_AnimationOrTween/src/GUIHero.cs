@@ -959,7 +959,7 @@ public class GUIHero : MonoBehaviour {
 			// After a purchase the data is saved and then fetched again, so cached values match
 			// before the UI is redrawn.
 			if(spendGold(purchaseItemCost)){
-				DataControl.addShopItem(guiShop.selectedIndex);
+				DataControl.addShopItem(purchaseItemID);
 				DataControl.savePlayerData();
 				DataControl.fetchAll();
 

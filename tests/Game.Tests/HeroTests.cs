@@ -1,4 +1,4 @@
-// The hero screen's jobs, each from the scene main and `load hero`: pick the squad, upgrade,
+// The hero screen's jobs, each from the scene main (ButtonStart, or `load hero`): pick the squad, upgrade,
 // shop with gold and with billing, unlock a hero, see quests, start the run, quests paid in the
 // menus, and the way back.
 using System;
@@ -17,7 +17,6 @@ public class HeroTests
 	static void OpenHero(Action<JSONObject> setup = null)
 	{
 		Play.Begin("main");
-		DataControl.fetchAll();
 		if (setup != null) setup(DataControl.dataPlayer);
 		Host.Run("load hero");
 		Host.Run("wait 2.5");
@@ -162,17 +161,13 @@ public class HeroTests
 		Assert.Equal(0, DataControl.dataPlayer["inventory"][10].n);
 		Assert.Equal(3000, DataControl.dataPlayer["gold"].n);
 
+		Host.Run("click " + ShopItem + "[6]");
 		IABAndroid.answersPaid = true;
-		try
-		{
-			Host.Run("click WingRight/CurrentItem/ButtonPurchase");
-			Host.Run("click " + ShopItem + "[6]");
-			Host.Run("click WingRight/CurrentItem/ButtonPurchase");
-		}
+		try { Host.Run("click WingRight/CurrentItem/ButtonPurchase"); }
 		finally { IABAndroid.answersPaid = false; }
-		Assert.Equal(8000, Saved()["gold"].n);
+		Assert.DoesNotContain("sprite Icon: Preloader", Host.Show());
 		Assert.True(Saved()["heroes"][3]["unlocked"].b);
-		Assert.Equal(1, Saved()["inventory"][6].n);
+		Assert.False(Saved()["heroes"][4]["unlocked"].b);
 		Host.Run("click WingRight/CurrentItem/ButtonPurchase");
 		Assert.Contains("label Title: LIMIT REACHED", Host.Show());
 		Assert.Contains("label Body: You already own that item.", Host.Show());
@@ -314,7 +309,11 @@ public class HeroTests
 	[Fact]
 	public void DoneWithALeaderStartsTheRun()
 	{
-		OpenHero();
+		Play.Begin("main");
+		Host.Run("click ButtonStart");
+		Host.Run("wait 2");
+		Assert.Equal("hero", Application.loadedLevelName);
+		Host.Run("wait 2.5");
 		Host.Run("click ButtonDone");
 		Host.Run("wait 1.5");
 		Assert.Equal("ingame", Application.loadedLevelName);

@@ -1,6 +1,6 @@
-// The hero screen's jobs, each from the scene main (ButtonStart, or `load hero`): pick the squad, upgrade,
-// shop with gold and with billing, unlock a hero, see quests, start the run, quests paid in the
-// menus, and the way back.
+// The hero screen's jobs, each from the scene main (ButtonStart, or `load hero`): pick the squad,
+// upgrade, shop with gold and with billing, unlock a hero, see quests, start the run, quests paid
+// in the menus, and the way back.
 using System;
 using System.IO;
 using UnityEngine;

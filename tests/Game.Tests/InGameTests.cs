@@ -82,6 +82,24 @@ public class InGameTests
 		Assert.Empty(Engine.Errors);
 	}
 
+	[Fact]
+	public void ABossHoldsTheOtherEnemiesBack()
+	{
+		StartRun();
+		Host.Run("key escape");
+		Host.Run("gui TEST MENU: Off");
+		Host.Run("gui Invincible: Off");
+		Host.Run("key escape");
+		Assert.True(WaitFor(() => EventControl.isBossAlive, 120f));
+		Assert.Contains(Engine.AllObjects(), go => go.activeInHierarchy && go.name.StartsWith("Boss "));
+		string[] before = EventControl.instance.aliveEnemies.Select(enemy => enemy.name).ToArray();
+		Host.Run("wait 15");
+		Assert.True(EventControl.isBossAlive);
+		// Only Mongrels may still come while the boss lives.
+		Assert.All(EventControl.instance.aliveEnemies.Where(enemy => !before.Contains(enemy.name)), enemy => Assert.StartsWith("Mongrel", enemy.name));
+		Assert.Empty(Engine.Errors);
+	}
+
 	[Theory]
 	[InlineData(0, "Bullet_ASSAULT_PIERCING")]
 	[InlineData(1, "Shield")]

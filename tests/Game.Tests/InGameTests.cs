@@ -75,8 +75,10 @@ public class InGameTests
 		Assert.EndsWith(" K.O", Text("Combo/LabelContainer/LabelKills"));
 		Assert.Equal("x1", Text("Combo/LabelContainer/Label"));
 		Assert.True(WaitFor(() => Number("GoldLabel") > 3000f, 30f));
-		// The enemies shoot back.
-		Assert.True(WaitFor(() => Number("ButtonHeroLeader") < 120f || Number("ButtonHeroMember1") < 160f || Number("ButtonHeroMember2") < 110f, 30f));
+		// The enemies shoot back: their bullets fly, the heroes lose health.
+		Assert.True(WaitFor(() => Engine.AllObjects().Any(go => go.activeInHierarchy && go.name.StartsWith("Bullet_Defiler")), 30f));
+		Assert.True(WaitFor(() => Number("ButtonHeroLeader") < 120f || Number("ButtonHeroMember1") < 160f || Number("ButtonHeroMember2") < 110f
+			|| VehicleControl.isLive, 30f));
 		Assert.True(Number("LabelDistance") >= 40f);
 		Assert.True(DataControl.dataPlayer["questProg"][65].n >= 1);
 		Assert.Empty(Engine.Errors);

@@ -2,7 +2,8 @@
 // menu, the FPS text, _ROOT with its containers and the camera, the squad (PlayerGroupControl with
 // SkillControl), the events, quests, shop items and the ground. Built bottom-up, in the Awake order
 // the code relies on: the HUD before the squad and the quests, the squad before the enemy pools
-// (a pooled enemy reads the team's health multiplier), _ROOT before EventControl. The squad is
+// (a pooled enemy reads the team's health multiplier), _ROOT before EventControl; and the Start
+// order: the squad and the ground (GroundSlide.instance) before the shop items. The squad is
 // dragged through navCam, a camera looking down on a plane of its own ("TouchPlane").
 using UnityEngine;
 
@@ -115,9 +116,9 @@ public static partial class Scenes
 		group.lc = loot.AddComponent<LootControl>();
 
 		Build.Obj("EventControl").AddComponent<EventControl>();
+		Build.Obj("GroundSlide").AddComponent<GroundSlide>().enemyContainer = rootGo.transform.Find("EnemyContainer").gameObject;
 		Build.Obj("QuestControl").AddComponent<QuestControl>();
 		Build.Obj("ShopItemControl").AddComponent<ShopItemControl>();
-		Build.Obj("GroundSlide").AddComponent<GroundSlide>().enemyContainer = rootGo.transform.Find("EnemyContainer").gameObject;
 	}
 
 	// A fade the code switches on when it is needed.

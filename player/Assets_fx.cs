@@ -1,0 +1,173 @@
+// The prefabs of the special events (meteor, rock, laser turret, missile, rock trigger), the drop
+// and the vehicles, as the engine would load them: the children and components their scripts look
+// up, blank where the art would be. Also the objects the host adds to a running ingame for the
+// components no scene or prefab holds (SpecialDeathRay, DamageSource, FlameGunControl).
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public static partial class Assets
+{
+	// Layers the code tests: 9 the enemies' (weapon rays), as on the pooled enemies.
+	const int EnemyLayer = 9;
+
+	static GameObject Prefab_pfSpecialMeteor()
+	{
+		GameObject go = Engine.NewPrefab("SpecialMeteor");
+		Build.Obj("BurnFire", go);
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<SpecialMeteor>();
+		return go;
+	}
+
+	static GameObject Prefab_pfSpecialMeteorHole() { return Engine.NewPrefab("SpecialMeteorHole"); }
+
+	static GameObject Prefab_pfBombardTarget() { return Engine.NewPrefab("BombardTarget"); }
+
+	static GameObject Prefab_pfSpecialRock()
+	{
+		GameObject go = Engine.NewPrefab("SpecialRock");
+		go.layer = EnemyLayer;
+		Build.Obj("SpecialRockModel", Build.Obj("Model", go));
+		Build.Obj("BurnFire", go);
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<Rigidbody>();
+		go.AddComponent<SpecialRock>();
+		return go;
+	}
+
+	// The laser is a beam along the turret's forward, one lane wide.
+	static GameObject Prefab_pfSpecialLaserTurret()
+	{
+		GameObject go = Engine.NewPrefab("SpecialLaserTurret");
+		go.layer = EnemyLayer;
+		Build.Obj("Model", go);
+		GameObject laser = Build.Obj("SpecialLaser", go);
+		BoxCollider beam = laser.AddComponent<BoxCollider>();
+		beam.size = new Vector3(0.2f, 1f, 8f);
+		beam.center = new Vector3(0f, 0f, 4f);
+		laser.AddComponent<SpecialLaser>();
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<Rigidbody>();
+		go.AddComponent<SpecialLaserTurret>();
+		return go;
+	}
+
+	static GameObject Prefab_pfSpecialMissile()
+	{
+		GameObject go = Engine.NewPrefab("SpecialMissile");
+		Build.Obj("Warn", go).AddComponent<MeshRenderer>();
+		Build.Obj("Model", go);
+		go.AddComponent<LineRenderer>();
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<Rigidbody>();
+		go.AddComponent<SpecialMissile>();
+		return go;
+	}
+
+	// A trip laser across the lane.
+	static GameObject Prefab_pfSpecialRockTrigger()
+	{
+		GameObject go = Engine.NewPrefab("SpecialRockTrigger");
+		Build.Obj("ModelTriggerLaser", go).AddComponent<LineRenderer>();
+		go.AddComponent<BoxCollider>().size = new Vector3(8f, 1f, 0.2f);
+		go.AddComponent<SpecialRockTrigger>();
+		return go;
+	}
+
+	static GameObject Prefab_pfDropRef()
+	{
+		GameObject go = Engine.NewPrefab("DropRef");
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<Rigidbody>();
+		go.AddComponent<DropControl>();
+		return go;
+	}
+
+	static GameObject Prefab_pfVehicle()
+	{
+		GameObject go = Engine.NewPrefab("Vehicle");
+		Build.Obj("Weapon", go).AddComponent<WeaponControl>();
+		Build.Obj("ParticleSpawn", go).AddComponent<ParticleSystem>();
+		GameObject bar = Build.Obj("HealthBar", go);
+		Build.Sprite(bar, "Foreground");
+		bar.AddComponent<UISlider>();
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<Rigidbody>();
+		go.AddComponent<VehicleControl>();
+		return go;
+	}
+
+	static GameObject Prefab_pfRhino() { return Engine.NewPrefab("Rhino"); }
+
+	static GameObject Prefab_pfTyphon() { return Model("Typhon", "Model/TPT_root/jnt_up/jnt_rotate", "Model/TPT_root/jnt_up/jnt_rotate_02/MachineGun1"); }
+
+	static GameObject Prefab_pfDrake() { return Model("Drake", "Model/root/jnt_rotate"); }
+
+	static GameObject Prefab_pfTitan() { return Model("Titan", "Model/TiM_Ctrl_Main/root/jnt_rotate"); }
+
+	// A blank model holding the bone paths its script finds.
+	static GameObject Model(string name, params string[] paths)
+	{
+		GameObject go = Engine.NewPrefab(name);
+		foreach (string path in paths)
+		{
+			Transform parent = go.transform;
+			foreach (string part in path.Split('/'))
+				parent = parent.Find(part) ?? Build.Obj(part, parent.gameObject).transform;
+		}
+		return go;
+	}
+
+	// The components no scene or prefab holds that the host adds to a running ingame: each maker
+	// builds the object its code looks up, where the code would meet the squad or the enemies.
+	public static readonly Dictionary<string, Func<GameObject>> InRun = new Dictionary<string, Func<GameObject>>
+	{
+		{ "SpecialRockTrigger", RockTriggerInRun },
+		{ "SpecialDeathRay", DeathRayInRun },
+		{ "DamageSource", DamageSourceInRun },
+		{ "FlameGunControl", FlameGunInRun }
+	};
+
+	// The trip laser placed on the squad.
+	static GameObject RockTriggerInRun()
+	{
+		return (GameObject)UnityEngine.Object.Instantiate(Prefab("pfSpecialRockTrigger"), PlayerGroupControl.instance.transform.position, Quaternion.identity);
+	}
+
+	// A warning line with its (hidden) beam "Laser".
+	static GameObject DeathRayInRun()
+	{
+		GameObject go = Build.Obj("SpecialDeathRay");
+		GameObject laser = Build.Obj("Laser", go);
+		laser.AddComponent<BoxCollider>();
+		laser.AddComponent<ParticleSystem>();
+		go.AddComponent<LineRenderer>();
+		go.AddComponent<SpecialDeathRay>();
+		return go;
+	}
+
+	// A damage trigger ahead of the squad; its weapon (an inspector field) is the leader's.
+	static GameObject DamageSourceInRun()
+	{
+		GameObject go = Build.Obj("DamageSource");
+		go.transform.position = PlayerGroupControl.instance.transform.position + new Vector3(0f, 0f, 3f);
+		go.AddComponent<BoxCollider>();
+		go.AddComponent<Rigidbody>();
+		go.AddComponent<DamageSource>().wc = PlayerGroupControl.instance.chars[0].wc;
+		return go;
+	}
+
+	// A flame gun ahead of the squad with one flame hitbox.
+	static GameObject FlameGunInRun()
+	{
+		GameObject go = Build.Obj("FlameGun");
+		go.transform.position = PlayerGroupControl.instance.transform.position + new Vector3(0f, 0f, 3f);
+		GameObject flame = Build.Obj("Flame", go);
+		flame.AddComponent<BoxCollider>();
+		flame.AddComponent<Rigidbody>();
+		flame.AddComponent<FlameDamageControl>();
+		go.AddComponent<FlameGunControl>();
+		return go;
+	}
+}

@@ -8,8 +8,6 @@ using UnityEngine;
 
 public static partial class Assets
 {
-	// Layers the code tests: 9 the enemies' (weapon rays), as on the pooled enemies.
-	const int EnemyLayer = 9;
 
 	static GameObject Prefab_pfSpecialMeteor()
 	{
@@ -24,25 +22,28 @@ public static partial class Assets
 
 	static GameObject Prefab_pfBombardTarget() { return Engine.NewPrefab("BombardTarget"); }
 
+	// A boulder rolling on the ground: it is placed 2 above it.
 	static GameObject Prefab_pfSpecialRock()
 	{
 		GameObject go = Engine.NewPrefab("SpecialRock");
-		go.layer = EnemyLayer;
+		go.layer = LayerEnemy;
 		Build.Obj("SpecialRockModel", Build.Obj("Model", go));
 		Build.Obj("BurnFire", go);
-		go.AddComponent<BoxCollider>();
+		go.AddComponent<BoxCollider>().size = new Vector3(2.5f, 4f, 2.5f);
 		go.AddComponent<Rigidbody>();
 		go.AddComponent<SpecialRock>();
 		return go;
 	}
 
-	// The laser is a beam along the turret's forward, one lane wide.
+	// The laser is the turret's shot (on the enemies' shot layer), a beam along the turret's
+	// forward, one lane wide.
 	static GameObject Prefab_pfSpecialLaserTurret()
 	{
 		GameObject go = Engine.NewPrefab("SpecialLaserTurret");
-		go.layer = EnemyLayer;
+		go.layer = LayerEnemy;
 		Build.Obj("Model", go);
 		GameObject laser = Build.Obj("SpecialLaser", go);
+		laser.layer = LayerEnemyShot;
 		BoxCollider beam = laser.AddComponent<BoxCollider>();
 		beam.size = new Vector3(0.2f, 1f, 8f);
 		beam.center = new Vector3(0f, 0f, 4f);
@@ -87,6 +88,7 @@ public static partial class Assets
 	static GameObject Prefab_pfVehicle()
 	{
 		GameObject go = Engine.NewPrefab("Vehicle");
+		go.layer = LayerHero;
 		Build.Obj("Weapon", go).AddComponent<WeaponControl>();
 		Build.Obj("ParticleSpawn", go).AddComponent<ParticleSystem>();
 		GameObject bar = Build.Obj("HealthBar", go);

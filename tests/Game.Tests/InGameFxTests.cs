@@ -7,14 +7,15 @@ using Xunit;
 
 public class InGameFxTests
 {
-	// A run from the hero screen, the squad as the save has it unless the test changes it first.
-	static void StartRun(System.Action onHero = null)
+	// A run from the hero screen: the save as the test sets it, then the input typed there.
+	static void StartRun(System.Action<JSONObject> save = null, params string[] onHero)
 	{
+		_ROOT.isWeaponsEnabled = true;
 		Play.Begin("main");
-		Host.Run("click ButtonStart");
-		Host.Wait(1f);
-		Assert.Equal("hero", Application.loadedLevelName);
-		if (onHero != null) onHero();
+		if (save != null) save(DataControl.dataPlayer);
+		Host.Run("load hero");
+		Host.Wait(2.5f);
+		foreach (string line in onHero) Host.Run(line);
 		Host.Run("click ButtonDone");
 		Host.Wait(2f);
 		Assert.Equal("ingame", Application.loadedLevelName);
@@ -53,7 +54,7 @@ public class InGameFxTests
 		Assert.True(meteor.transform.position.y > 0f);
 		Host.Wait(1.2f);
 		Assert.True(meteor.transform.position.y <= 0f);
-		Assert.Null(meteor.bombardTarget);
+		Assert.True(meteor.bombardTarget == null);
 		Assert.NotNull(meteor.transform.Find("SpecialMeteorHole(Clone)"));
 		Assert.True(Leader.health < health - 29f);
 		Assert.Equal(1f, Leader.burnDuration, 1);
@@ -104,6 +105,190 @@ public class InGameFxTests
 		foreach (PlayerControl hero in Squad.chars)
 			if (hero != null && hero.isDead) dead++;
 		Assert.Equal(1, dead);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// The squad's weapons off, through the debug menu (pause, its first button, "Weapons").
+	static void WeaponsOff()
+	{
+		Host.Run("key escape");
+		Host.Run("gui TEST MENU: Off");
+		Host.Run("gui Weapons: On");
+		Host.Run("key escape");
+		Assert.False(_ROOT.isWeaponsEnabled);
+	}
+
+	// Mongrels from the map's first enemy event, brought to the spawn line just ahead of the squad.
+	static List<EnemyControl> SpawnMongrels(int count)
+	{
+		List<EnemyControl> before = Live<EnemyControl>();
+		float spawnDistance = EventControl.spawnDistance;
+		EventControl.spawnDistance = Leader.transform.position.z + 4f;
+		try { EventControl.instance.eventItems.Find(e => e.eventType == 0 && e.unitType == 0).spawnEnemy(count, count, Leader.transform.position.x); }
+		finally { EventControl.spawnDistance = spawnDistance; }
+		return Live<EnemyControl>().FindAll(e => !before.Contains(e));
+	}
+
+	// A mongrel that carries the drop (its rate for that kind set to 1 before its first frame, when
+	// the drops are rolled) is shot dead; the drop slides into the loot zone and is applied.
+	[Theory]
+	[InlineData("DROP_SHEAL", "dropHeal")]
+	[InlineData("DROP_LHEAL", "dropHealBig")]
+	[InlineData("DROP_BOMB", "dropBomb")]
+	[InlineData("DROP_MAGNET", "dropMagnet")]
+	[InlineData("DROP_RAPID", "dropRapid")]
+	[InlineData("DROP_REVIVE", "dropRevive")]
+	[InlineData("DROP_RHINO", "dropRhino")]
+	public void KilledEnemyLeavesADropThatTheLootZonePicksUp(string dropType, string rate)
+	{
+		StartRun();
+		WeaponsOff();
+		PlayerControl member = Squad.chars[2];
+		float health = Leader.maxHealth / 2f;
+		Leader.health = health;
+		if (dropType == "DROP_REVIVE")
+		{
+			member.takeDamage(member.maxHealth);
+			Host.Wait(4.5f);
+			Assert.True(member.isDead);
+		}
+		// The bomb's second mongrel is the one it blows up.
+		List<EnemyControl> mongrels = SpawnMongrels(dropType == "DROP_BOMB" ? 2 : 1);
+		typeof(BaseUnit).GetField(rate).SetValue(mongrels[0], 1f);
+		Host.Wait(0.1f);
+		mongrels[0].takeDamage(mongrels[0].maxHealth, Leader.wc);
+		Host.Wait(0.1f);
+		DropControl drop = Live<DropControl>().Find(d => d.dropType == dropType);
+		Assert.NotNull(drop);
+		Host.Wait(2.5f);
+		Assert.True(drop == null);
+		float fullRhino = (float)DataControl.dataDrops["DROP_RHINO"][0].n;
+		switch (dropType)
+		{
+			case "DROP_SHEAL": Assert.Equal(health + Leader.maxHealth * 0.2f, Leader.health, 1); break;
+			case "DROP_LHEAL": Assert.Equal(Leader.maxHealth, Leader.health, 1); break;
+			case "DROP_BOMB": Assert.True(mongrels[1].isDead); break;
+			case "DROP_MAGNET": Assert.InRange(Squad.itemMagnetDur, 8f, 10f); break;
+			case "DROP_RAPID": Assert.InRange(Squad.itemROFdur, 8f, 10f); Assert.Equal(1.5f, Squad.itemROFmult); break;
+			case "DROP_REVIVE": Assert.False(member.isDead); break;
+			case "DROP_RHINO":
+				Assert.InRange(Squad.itemRhinoDur, fullRhino - 2f, fullRhino);
+				Assert.Equal("RHINO", VehicleControl.instance.unitType);
+				Assert.True(Leader.isHiden);
+				break;
+		}
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void VehicleDropCarriesTheSquadForItsLifetimeThenLetsItOut()
+	{
+		StartRun();
+		EnemyControl carrier = SpawnMongrels(1)[0];
+		carrier.dropVehicle = 1f;
+		Host.Wait(3f);
+		Assert.True(carrier.isDead);
+		VehicleControl vehicle = VehicleControl.instance;
+		Assert.NotNull(vehicle);
+		Assert.Contains(vehicle.unitType, new[] { "TYPHON", "DRAKE", "TITAN" });
+		Assert.Same(Squad.transform, vehicle.transform.parent);
+		Assert.True(Leader.isHiden);
+		Assert.True(vehicle.health < vehicle.maxHealth);
+		Host.Wait(20f * Squad.vehicleLifeTimeMult);
+		Assert.True(vehicle == null);
+		Assert.False(VehicleControl.isLive);
+		Assert.False(Leader.isHiden);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void RhinoFromTheDebugMenuRunsDoubleSpeedForItsTimeThenEnds()
+	{
+		StartRun();
+		Host.Run("key escape");
+		Host.Run("gui TEST MENU: Off");
+		Host.Run("gui Spawn Rhino");
+		Host.Run("key escape");
+		Host.Wait(0.2f);
+		Assert.True(Squad.isOnRhino);
+		Assert.Equal("RHINO", VehicleControl.instance.unitType);
+		Assert.Equal(2f, GroundSlide.instance.speedMult);
+		Assert.Contains("sprite Icon: rhino", Host.Show());
+		Assert.True(Leader.isHiden);
+		Host.Wait((float)DataControl.dataDrops["DROP_RHINO"][0].n);
+		Assert.False(Squad.isOnRhino);
+		Assert.True(VehicleControl.instance == null);
+		Assert.Equal(1f, GroundSlide.instance.speedMult);
+		Assert.False(Leader.isHiden);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void ReviveButtonBringsBackAFallenHero()
+	{
+		StartRun(player => player["inventory"].list[2] = new JSONObject(1));
+		PlayerControl member = Squad.chars[1];
+		member.takeDamage(member.maxHealth);
+		Host.Wait(0.2f);
+		string shown = Host.Show();
+		Assert.Contains("sprite TextIcon: HUD_ReviveText", shown);
+		Assert.Contains("label Label: 1 TIME LEFT", shown);
+		// The slow-motion zoom on the fallen hero ends, then eases out over a second.
+		Host.Run("click ButtonRevive");
+		Host.Wait(1.5f);
+		Assert.False(member.isDead);
+		Assert.False(member.isHiden);
+		Assert.Equal(member.maxHealth, member.health);
+		Assert.Equal(0, DataControl.dataPlayer["inventory"][2].n);
+		Assert.Null(Host.Find("ButtonRevive"));
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void FinalRunCarriesTheLastHeroOnARhinoThenEndsTheRun()
+	{
+		StartRun(player => player["inventory"].list[3] = new JSONObject(1), "drop ButtonMember1 ButtonRotate", "drop ButtonMember2 ButtonRotate");
+		Assert.Equal(1, Squad.getActualCharsCount());
+		Leader.takeDamage(Leader.maxHealth);
+		Host.Wait(0.2f);
+		Assert.Contains("sprite TextIcon: HUD_FinalRunText", Host.Show());
+		Host.Run("click ButtonRevive");
+		Host.Wait(1.5f);
+		Assert.Equal(0, DataControl.dataPlayer["inventory"][3].n);
+		Assert.True(Squad.isOnRhino);
+		Assert.False(Squad.isDead);
+		Host.Wait(5f);
+		Assert.Equal("ingame", Application.loadedLevelName);
+		// The screen blacks out over the second half of the run.
+		Assert.InRange(Squad.spriteBlackOut.alpha, 0.25f, 0.5f);
+		Host.Wait(3.5f);
+		Assert.Equal("endgame", Application.loadedLevelName);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// Quest 30 ("Fallen": lose a hero in one run) is met when the rock kills the lone hero: it
+	// pays its reward, shows the notice and is counted in the run's result.
+	[Fact]
+	public void QuestMetInTheRunPaysShowsTheNoticeAndCountsInTheResult()
+	{
+		StartRun(player => player.SetField("currentQuest", new JSONObject("[30,15,65]")), "drop ButtonMember1 ButtonRotate", "drop ButtonMember2 ButtonRotate");
+		float gold = (float)DataControl.dataPlayer["gold"].n;
+		Vector3 at = Leader.transform.position;
+		SpecialEvent(1).spawnSpecialRock(at.x, at.z + 1.2f, 1);
+		Host.Wait(0.5f);
+		string shown = Host.Show();
+		Assert.Contains("label Title: Fallen", shown);
+		Assert.Contains("label Level: 1", shown);
+		Assert.Equal(gold + 100f, (float)DataControl.dataPlayer["gold"].n);
+		Host.Wait(6f);
+		Assert.Equal("endgame", Application.loadedLevelName);
+		Host.Wait(2f);
+		Assert.Equal("100", Host.Find("Quest0/Value").GetComponent<UILabel>().text);
+		Assert.Equal("INCOMPLETED", Host.Find("Quest1/Value").GetComponent<UILabel>().text);
+		JSONObject saved = new JSONObject(System.IO.File.ReadAllText(Application.persistentDataPath + "/sd"));
+		Assert.Equal(1, saved["questLevel"][30].n);
+		Assert.Equal(new[] { 15f, 65f }, new[] { (float)saved["currentQuest"][0].n, (float)saved["currentQuest"][1].n });
 		Assert.Empty(Engine.Errors);
 	}
 }

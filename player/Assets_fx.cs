@@ -66,14 +66,19 @@ public static partial class Assets
 		return go;
 	}
 
-	// A trip laser across the lane.
 	static GameObject Prefab_pfSpecialRockTrigger()
 	{
 		GameObject go = Engine.NewPrefab("SpecialRockTrigger");
-		Build.Obj("ModelTriggerLaser", go).AddComponent<LineRenderer>();
-		go.AddComponent<BoxCollider>().size = new Vector3(8f, 1f, 0.2f);
+		RockTrigger(go);
 		go.AddComponent<SpecialRockTrigger>();
 		return go;
+	}
+
+	// A trip laser across the lane.
+	static void RockTrigger(GameObject go)
+	{
+		Build.Obj("ModelTriggerLaser", go).AddComponent<LineRenderer>();
+		go.AddComponent<BoxCollider>().size = new Vector3(8f, 1f, 0.2f);
 	}
 
 	static GameObject Prefab_pfDropRef()
@@ -121,55 +126,41 @@ public static partial class Assets
 		return go;
 	}
 
-	// The components no scene or prefab holds that the host adds to a running ingame: each maker
-	// builds the object its code looks up, where the code would meet the squad or the enemies.
-	public static readonly Dictionary<string, Func<GameObject>> InRun = new Dictionary<string, Func<GameObject>>
+	// The components no scene or prefab holds that the host adds to a running ingame (Host.Start):
+	// the parts their code looks up on the new object named after them, placed where the code
+	// meets the squad or the enemies.
+	public static readonly Dictionary<string, Action<GameObject>> InRun = new Dictionary<string, Action<GameObject>>
 	{
-		{ "SpecialRockTrigger", RockTriggerInRun },
-		{ "SpecialDeathRay", DeathRayInRun },
-		{ "DamageSource", DamageSourceInRun },
-		{ "FlameGunControl", FlameGunInRun }
+		// The trip laser across the lane where the leader stands.
+		{ "SpecialRockTrigger", go =>
+			{
+				RockTrigger(go);
+				go.transform.position = PlayerGroupControl.instance.chars[0].transform.position;
+			} },
+		// A warning line with its (hidden) beam "Laser".
+		{ "SpecialDeathRay", go =>
+			{
+				GameObject laser = Build.Obj("Laser", go);
+				laser.AddComponent<BoxCollider>();
+				laser.AddComponent<ParticleSystem>();
+				go.AddComponent<LineRenderer>();
+			} },
+		// A damage trigger ahead of the squad; its weapon (an inspector field) is the leader's.
+		{ "DamageSource", go =>
+			{
+				go.transform.position = PlayerGroupControl.instance.transform.position + new Vector3(0f, 0f, 6f);
+				go.AddComponent<BoxCollider>();
+				go.AddComponent<Rigidbody>();
+				go.AddComponent<DamageSource>().wc = PlayerGroupControl.instance.chars[0].wc;
+			} },
+		// A flame gun ahead of the squad with one flame hitbox.
+		{ "FlameGunControl", go =>
+			{
+				GameObject flame = Build.Obj("Flame", go);
+				flame.AddComponent<BoxCollider>();
+				flame.AddComponent<Rigidbody>();
+				flame.AddComponent<FlameDamageControl>();
+				go.transform.position = PlayerGroupControl.instance.transform.position + new Vector3(0f, 0f, 6f);
+			} }
 	};
-
-	// The trip laser placed on the squad.
-	static GameObject RockTriggerInRun()
-	{
-		return (GameObject)UnityEngine.Object.Instantiate(Prefab("pfSpecialRockTrigger"), PlayerGroupControl.instance.transform.position, Quaternion.identity);
-	}
-
-	// A warning line with its (hidden) beam "Laser".
-	static GameObject DeathRayInRun()
-	{
-		GameObject go = Build.Obj("SpecialDeathRay");
-		GameObject laser = Build.Obj("Laser", go);
-		laser.AddComponent<BoxCollider>();
-		laser.AddComponent<ParticleSystem>();
-		go.AddComponent<LineRenderer>();
-		go.AddComponent<SpecialDeathRay>();
-		return go;
-	}
-
-	// A damage trigger ahead of the squad; its weapon (an inspector field) is the leader's.
-	static GameObject DamageSourceInRun()
-	{
-		GameObject go = Build.Obj("DamageSource");
-		go.transform.position = PlayerGroupControl.instance.transform.position + new Vector3(0f, 0f, 3f);
-		go.AddComponent<BoxCollider>();
-		go.AddComponent<Rigidbody>();
-		go.AddComponent<DamageSource>().wc = PlayerGroupControl.instance.chars[0].wc;
-		return go;
-	}
-
-	// A flame gun ahead of the squad with one flame hitbox.
-	static GameObject FlameGunInRun()
-	{
-		GameObject go = Build.Obj("FlameGun");
-		go.transform.position = PlayerGroupControl.instance.transform.position + new Vector3(0f, 0f, 3f);
-		GameObject flame = Build.Obj("Flame", go);
-		flame.AddComponent<BoxCollider>();
-		flame.AddComponent<Rigidbody>();
-		flame.AddComponent<FlameDamageControl>();
-		go.AddComponent<FlameGunControl>();
-		return go;
-	}
 }

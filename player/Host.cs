@@ -21,6 +21,9 @@ public static class Host
 		Engine.SceneNames = Scenes.Names;
 		Type type = typeof(Engine).Assembly.GetType(arg);
 		if (type == null || !typeof(MonoBehaviour).IsAssignableFrom(type)) return Run("load " + arg);
+		// One met only in a run (Assets.InRun) joins a run started from the hero screen.
+		if (Assets.InRun.ContainsKey(arg))
+			foreach (string line in new[] { "load main", "load hero", "wait 2.5", "click ButtonDone", "wait 2.5" }) Run(line);
 		Hosted.Add(type);
 		return "";
 	}

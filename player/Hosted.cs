@@ -74,7 +74,7 @@ public static class Hosted
 	{
 		GameObject go = new GameObject(type.Name);
 		Action<GameObject> parts;
-		if (Parts.TryGetValue(type.Name, out parts)) parts(go);
+		if (Parts.TryGetValue(type.Name, out parts) || Assets.InRun.TryGetValue(type.Name, out parts)) parts(go);
 		if (go.GetComponent(type) == null) go.AddComponent(type);
 		hosted = go;
 	}

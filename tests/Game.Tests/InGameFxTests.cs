@@ -108,7 +108,8 @@ public class InGameFxTests
 		Assert.Empty(Engine.Errors);
 	}
 
-	// The squad's weapons off, through the debug menu (pause, its first button, "Weapons").
+	// The squad's weapons off, through the debug menu (pause, its first button, "Weapons"), and
+	// the shots already flying gone.
 	static void WeaponsOff()
 	{
 		Host.Run("key escape");
@@ -116,14 +117,15 @@ public class InGameFxTests
 		Host.Run("gui Weapons: On");
 		Host.Run("key escape");
 		Assert.False(_ROOT.isWeaponsEnabled);
+		Host.Wait(1.5f);
 	}
 
-	// Mongrels from the map's first enemy event, brought to the spawn line just ahead of the squad.
-	static List<EnemyControl> SpawnMongrels(int count)
+	// Mongrels from the map's first enemy event, brought to a spawn line just ahead of the squad.
+	static List<EnemyControl> SpawnMongrels(int count, float ahead = 4f)
 	{
 		List<EnemyControl> before = Live<EnemyControl>();
 		float spawnDistance = EventControl.spawnDistance;
-		EventControl.spawnDistance = Leader.transform.position.z + 4f;
+		EventControl.spawnDistance = Leader.transform.position.z + ahead;
 		try { EventControl.instance.eventItems.Find(e => e.eventType == 0 && e.unitType == 0).spawnEnemy(count, count, Leader.transform.position.x); }
 		finally { EventControl.spawnDistance = spawnDistance; }
 		return Live<EnemyControl>().FindAll(e => !before.Contains(e));
@@ -289,6 +291,84 @@ public class InGameFxTests
 		JSONObject saved = new JSONObject(System.IO.File.ReadAllText(Application.persistentDataPath + "/sd"));
 		Assert.Equal(1, saved["questLevel"][30].n);
 		Assert.Equal(new[] { 15f, 65f }, new[] { (float)saved["currentQuest"][0].n, (float)saved["currentQuest"][1].n });
+		Assert.Empty(Engine.Errors);
+	}
+
+	// The components nothing in the code attaches, added by the host to a running ingame (Host.Start
+	// starts a run from the hero screen, then adds the object that the component's code looks up).
+	static T AddedToARun<T>() where T : Component
+	{
+		_ROOT.isWeaponsEnabled = true;
+		Play.Begin(typeof(T).Name);
+		Assert.Equal("ingame", Application.loadedLevelName);
+		return Host.Find(typeof(T).Name).GetComponent<T>();
+	}
+
+	// A mongrel walked through the object (a unit box) at z, until just past it.
+	static EnemyControl WalkThrough(float z)
+	{
+		EnemyControl mongrel = SpawnMongrels(1, 8f)[0];
+		for (int frame = 0; frame < 90 && mongrel.collider.bounds.max.z > z - 0.5f; frame++) Host.Wait(Host.FrameTime);
+		Assert.True(mongrel.collider.bounds.max.z <= z - 0.5f);
+		return mongrel;
+	}
+
+	[Fact]
+	public void RockTriggerCrossedByTheSquadDropsARockAhead()
+	{
+		SpecialRockTrigger trigger = AddedToARun<SpecialRockTrigger>();
+		Host.Wait(0.1f);
+		Assert.NotNull(trigger.rock);
+		Assert.False(trigger.triggerLaser.enabled);
+		Assert.False(trigger.collider.enabled);
+		Assert.Equal(trigger.transform.position.x, trigger.rock.transform.position.x, 2);
+		Assert.InRange(trigger.rock.transform.position.z, EventControl.spawnDistance - 11f, EventControl.spawnDistance - 10f);
+		// Nothing hands the trigger its unitProps, so the rock comes without its data.
+		Assert.Equal("", trigger.rock.unitType);
+		Host.Wait(1f);
+		Assert.Equal(1, Live<SpecialRock>().Count);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void DeathRayBeamsAtOnceThenFadesAndGoes()
+	{
+		SpecialDeathRay ray = AddedToARun<SpecialDeathRay>();
+		Host.Wait(0.1f);
+		Assert.True(ray.laser.activeSelf);
+		Assert.True(ray.laser.collider.enabled);
+		Assert.Equal(0f, ray.renderer.material.color.a);
+		Host.Wait(3f);
+		Assert.False(ray.laser.collider.enabled);
+		Host.Wait(1.1f);
+		Assert.Null(Host.Find("SpecialDeathRay"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void DamageSourceHitsAnEnemyWalkingIntoItWithItsWeaponsDamage()
+	{
+		DamageSource source = AddedToARun<DamageSource>();
+		WeaponsOff();
+		EnemyControl mongrel = WalkThrough(source.transform.position.z);
+		Assert.Same(mongrel, source.buTarget);
+		Assert.Equal(mongrel.maxHealth - source.wc.damage, mongrel.health, 2);
+		Assert.Empty(Engine.Errors);
+	}
+
+	// Nothing hands the flame gun its weapon, so its flame burns nothing; handed one (as the test
+	// does), the flame burns what stays in it.
+	[Fact]
+	public void FlameBurnsWhatStaysInItOnceTheGunHasAWeapon()
+	{
+		FlameGunControl gun = AddedToARun<FlameGunControl>();
+		WeaponsOff();
+		float z = gun.transform.position.z;
+		EnemyControl unburnt = WalkThrough(z);
+		Assert.Equal(unburnt.maxHealth, unburnt.health);
+		gun.wc = Leader.wc;
+		EnemyControl burnt = WalkThrough(z);
+		Assert.InRange(burnt.health, 0.01f, burnt.maxHealth - 0.01f);
 		Assert.Empty(Engine.Errors);
 	}
 }

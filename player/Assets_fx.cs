@@ -145,18 +145,21 @@ public static partial class Assets
 				laser.AddComponent<ParticleSystem>();
 				go.AddComponent<LineRenderer>();
 			} },
-		// A damage trigger ahead of the squad; its weapon (an inspector field) is the leader's.
+		// A damage trigger ahead of the squad, a shot of the leader's weapon (its inspector field):
+		// on the heroes' shot layer, it touches only enemies.
 		{ "DamageSource", go =>
 			{
+				go.layer = LayerHeroShot;
 				go.transform.position = PlayerGroupControl.instance.transform.position + new Vector3(0f, 0f, 6f);
 				go.AddComponent<BoxCollider>();
 				go.AddComponent<Rigidbody>();
 				go.AddComponent<DamageSource>().wc = PlayerGroupControl.instance.chars[0].wc;
 			} },
-		// A flame gun ahead of the squad with one flame hitbox.
+		// A flame gun ahead of the squad with one flame hitbox, a heroes' shot.
 		{ "FlameGunControl", go =>
 			{
 				GameObject flame = Build.Obj("Flame", go);
+				flame.layer = LayerHeroShot;
 				flame.AddComponent<BoxCollider>();
 				flame.AddComponent<Rigidbody>();
 				flame.AddComponent<FlameDamageControl>();

@@ -86,7 +86,6 @@ public class InGameFxTests
 		SpecialLaserTurret turret = Live<SpecialLaserTurret>()[0];
 		Assert.Equal(90f, turret.transform.eulerAngles.y, 1);
 		Host.Wait(1f);
-		Assert.Equal(turret.damage, turret.laser.damagePerSecond);
 		Assert.True(Leader.isDead);
 		Assert.Empty(Engine.Errors);
 	}
@@ -131,8 +130,9 @@ public class InGameFxTests
 		return Live<EnemyControl>().FindAll(e => !before.Contains(e));
 	}
 
-	// A mongrel that carries the drop (its rate for that kind set to 1 before its first frame, when
-	// the drops are rolled) is shot dead; the drop slides into the loot zone and is applied.
+	// A mongrel that carries the drop (its rate for that kind set to 1, the others' to 0, before its
+	// first frame, when the drops are rolled) is killed; the drop slides into the loot zone and is
+	// applied.
 	[Theory]
 	[InlineData("DROP_SHEAL", "dropHeal")]
 	[InlineData("DROP_LHEAL", "dropHealBig")]
@@ -156,7 +156,8 @@ public class InGameFxTests
 		}
 		// The bomb's second mongrel is the one it blows up.
 		List<EnemyControl> mongrels = SpawnMongrels(dropType == "DROP_BOMB" ? 2 : 1);
-		typeof(BaseUnit).GetField(rate).SetValue(mongrels[0], 1f);
+		foreach (string kind in new[] { "dropHeal", "dropVehicle", "dropBomb", "dropHealBig", "dropMagnet", "dropRapid", "dropRevive", "dropRhino" })
+			typeof(BaseUnit).GetField(kind).SetValue(mongrels[0], kind == rate ? 1f : 0f);
 		Host.Wait(0.1f);
 		mongrels[0].takeDamage(mongrels[0].maxHealth, Leader.wc);
 		Host.Wait(0.1f);

@@ -126,6 +126,23 @@ public static partial class Assets
 		return go;
 	}
 
+	// What `show` prints of the run's specials, drops and vehicle (their models are blank): kind,
+	// place and health.
+	public static IEnumerable<string> FieldUnits()
+	{
+		foreach (GameObject go in Engine.AllObjects())
+		{
+			if (!go.activeInHierarchy) continue;
+			string at = " at " + go.transform.position.ToString();
+			BaseUnit unit = go.GetComponent<BaseUnit>();
+			if (go.GetComponent<DropControl>() != null) yield return "drop " + go.GetComponent<DropControl>().dropType + at;
+			else if (unit is VehicleControl) yield return "vehicle " + unit.unitType + at + " health " + Mathf.Round(unit.health);
+			else if (unit is SpecialMeteor || unit is SpecialRock || unit is SpecialLaserTurret || unit is SpecialMissile)
+				yield return "special " + unit.GetType().Name + at + (unit.isDead ? " dead" : "");
+			else if (go.GetComponent<SpecialRockTrigger>() != null || go.GetComponent<SpecialDeathRay>() != null) yield return "special " + go.name + at;
+		}
+	}
+
 	// The components no scene or prefab holds that the host adds to a running ingame (Host.Start):
 	// the parts their code looks up on the new object named after them, placed where the code
 	// meets the squad or the enemies.

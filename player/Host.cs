@@ -11,7 +11,7 @@ public static class Host
 	public const float FrameTime = 1f / 30f;
 
 	// Each printer gives the lines `show` prints for what is on screen.
-	public static readonly List<Func<IEnumerable<string>>> Printers = new List<Func<IEnumerable<string>>> { GuiTexts, MaterialColours, Widgets, Hosted.State };
+	public static readonly List<Func<IEnumerable<string>>> Printers = new List<Func<IEnumerable<string>>> { GuiTexts, MaterialColours, Widgets, Hosted.State, Assets.FieldUnits };
 
 	// Loads the scene named by arg, or hosts the component of that type alone on a new object.
 	public static string Start(string arg)

@@ -69,8 +69,10 @@ public class InGameFxTests
 		SpecialEvent(1).spawnSpecialRock(at.x, at.z + 1.2f, 1);
 		SpecialRock rock = Live<SpecialRock>()[0];
 		Assert.Equal("SpecialRock", rock.unitType);
+		Assert.Contains("special SpecialRock at", Host.Show());
 		Host.Wait(0.5f);
 		Assert.True(Leader.isDead);
+		Assert.Contains("label ButtonHeroLeader: 0/" + Mathf.Round(Leader.maxHealth), Host.Show());
 		Assert.Empty(Engine.Errors);
 	}
 

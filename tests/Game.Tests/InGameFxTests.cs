@@ -156,12 +156,13 @@ public class InGameFxTests
 			Host.Wait(4.5f);
 			Assert.True(member.isDead);
 		}
-		// The bomb's second mongrel is the one it blows up.
-		List<EnemyControl> mongrels = SpawnMongrels(dropType == "DROP_BOMB" ? 2 : 1);
+		EnemyControl carrier = SpawnMongrels(1)[0];
 		foreach (string kind in new[] { "dropHeal", "dropVehicle", "dropBomb", "dropHealBig", "dropMagnet", "dropRapid", "dropRevive", "dropRhino" })
-			typeof(BaseUnit).GetField(kind).SetValue(mongrels[0], kind == rate ? 1f : 0f);
+			typeof(BaseUnit).GetField(kind).SetValue(carrier, kind == rate ? 1f : 0f);
 		Host.Wait(0.1f);
-		mongrels[0].takeDamage(mongrels[0].maxHealth, Leader.wc);
+		carrier.takeDamage(carrier.maxHealth, Leader.wc);
+		// The one the bomb blows up, still far ahead when the drop is picked up.
+		EnemyControl next = dropType == "DROP_BOMB" ? SpawnMongrels(1, 20f)[0] : null;
 		Host.Wait(0.1f);
 		DropControl drop = Live<DropControl>().Find(d => d.dropType == dropType);
 		Assert.NotNull(drop);
@@ -172,7 +173,7 @@ public class InGameFxTests
 		{
 			case "DROP_SHEAL": Assert.Equal(health + Leader.maxHealth * 0.2f, Leader.health, 1); break;
 			case "DROP_LHEAL": Assert.Equal(Leader.maxHealth, Leader.health, 1); break;
-			case "DROP_BOMB": Assert.True(mongrels[1].isDead); break;
+			case "DROP_BOMB": Assert.True(next.isDead); break;
 			case "DROP_MAGNET": Assert.InRange(Squad.itemMagnetDur, 8f, 10f); break;
 			case "DROP_RAPID": Assert.InRange(Squad.itemROFdur, 8f, 10f); Assert.Equal(1.5f, Squad.itemROFmult); break;
 			case "DROP_REVIVE": Assert.False(member.isDead); break;

@@ -1,14 +1,14 @@
 // The prefabs of the special events (meteor, rock, laser turret, missile, rock trigger), the drop
 // and the vehicles, as the engine would load them: the children and components their scripts look
 // up, blank where the art would be. Also the objects the host adds to a running ingame for the
-// components no scene or prefab holds (SpecialDeathRay, DamageSource, FlameGunControl).
+// components nothing in the code attaches (SpecialRockTrigger, SpecialDeathRay, DamageSource,
+// FlameGunControl), and what `show` prints of them all.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class Assets
 {
-
 	static GameObject Prefab_pfSpecialMeteor()
 	{
 		GameObject go = Engine.NewPrefab("SpecialMeteor");

@@ -5,12 +5,17 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class InGameFxTests
+public class InGameFxTests : System.IDisposable
 {
+	// The test menu's weapon switch is a static the next run would keep.
+	public void Dispose()
+	{
+		_ROOT.isWeaponsEnabled = true;
+	}
+
 	// A run from the hero screen: the save as the test sets it, then the input typed there.
 	static void StartRun(System.Action<JSONObject> save = null, params string[] onHero)
 	{
-		_ROOT.isWeaponsEnabled = true;
 		Play.Begin("main");
 		if (save != null) save(DataControl.dataPlayer);
 		Host.Run("load hero");
@@ -302,7 +307,6 @@ public class InGameFxTests
 	// starts a run from the hero screen, then adds the object that the component's code looks up).
 	static T AddedToARun<T>() where T : Component
 	{
-		_ROOT.isWeaponsEnabled = true;
 		Play.Begin(typeof(T).Name);
 		Assert.Equal("ingame", Application.loadedLevelName);
 		return Host.Find(typeof(T).Name).GetComponent<T>();

@@ -11,7 +11,7 @@ public static class Host
 	public const float FrameTime = 1f / 30f;
 
 	// Each printer gives the lines `show` prints for what is on screen.
-	public static readonly List<Func<IEnumerable<string>>> Printers = new List<Func<IEnumerable<string>>> { GuiTexts, MaterialColours, Widgets, GuiButtons, Hosted.State };
+	public static readonly List<Func<IEnumerable<string>>> Printers = new List<Func<IEnumerable<string>>> { GuiTexts, MaterialColours, Widgets, GuiButtons, Hosted.State, Assets.FieldUnits };
 
 	// Loads the scene named by arg, or hosts the component of that type alone on a new object.
 	public static string Start(string arg)
@@ -21,6 +21,9 @@ public static class Host
 		Engine.SceneNames = Scenes.Names;
 		Type type = typeof(Engine).Assembly.GetType(arg);
 		if (type == null || !typeof(MonoBehaviour).IsAssignableFrom(type)) return Run("load " + arg);
+		// One met only in a run (Assets.InRun) joins a run started from the hero screen.
+		if (Assets.InRun.ContainsKey(arg))
+			foreach (string line in new[] { "load main", "load hero", "wait 2.5", "click ButtonDone", "wait 2.5" }) Run(line);
 		Hosted.Add(type);
 		return "";
 	}

@@ -97,8 +97,8 @@ public class InGameTests
 		string[] before = EventControl.instance.aliveEnemies.Select(enemy => enemy.name).ToArray();
 		Host.Run("wait 15");
 		Assert.True(EventControl.isBossAlive);
-		// Only Mongrels may still come while the boss lives.
-		Assert.All(EventControl.instance.aliveEnemies.Where(enemy => !before.Contains(enemy.name)), enemy => Assert.StartsWith("Mongrel", enemy.name));
+		// Only Mongrels (and the specials, which are no enemy events) may still come while the boss lives.
+		Assert.All(EventControl.instance.aliveEnemies.Where(enemy => !before.Contains(enemy.name) && !enemy.isSpecial), enemy => Assert.StartsWith("Mongrel", enemy.name));
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -5,6 +5,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class HeroTests
 {
@@ -27,10 +28,6 @@ public class HeroTests
 		return new JSONObject(File.ReadAllText(Application.persistentDataPath + "/sd"));
 	}
 
-	static string Text(string path)
-	{
-		return Host.Find(path).GetComponent<UILabel>().text;
-	}
 
 	[Fact]
 	public void PickTheSquad()

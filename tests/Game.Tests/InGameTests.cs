@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class InGameTests
 {
@@ -24,10 +25,6 @@ public class InGameTests
 		Assert.Equal("ingame", Application.loadedLevelName);
 	}
 
-	static string Text(string path)
-	{
-		return Host.Find(path).GetComponent<UILabel>().text;
-	}
 
 	static float Number(string path)
 	{

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class MainScreensTests
 {
@@ -24,10 +25,6 @@ public class MainScreensTests
 		EventControl.isBGMon = EventControl.isSFXon = EventControl.isVIBon = EventControl.isHDon = true;
 	}
 
-	static string Label(string path)
-	{
-		return Host.Find(path).GetComponent<UILabel>().text;
-	}
 
 	[Fact]
 	public void StartButtonSavesAndOpensHero()
@@ -59,8 +56,8 @@ public class MainScreensTests
 		Facebook.instance.addFriend("z", "Zed", false);
 
 		Host.Run("click FriendList/ButtonLogin");
-		Assert.Equal("FACEBOOK LOGIN", Label("PopUpMessage/Title"));
-		Assert.Equal(DataControl.dataLanguage["misc"]["facebookLoginDesc"].str, Label("PopUpMessage/Body"));
+		Assert.Equal("FACEBOOK LOGIN", Text("PopUpMessage/Title"));
+		Assert.Equal(DataControl.dataLanguage["misc"]["facebookLoginDesc"].str, Text("PopUpMessage/Body"));
 		Host.Run("click PopUpMessage/ButtonNo");
 		Host.Wait(0.1f);
 		Assert.Contains("publish_actions", FacebookAndroid.getSessionPermissions());
@@ -85,7 +82,7 @@ public class MainScreensTests
 		Assert.Contains("1. Bob", Host.Show());
 
 		Host.Run("click ButtonInvite");
-		Assert.Equal("BACK", Label("ButtonInvite/Label"));
+		Assert.Equal("BACK", Text("ButtonInvite/Label"));
 		Assert.Contains("1. Zed", Host.Show());
 		Assert.Null(Host.Find("ButtonSendInvite"));
 		Host.Run("click ItemContainer/pfFriendListItem(Clone)");
@@ -133,8 +130,8 @@ public class MainScreensTests
 		Assert.Equal(9, shown.Split("sprite Icon: ").Length - 1);
 		Assert.Equal(8, shown.Split("sprite Icon: Achievement_lock").Length - 1);
 		Host.Run("click Panel/pfGUIAchievementItem(Clone)[2]");
-		Assert.Equal(DataControl.dataAchievement[2]["name"].str, Label("Tooltip/Title"));
-		Assert.Equal(DataControl.dataAchievement[2]["desc"].str, Label("Tooltip/Desc"));
+		Assert.Equal(DataControl.dataAchievement[2]["name"].str, Text("Tooltip/Title"));
+		Assert.Equal(DataControl.dataAchievement[2]["desc"].str, Text("Tooltip/Desc"));
 		Host.Run("key escape");
 		Host.Wait(1.1f);
 		Assert.Equal("main", Application.loadedLevelName);
@@ -160,7 +157,7 @@ public class MainScreensTests
 		Assert.Contains("label Value: INCOMPLETED", shown);
 		Assert.Contains("label Value: NOT AVAILABLE", shown);
 		Assert.Contains("label Record: Record: 0m", shown);
-		Assert.Equal(DataControl.dataPlayer["gold"].n.ToString(), Label("Gold/Label"));
+		Assert.Equal(DataControl.dataPlayer["gold"].n.ToString(), Text("Gold/Label"));
 
 		Host.Run("key escape");
 		Host.Wait(1.1f);
@@ -182,15 +179,15 @@ public class MainScreensTests
 		Begin();
 		EndRun(500);
 		Host.Run("click ButtonScore");
-		Assert.Contains("SCORE POSTED", Label("ButtonScore/Label"));
+		Assert.Contains("SCORE POSTED", Text("ButtonScore/Label"));
 		Host.Run("click ButtonScore");
-		Assert.Contains("SCORE POSTED", Label("ButtonScore/Label"));
+		Assert.Contains("SCORE POSTED", Text("ButtonScore/Label"));
 
 		Host.Run("click ButtonHome");
 		Host.Wait(1.1f);
 		Assert.Contains("label LabelName: 1. Player\nlabel LabelScore: 500\n", Host.Show());
 		EndRun(400);
-		Assert.Contains("LOW SCORE", Label("ButtonScore/Label"));
+		Assert.Contains("LOW SCORE", Text("ButtonScore/Label"));
 		Assert.Empty(Engine.Errors);
 	}
 }

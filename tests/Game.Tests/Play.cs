@@ -16,4 +16,10 @@ static class Play
 		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", save);
 		Host.Start(arg);
 	}
+
+	// The text of the label at path (Host.Find).
+	public static string Text(string path)
+	{
+		return Host.Find(path).GetComponent<UILabel>().text;
+	}
 }

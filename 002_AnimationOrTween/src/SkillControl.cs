@@ -139,9 +139,9 @@ public class SkillControl : MonoBehaviour {
 				                                         g.transform.position.y + g.GetComponent<BaseUnit>().unitScale,
 				                                         g.transform.position.z);
 
-				// Missiles launch 0.1s apart and are spread by 0.15 per index, centred on
-				// launchPos.x.
-				StartCoroutine(delayedLaunchMissile(i*0.1f, g, damage, velocity, true, 500*velocity, Quaternion.Euler(-80, 0, 0), new Vector3(launchPos.x + i*0.15f - (hits-1)*0.15f/2, launchPos.y, launchPos.z)));
+				// Missiles launch 0.1s apart and are spread by 0.15 per index, offset by
+				// (hits-1)*0.05 on x.
+				StartCoroutine(delayedLaunchMissile(i*0.1f, g, damage, velocity, true, 500*velocity, Quaternion.Euler(-80, 0, 0), new Vector3(launchPos.x + i*0.15f - (hits-1)*0.1f/2, launchPos.y, launchPos.z)));
 			}
 		}
 

@@ -13,16 +13,6 @@ public class HeroTests
 	const string ClassButton = "ButtonClassContainer/pfGUIHeroClassButton(Clone)";
 	const string ShopItem = "WingRight/ItemList/pfGUIShopItem(Clone)";
 
-	// The main scene, the player's data as given (a test may change it first), then the hero
-	// screen once its ring intro is over.
-	static void OpenHero(Action<JSONObject> setup = null)
-	{
-		Play.Begin("main");
-		if (setup != null) setup(DataControl.dataPlayer);
-		Host.Run("load hero");
-		Host.Run("wait 2.5");
-	}
-
 	static JSONObject Saved()
 	{
 		return new JSONObject(File.ReadAllText(Application.persistentDataPath + "/sd"));

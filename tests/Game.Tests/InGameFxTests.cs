@@ -16,10 +16,7 @@ public class InGameFxTests : System.IDisposable
 	// A run from the hero screen: the save as the test sets it, then the input typed there.
 	static void StartRun(System.Action<JSONObject> save = null, params string[] onHero)
 	{
-		Play.Begin("main");
-		if (save != null) save(DataControl.dataPlayer);
-		Host.Run("load hero");
-		Host.Wait(2.5f);
+		Play.OpenHero(save);
 		foreach (string line in onHero) Host.Run(line);
 		Host.Run("click ButtonDone");
 		Host.Wait(2f);

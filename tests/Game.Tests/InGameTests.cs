@@ -15,11 +15,7 @@ public class InGameTests
 	// The main scene, the player's team (leader first, -1 empty), the hero screen, then ButtonDone.
 	static void StartRun(string team = "0,1,2")
 	{
-		Play.Begin("main");
-		DataControl.fetchAll();
-		DataControl.dataPlayer.SetField("team", new JSONObject("[" + team + "]"));
-		Host.Run("load hero");
-		Host.Run("wait 2.5");
+		OpenHero(player => player.SetField("team", new JSONObject("[" + team + "]")));
 		Host.Run("click ButtonDone");
 		Host.Run("wait 1.5");
 		Assert.Equal("ingame", Application.loadedLevelName);

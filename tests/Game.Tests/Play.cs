@@ -17,6 +17,16 @@ static class Play
 		Host.Start(arg);
 	}
 
+	// The main scene, the player's data as given (a test may change it first), then the hero
+	// screen once its ring intro is over.
+	public static void OpenHero(Action<JSONObject> setup = null)
+	{
+		Begin("main");
+		if (setup != null) setup(DataControl.dataPlayer);
+		Host.Run("load hero");
+		Host.Run("wait 2.5");
+	}
+
 	// The text of the label at path (Host.Find).
 	public static string Text(string path)
 	{

@@ -36,12 +36,7 @@ namespace Holoville.HOTween
 		{
 			int count = 0;
 			foreach (ABSTweenComponent tween in running.ToArray())
-			{
-				int killed = tween.Kill(target);
-				if (killed > 0 && tween is Tweener)
-					running.Remove(tween);
-				count += killed;
-			}
+				count += tween.Kill(target);
 			return count;
 		}
 

@@ -65,8 +65,7 @@ namespace Holoville.HOTween
 		// Sets the members to where the tween is after the given time (loops included); true once it has finished.
 		internal bool GoTo(float time)
 		{
-			UnityEngine.Object unityTarget = target as UnityEngine.Object;
-			if (target is UnityEngine.Object && unityTarget == null)
+			if (target is UnityEngine.Object unityTarget && unityTarget == null)
 			{
 				finished = true;
 				return true;
@@ -133,10 +132,7 @@ namespace Holoville.HOTween
 			if (a is int)
 				return (int)Math.Round((int)a + ((int)b - (int)a) * (double)p);
 			if (a is Vector3)
-			{
-				Vector3 u = (Vector3)a, v = (Vector3)b;
-				return new Vector3(u.x + (v.x - u.x) * p, u.y + (v.y - u.y) * p, u.z + (v.z - u.z) * p);
-			}
+				return (Vector3)a + ((Vector3)b - (Vector3)a) * p;
 			if (a is Color)
 			{
 				Color u = (Color)a, v = (Color)b;
@@ -146,7 +142,7 @@ namespace Holoville.HOTween
 			{
 				// A normalized lerp along the shorter way, which also follows an ease past its end.
 				Quaternion u = (Quaternion)a, v = (Quaternion)b;
-				float sign = u.x * v.x + u.y * v.y + u.z * v.z + u.w * v.w < 0 ? -1 : 1;
+				float sign = Quaternion.Dot(u, v) < 0 ? -1 : 1;
 				float x = u.x + (sign * v.x - u.x) * p, y = u.y + (sign * v.y - u.y) * p;
 				float z = u.z + (sign * v.z - u.z) * p, w = u.w + (sign * v.w - u.w) * p;
 				float length = (float)Math.Sqrt(x * x + y * y + z * z + w * w);

@@ -13,6 +13,6 @@ public class UIPanel : MonoBehaviour
 	public float alpha
 	{
 		get { return mAlpha; }
-		set { mAlpha = System.Math.Clamp(value, 0f, 1f); }
+		set { mAlpha = Mathf.Clamp01(value); }
 	}
 }

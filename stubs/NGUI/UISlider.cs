@@ -18,7 +18,7 @@ public class UISlider : MonoBehaviour
 		get { return mValue; }
 		set
 		{
-			float val = System.Math.Clamp(value, 0f, 1f);
+			float val = Mathf.Clamp01(value);
 			if (val == mValue) return;
 			mValue = val;
 			if (onValueChange != null) onValueChange(mValue);

@@ -20,6 +20,6 @@ public class UISprite : UIWidget
 	public float fillAmount
 	{
 		get { return mFillAmount; }
-		set { mFillAmount = System.Math.Clamp(value, 0f, 1f); }
+		set { mFillAmount = Mathf.Clamp01(value); }
 	}
 }

@@ -39,7 +39,7 @@ public abstract class UITweener : MonoBehaviour
 		float factor = duration > 0f ? mTime / duration : 1f;
 		if (style == Style.Once)
 		{
-			OnUpdate(System.Math.Clamp(factor, 0f, 1f));
+			OnUpdate(Mathf.Clamp01(factor));
 			if (factor >= 1f) enabled = false;
 		}
 		else if (style == Style.Loop)

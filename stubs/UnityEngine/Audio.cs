@@ -1,6 +1,6 @@
 // Stands in for UnityEngine's audio and animation components: AudioClip and AudioSource (there is no
-// sound device, so playing is silent) and the legacy Animation, which times its clips so that
-// IsPlaying answers as in Unity, and the Animator, which keeps the parameters it is given.
+// sound device, so playing is silent), the legacy Animation (no clip data, so no clip plays) and the
+// Animator, which keeps the parameters it is given.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -21,57 +21,13 @@ namespace UnityEngine
 		public void Stop() { }
 	}
 
-	public enum WrapMode
-	{
-		Once = 1,
-		Loop = 2
-	}
-
-	public class AnimationClip : Object
-	{
-		// Seconds; the host sets it, as there is no animation data to measure.
-		public float length { get; set; }
-		public WrapMode wrapMode { get; set; } = WrapMode.Once;
-	}
-
+	// There is no animation data here, so an Animation knows no clip and plays none, as Unity's
+	// does without clips.
 	public class Animation : Behaviour
 	{
-		List<string> names = new List<string>();
-		List<AnimationClip> clips = new List<AnimationClip>();
-		string playing;
-		float startTime;
-
-		// The default clip, played by Play().
-		public AnimationClip clip { get; set; }
-
-		public void AddClip(AnimationClip clip, string newName)
-		{
-			names.Add(newName);
-			clips.Add(clip);
-		}
-
-		public bool Play() { return clip != null && Play(clip.name); }
-
-		// Stops the clip that was playing and starts this one; a clip already playing goes on
-		// without rewinding.
-		public bool Play(string animation)
-		{
-			if (!names.Contains(animation)) return false;
-			if (!IsPlaying(animation))
-			{
-				playing = animation;
-				startTime = Time.time;
-			}
-			return true;
-		}
-
-		// True until a clip that plays once has run its length, and for good for a looping one.
-		public bool IsPlaying(string name)
-		{
-			if (name != playing || !names.Contains(name)) return false;
-			AnimationClip c = clips[names.IndexOf(name)];
-			return c.wrapMode == WrapMode.Loop || Time.time - startTime < c.length;
-		}
+		public bool Play() { return false; }
+		public bool Play(string animation) { return false; }
+		public bool IsPlaying(string name) { return false; }
 	}
 
 	public class Animator : Behaviour

@@ -63,20 +63,13 @@ namespace UnityEngine
 			LoadPendingLevel();
 		}
 
-		public static void SendMessage(GameObject go, string message, object arg = null)
+		// toDisabled: trigger messages reach disabled scripts too, as in Unity.
+		public static void SendMessage(GameObject go, string message, object arg = null, bool toDisabled = false)
 		{
 			if (!Live(go)) return;
 			foreach (Component c in go.components.ToArray())
-				if (c is MonoBehaviour && !c.destroyed && ((MonoBehaviour)c).isEnabled)
-					Call((MonoBehaviour)c, message, arg == null ? null : new object[] { arg });
-		}
-
-		// Trigger messages reach disabled scripts too, as in Unity.
-		internal static void Notify(GameObject go, string message, object arg)
-		{
-			if (!Live(go)) return;
-			foreach (Component c in go.components.ToArray())
-				if (c is MonoBehaviour && !c.destroyed) Call((MonoBehaviour)c, message, new object[] { arg });
+				if (c is MonoBehaviour && !c.destroyed && (toDisabled || ((MonoBehaviour)c).isEnabled))
+					Call((MonoBehaviour)c, message, new object[] { arg });
 		}
 
 		public static void PressKey(string name) { Input.pending.Add(name.ToLowerInvariant()); }
@@ -229,7 +222,7 @@ namespace UnityEngine
 					if (live) Awaken(c); else Disable(c);
 		}
 
-		static void Collect(GameObject go, List<GameObject> tree, bool activeOnly)
+		internal static void Collect(GameObject go, List<GameObject> tree, bool activeOnly)
 		{
 			tree.Add(go);
 			foreach (Transform child in go.transform.children)

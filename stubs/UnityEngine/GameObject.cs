@@ -47,7 +47,7 @@ namespace UnityEngine
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject go in Engine.objects)
-				if (!go.destroyed && go.name == name && go.inScene && go.activeInHierarchy) return go;
+				if (Engine.Live(go) && go.name == name) return go;
 			return null;
 		}
 
@@ -88,17 +88,12 @@ namespace UnityEngine
 		public T[] GetComponentsInChildren<T>() where T : Component
 		{
 			List<T> found = new List<T>();
-			Collect(this, found);
+			List<GameObject> tree = new List<GameObject>();
+			if (activeInHierarchy) Engine.Collect(this, tree, true);
+			foreach (GameObject go in tree)
+				foreach (Component c in go.components)
+					if (c is T) found.Add((T)c);
 			return found.ToArray();
-		}
-
-		static void Collect<T>(GameObject go, List<T> found) where T : Component
-		{
-			if (!go.activeInHierarchy) return;
-			foreach (Component c in go.components)
-				if (c is T) found.Add((T)c);
-			foreach (Transform child in go.transform.children)
-				Collect(child.gameObject, found);
 		}
 
 		public void SetActive(bool value)

@@ -18,7 +18,6 @@ namespace UnityEngine
 
 		public static bool GetKeyDown(KeyCode key) { return GetKeyDown(key.ToString()); }
 
-		public static bool GetMouseButton(int index) { return index == 0 && button; }
 
 		public static bool GetMouseButtonDown(int index) { return index == 0 && buttonDown; }
 

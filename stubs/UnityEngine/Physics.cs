@@ -73,12 +73,7 @@ namespace UnityEngine
 		// The hit collider's rigidbody's transform if it has one, else its own.
 		public Transform transform
 		{
-			get
-			{
-				for (Transform t = collider.transform; t != null; t = t.parent)
-					if (t.GetComponent<Rigidbody>() != null) return t;
-				return collider.transform;
-			}
+			get { return Physics.Body(collider) ?? collider.transform; }
 		}
 	}
 
@@ -160,11 +155,12 @@ namespace UnityEngine
 		{
 			List<Collider> all = Colliders();
 			List<Bounds> bounds = all.ConvertAll(c => c.bounds);
+			List<bool> body = all.ConvertAll(c => Body(c) != null);
 			List<KeyValuePair<Collider, Collider>> now = new List<KeyValuePair<Collider, Collider>>();
 			for (int i = 0; i < all.Count; i++)
 				for (int j = i + 1; j < all.Count; j++)
 					if (all[i].owner != all[j].owner && !ignoredLayers.Contains(all[i].gameObject.layer * 32 + all[j].gameObject.layer)
-						&& (HasBody(all[i]) || HasBody(all[j])) && bounds[i].Intersects(bounds[j]))
+						&& (body[i] || body[j]) && bounds[i].Intersects(bounds[j]))
 						now.Add(new KeyValuePair<Collider, Collider>(all[i], all[j]));
 			foreach (KeyValuePair<Collider, Collider> pair in now)
 				Send(pair, Contains(touching, pair) ? "OnTriggerStay" : "OnTriggerEnter");
@@ -175,17 +171,18 @@ namespace UnityEngine
 
 		static void Send(KeyValuePair<Collider, Collider> pair, string message)
 		{
-			Engine.Notify(pair.Key.owner, message, pair.Value);
-			Engine.Notify(pair.Value.owner, message, pair.Key);
+			Engine.SendMessage(pair.Key.owner, message, pair.Value, true);
+			Engine.SendMessage(pair.Value.owner, message, pair.Key, true);
 		}
 
 		static bool Present(Collider c) { return !c.destroyed && c.enabled && Engine.Live(c.owner); }
 
-		static bool HasBody(Collider c)
+		// The transform of the collider's rigidbody: its own or its nearest parent's with one.
+		internal static Transform Body(Collider c)
 		{
 			for (Transform t = c.transform; t != null; t = t.parent)
-				if (t.GetComponent<Rigidbody>() != null) return true;
-			return false;
+				if (t.GetComponent<Rigidbody>() != null) return t;
+			return null;
 		}
 
 		static bool Contains(List<KeyValuePair<Collider, Collider>> pairs, KeyValuePair<Collider, Collider> pair)

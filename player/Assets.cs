@@ -36,10 +36,11 @@ public static partial class Assets
 	{
 		GameObject go = Engine.NewPrefab("Prefabs");
 		Prefabs prefabs = go.AddComponent<Prefabs>();
+		MethodInfo maker;
 		foreach (FieldInfo field in typeof(Prefabs).GetFields())
 			if (field.FieldType == typeof(GameObject)) field.SetValue(prefabs, Prefab(field.Name));
-			else if (field.FieldType == typeof(GameObject[]) && Maker("Prefab_" + field.Name) != null)
-				field.SetValue(prefabs, Maker("Prefab_" + field.Name).Invoke(null, null));
+			else if (field.FieldType == typeof(GameObject[]) && (maker = Maker("Prefab_" + field.Name)) != null)
+				field.SetValue(prefabs, maker.Invoke(null, null));
 		return go;
 	}
 

@@ -44,9 +44,7 @@ public static partial class Assets
 		Build.Obj("Model", go);
 		GameObject laser = Build.Obj("SpecialLaser", go);
 		laser.layer = LayerEnemyShot;
-		BoxCollider beam = laser.AddComponent<BoxCollider>();
-		beam.size = new Vector3(0.2f, 1f, 8f);
-		beam.center = new Vector3(0f, 0f, 4f);
+		Box(laser, new Vector3(0f, 0f, 4f), new Vector3(0.2f, 1f, 8f));
 		laser.AddComponent<SpecialLaser>();
 		go.AddComponent<BoxCollider>();
 		go.AddComponent<Rigidbody>();
@@ -93,12 +91,7 @@ public static partial class Assets
 	static GameObject Prefab_pfVehicle()
 	{
 		GameObject go = Engine.NewPrefab("Vehicle");
-		go.layer = LayerHero;
-		Build.Obj("Weapon", go).AddComponent<WeaponControl>();
-		Build.Obj("ParticleSpawn", go).AddComponent<ParticleSystem>();
-		GameObject bar = Build.Obj("HealthBar", go);
-		Build.Sprite(bar, "Foreground");
-		bar.AddComponent<UISlider>();
+		HeroUnitParts(go);
 		go.AddComponent<BoxCollider>();
 		go.AddComponent<Rigidbody>();
 		go.AddComponent<VehicleControl>();

@@ -43,13 +43,8 @@ public static partial class Assets
 	static GameObject Prefab_pfPlayer()
 	{
 		GameObject go = Engine.NewPrefab("pfPlayer");
-		go.layer = LayerHero;
 		Box(go, new Vector3(0f, 0.5f, 0f), new Vector3(0.6f, 1f, 0.6f));
-		Build.Obj("Weapon", go).AddComponent<WeaponControl>();
-		Build.Obj("ParticleSpawn", go).AddComponent<ParticleSystem>();
-		GameObject healthBar = Build.Obj("HealthBar", go);
-		Build.Sprite(healthBar, "Foreground");
-		healthBar.AddComponent<UISlider>();
+		HeroUnitParts(go);
 		SkillControl skill = go.AddComponent<SkillControl>();
 		go.AddComponent<PlayerControl>().skc = skill;
 		return go;
@@ -86,13 +81,28 @@ public static partial class Assets
 	static GameObject Prefab_pfBoss_2() { return Blank("pfBoss_2"); }
 	static GameObject Prefab_pfBoss_3() { return Blank("pfBoss_3"); }
 
-	// A boss's health bar: the slider and its "Foreground" sprite, tinted by health.
-	static GameObject Prefab_pfHealthBar()
+	// What a hero or a vehicle carries on the heroes' layer: its weapon, the spawn effect and its
+	// health bar.
+	static void HeroUnitParts(GameObject go)
 	{
-		GameObject go = Engine.NewPrefab("pfHealthBar");
+		go.layer = LayerHero;
+		Build.Obj("Weapon", go).AddComponent<WeaponControl>();
+		Build.Obj("ParticleSpawn", go).AddComponent<ParticleSystem>();
+		HealthBar(Build.Obj("HealthBar", go));
+	}
+
+	// A health bar: the slider and its "Foreground" sprite, tinted by health.
+	static GameObject HealthBar(GameObject go)
+	{
 		Build.Sprite(go, "Foreground");
 		go.AddComponent<UISlider>();
 		return go;
+	}
+
+	// A boss's health bar.
+	static GameObject Prefab_pfHealthBar()
+	{
+		return HealthBar(Engine.NewPrefab("pfHealthBar"));
 	}
 
 	static GameObject Prefab_pfWeapon()

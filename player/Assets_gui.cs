@@ -7,12 +7,7 @@ public static partial class Assets
 	// A prefab holding a button: a collider, the sprite "Background" as its target and a "Label".
 	static GameObject PrefabButton(string name)
 	{
-		GameObject go = Engine.NewPrefab(name);
-		go.AddComponent<BoxCollider>();
-		Build.Sprite(go, "Background", name);
-		Build.Label(go, "Label");
-		go.AddComponent<MG_UIImageButton>();
-		return go;
+		return Build.ButtonOn(Engine.NewPrefab(name)).gameObject;
 	}
 
 	static Object Resource_Sound2D()

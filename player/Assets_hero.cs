@@ -75,16 +75,7 @@ public static partial class Assets
 		GameObject[] models = new GameObject[heroModelPaths.Length];
 		for (int i = 0; i < models.Length; i++)
 		{
-			models[i] = Engine.NewPrefab("pfHeroModel" + i);
-			foreach (string path in heroModelPaths[i])
-			{
-				GameObject at = models[i];
-				foreach (string name in path.Split('/'))
-				{
-					Transform child = at.transform.Find(name);
-					at = child != null ? child.gameObject : Build.Obj(name, at);
-				}
-			}
+			models[i] = Model("pfHeroModel" + i, heroModelPaths[i]);
 			models[i].transform.Find("Model").gameObject.AddComponent<Animator>();
 		}
 		return models;

@@ -35,11 +35,35 @@ public static class Build
 	// A clickable image button: a collider, the sprite "Background" as its target and a "Label".
 	public static MG_UIImageButton Button(GameObject parent, string name, string text = "")
 	{
-		GameObject go = Obj(name, parent);
+		return ButtonOn(Obj(name, parent), text);
+	}
+
+	// The same parts on an object that exists (a prefab's root).
+	public static MG_UIImageButton ButtonOn(GameObject go, string text = "")
+	{
 		go.AddComponent<BoxCollider>();
-		Sprite(go, "Background", name);
+		Sprite(go, "Background", go.name);
 		Label(go, "Label", text);
 		return go.AddComponent<MG_UIImageButton>();
+	}
+
+	// The quest notice (TooltipControl) that QuestControl shows when a quest is met.
+	public static TooltipControl QuestNotification(GameObject parent)
+	{
+		GameObject go = Panel(parent, "QuestNotification").gameObject;
+		foreach (string name in new[] { "Title", "Desc", "Level" }) Label(go, name);
+		Sprite(go, "Background", "TooltipBG");
+		Sprite(go, "LevelBG", "LevelBG");
+		return go.AddComponent<TooltipControl>();
+	}
+
+	// The wing that lists the current quests (GUIQuest), dragged open and shut.
+	public static GUIQuest QuestWing(GameObject parent)
+	{
+		GameObject go = Panel(parent, "WingLeft").gameObject;
+		go.AddComponent<BoxCollider>();
+		Obj("MissionList", go);
+		return go.AddComponent<GUIQuest>();
 	}
 
 	// The moving scan line over the background strokes that the menu screens fade out on leaving.

@@ -82,7 +82,7 @@ public static class Host
 	// An active object by path: NAME, NAME/CHILD/..., where a part NAME[i] takes the i-th of that name.
 	public static GameObject Find(string path)
 	{
-		List<GameObject> found = null;
+		GameObject at = null;
 		foreach (string part in path.Split('/'))
 		{
 			string name = part;
@@ -94,18 +94,18 @@ public static class Host
 				index = int.Parse(part.Substring(bracket + 1).TrimEnd(']'));
 			}
 			List<GameObject> next = new List<GameObject>();
-			if (found == null)
+			if (at == null)
 			{
 				foreach (GameObject go in Engine.AllObjects())
 					if (go.name == name && go.activeInHierarchy) next.Add(go);
 			}
-			else if (found.Count > 0)
-				foreach (Transform child in found[0].transform)
+			else
+				foreach (Transform child in at.transform)
 					if (child.name == name && child.gameObject.activeInHierarchy) next.Add(child.gameObject);
 			if (index >= next.Count) return null;
-			found = new List<GameObject> { next[index] };
+			at = next[index];
 		}
-		return found == null || found.Count == 0 ? null : found[0];
+		return at;
 	}
 
 	public static void Wait(float seconds)

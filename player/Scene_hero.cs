@@ -15,10 +15,7 @@ public static partial class Scenes
 		GameObject bg = Build.Obj("BGContainer", root);
 		Build.Sprite(bg, "MainBackground", "MainBackground");
 		Build.Sprite(bg, "MainBackgroundZoom", "MainBackgroundZoom").alpha = 0;
-		GameObject scan = Build.Obj("BGScan", bg);
-		Build.Sprite(scan, "Scan", "Scan");
-		Build.Sprite(scan, "Strokes", "Strokes");
-		scan.AddComponent<BGScan>();
+		Build.Scan(bg);
 
 		GameObject panel3D = Build.Panel(root, "Panel3D").gameObject;
 		Build.Obj("ModelContainer", Build.Obj("Model", panel3D));
@@ -69,10 +66,7 @@ public static partial class Scenes
 		Build.Button(root, "ButtonRight", "SHOP").gameObject.AddComponent<GUIButtonDrag>();
 		Build.Button(root, "ButtonLeft", "QUEST").gameObject.AddComponent<GUIButtonDrag>();
 
-		GameObject wingLeft = Build.Panel(root, "WingLeft").gameObject;
-		wingLeft.AddComponent<BoxCollider>();
-		Build.Obj("MissionList", wingLeft);
-		wingLeft.AddComponent<GUIQuest>();
+		Build.QuestWing(root);
 
 		GameObject wingRight = Build.Panel(root, "WingRight").gameObject;
 		wingRight.AddComponent<BoxCollider>();
@@ -94,11 +88,7 @@ public static partial class Scenes
 		Build.Button(inner, "ButtonNo");
 		circle.AddComponent<GUICircleMenu>().cam3d = cam3d;
 
-		GameObject tooltip = Build.Panel(root, "QuestNotification").gameObject;
-		foreach (string name in new[] { "Title", "Desc", "Level" }) Build.Label(tooltip, name);
-		Build.Sprite(tooltip, "Background", "TooltipBG");
-		Build.Sprite(tooltip, "LevelBG", "LevelBG");
-		tooltip.AddComponent<TooltipControl>();
+		Build.QuestNotification(root);
 
 		GameObject preloader = Build.Obj("NetPreloader", root);
 		Build.Sprite(preloader, "Icon", "Preloader");

@@ -60,16 +60,8 @@ public static partial class Scenes
 		Tween(Build.Label(tips, "LabelTips").gameObject, 0f, 1f, UITweener.Style.Once);
 		Build.Obj("InGameMenu", center);
 
-		GameObject notification = Build.Panel(root, "QuestNotification").gameObject;
-		foreach (string name in new[] { "Title", "Desc", "Level" }) Build.Label(notification, name);
-		Build.Sprite(notification, "Background", "TooltipBackground");
-		Build.Sprite(notification, "LevelBG", "LevelBG");
-		notification.AddComponent<TooltipControl>();
-
-		GameObject wing = Build.Panel(root, "WingLeft").gameObject;
-		Build.Obj("MissionList", wing);
-		wing.AddComponent<BoxCollider>();
-		wing.AddComponent<GUIQuest>().isInGame = true;
+		Build.QuestNotification(root);
+		Build.QuestWing(root).isInGame = true;
 
 		GameObject fps = Build.Obj("TextFPS");
 		fps.AddComponent<GUIText>();

@@ -9,8 +9,7 @@ public static partial class Scenes
 		Build.Scan();
 		GameObject top = Build.Obj("TopContainer");
 		Build.Sprite(top, "SpriteLogo", "Logo");
-		GameObject bottom = Build.Obj("BottomContainer");
-		bottom.AddComponent<UIPanel>();
+		GameObject bottom = Build.Panel(null, "BottomContainer").gameObject;
 		MG_UIImageButton start = Build.Button(bottom, "ButtonStart", "TAP TO START");
 		Build.Sprite(start.gameObject, "Border", "Border");
 		start.gameObject.AddComponent<GUIButtonStart>();

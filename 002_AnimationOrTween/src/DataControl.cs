@@ -60,25 +60,28 @@ public static class DataControl {
 	}
 
 	/// <summary>
-	/// Loads every data set, and the player from the save when there is one, else from the default
-	/// player data. With save set, the player data is written at once (a first run).
+	/// Loads every data set (once), and the player from the save when there is one, else from the
+	/// default player data. With save set, the player data is written at once (a first run).
 	/// </summary>
 	public static void fetchAll(bool save = false){
-		dataHeroes = load("heroes");
-		dataEnemies = load("enemies");
-		dataVehicles = load("vehicles");
-		dataSpecials = load("specials");
-		dataMap = load("map");
-		dataSkills = load("skills");
-		dataLeveling = load("leveling");
-		dataShop = load("shop");
-		dataDrops = load("drops");
-		dataParticles = load("particles");
-		dataCombo = load("combo");
-		dataQuest = load("quest");
-		dataAchievement = load("achievement");
-		dataSounds = load("sounds");
-		dataLanguage = load("lang_" + GUIMain.language);
+		// The game data never changes while the game runs, so it is read once.
+		if(dataHeroes == null){
+			dataHeroes = load("heroes");
+			dataEnemies = load("enemies");
+			dataVehicles = load("vehicles");
+			dataSpecials = load("specials");
+			dataMap = load("map");
+			dataSkills = load("skills");
+			dataLeveling = load("leveling");
+			dataShop = load("shop");
+			dataDrops = load("drops");
+			dataParticles = load("particles");
+			dataCombo = load("combo");
+			dataQuest = load("quest");
+			dataAchievement = load("achievement");
+			dataSounds = load("sounds");
+			dataLanguage = load("lang_" + GUIMain.language);
+		}
 
 		if(File.Exists(savePath)){
 			loadPlayerDataOffline();

@@ -119,8 +119,8 @@ public static partial class Assets
 		return go;
 	}
 
-	// What `show` prints of the run's specials, drops and vehicle (their models are blank): kind,
-	// place and health.
+	// What `show` prints of the run's squad, enemies, specials, drops and vehicle (their models are
+	// blank): kind, place and health.
 	public static IEnumerable<string> FieldUnits()
 	{
 		foreach (GameObject go in Engine.AllObjects())
@@ -132,6 +132,8 @@ public static partial class Assets
 			else if (unit is VehicleControl) yield return "vehicle " + unit.unitType + at + " health " + Mathf.Round(unit.health);
 			else if (unit is SpecialMeteor || unit is SpecialRock || unit is SpecialLaserTurret || unit is SpecialMissile)
 				yield return "special " + unit.GetType().Name + at + (unit.isDead ? " dead" : "");
+			else if (unit is EnemyControl) yield return "enemy " + unit.unitType + at + " health " + Mathf.Round(unit.health);
+			else if (go.GetComponent<PlayerGroupControl>() != null) yield return "squad" + at;
 			else if (go.GetComponent<SpecialRockTrigger>() != null || go.GetComponent<SpecialDeathRay>() != null) yield return "special " + go.name + at;
 		}
 	}
@@ -165,7 +167,8 @@ public static partial class Assets
 				go.AddComponent<Rigidbody>();
 				go.AddComponent<DamageSource>().wc = PlayerGroupControl.instance.chars[0].wc;
 			} },
-		// A flame gun ahead of the squad with one flame hitbox, a heroes' shot.
+		// A flame gun ahead of the squad, moving with it, with one flame hitbox, a heroes' shot; it is given
+		// the leader's weapon.
 		{ "FlameGunControl", go =>
 			{
 				GameObject flame = Build.Obj("Flame", go);
@@ -173,7 +176,10 @@ public static partial class Assets
 				flame.AddComponent<BoxCollider>();
 				flame.AddComponent<Rigidbody>();
 				flame.AddComponent<FlameDamageControl>();
-				go.transform.position = PlayerGroupControl.instance.transform.position + new Vector3(0f, 0f, 6f);
+				go.transform.parent = PlayerGroupControl.instance.transform;
+				go.transform.localPosition = new Vector3(0f, 0f, 6f);
+				// The host stands in for the weapon that owns the gun: it hands it the leader's.
+				go.AddComponent<FlameGunControl>().wc = PlayerGroupControl.instance.chars[0].wc;
 			} }
 	};
 }

@@ -11,7 +11,7 @@ public static class Host
 	public const float FrameTime = 1f / 30f;
 
 	// Each printer gives the lines `show` prints for what is on screen.
-	public static readonly List<Func<IEnumerable<string>>> Printers = new List<Func<IEnumerable<string>>> { GuiTexts, MaterialColours, Widgets, GuiButtons, Hosted.State, Assets.FieldUnits };
+	public static readonly List<Func<IEnumerable<string>>> Printers = new List<Func<IEnumerable<string>>> { GuiTexts, MaterialColours, Widgets, GuiButtons, Dialogs, Hosted.State, Assets.FieldUnits };
 
 	// Loads the scene named by arg, or hosts the component of that type alone on a new object.
 	public static string Start(string arg)
@@ -39,7 +39,10 @@ public static class Host
 			case "key": Engine.PressKey(arg); Engine.Step(FrameTime); return "";
 			case "load": Application.LoadLevel(arg); Engine.Step(FrameTime); return "";
 			case "show": return Show();
-			case "gui": Engine.PressGuiButton(arg); Engine.Step(FrameTime); return "";
+			case "gui":
+				Engine.PressGuiButton(arg);
+				Engine.Step(FrameTime);
+				return Engine.GuiButtons.Contains(arg) ? "" : "no button " + arg + "\n";
 			case "touch": Engine.SetMouse(Point(arg), true); Engine.Step(FrameTime); return "";
 			case "release": Engine.SetMouse(Input.mousePosition, false); Engine.Step(FrameTime); return "";
 		}
@@ -147,16 +150,27 @@ public static class Host
 		}
 	}
 
-	// Each visible label's text and sprite's name (active, and not faded out by its panels).
+	// Each visible label's text and sprite's name, with its colour when it is tinted (active, and not
+	// faded out by its panels), and each active slider's value.
 	static IEnumerable<string> Widgets()
 	{
 		foreach (GameObject go in Engine.AllObjects())
 		{
 			if (!go.activeInHierarchy) continue;
+			UISlider slider = go.GetComponent<UISlider>();
+			if (slider != null && slider.enabled) yield return "slider " + go.name + ": " + slider.sliderValue.ToString("0.00", CultureInfo.InvariantCulture);
 			UIWidget widget = go.GetComponent<UIWidget>();
 			if (widget == null || !widget.enabled || widget.finalAlpha <= 0f) continue;
+			Color c = widget.color;
 			if (widget is UILabel && ((UILabel)widget).text != "") yield return "label " + go.name + ": " + ((UILabel)widget).text;
-			else if (widget is UISprite) yield return "sprite " + go.name + ": " + ((UISprite)widget).spriteName;
+			else if (widget is UISprite) yield return "sprite " + go.name + ": " + ((UISprite)widget).spriteName + (c.r < 1f || c.g < 1f || c.b < 1f ? " " + c : "");
 		}
+	}
+
+	// The Facebook dialogs shown, with the ids each is sent to.
+	static IEnumerable<string> Dialogs()
+	{
+		foreach (KeyValuePair<string, Dictionary<string, string>> dialog in FacebookAndroid.shownDialogs)
+			yield return "dialog " + dialog.Key + " to " + dialog.Value["to"];
 	}
 }

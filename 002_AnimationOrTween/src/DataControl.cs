@@ -94,23 +94,10 @@ public static class DataControl {
 	}
 
 	/// <summary>
-	/// Reads the save; keys an older save lacks are taken from the default player data.
+	/// Reads the save.
 	/// </summary>
 	public static void loadPlayerDataOffline(){
 		dataPlayer = new JSONObject(File.ReadAllText(savePath));
-		mergeMissing(dataPlayer, load("player_default"));
-	}
-
-	static void mergeMissing(JSONObject target, JSONObject defaults){
-		for(int i = 0; i < defaults.keys.Count; i++){
-			string key = defaults.keys[i].ToString();
-			JSONObject value = target[key];
-			if(value == null){
-				target.SetField(key, defaults[i]);
-			}else if(value.type == JSONObject.Type.OBJECT && defaults[i].type == JSONObject.Type.OBJECT){
-				mergeMissing(value, defaults[i]);
-			}
-		}
 	}
 
 	/// <summary>

@@ -1,7 +1,7 @@
 // Stands in for the Facebook sign-in and social plug-in (FacebookAndroid, FacebookManager, Facebook):
 // an in-memory session and graph, no network. Login opens a session with the permissions asked for;
-// the graph answers the score and friend paths from the scores posted through it and the friends a
-// test adds with addFriend. Every answer is delivered at once, inside the call.
+// the graph answers the score and friend paths from the scores posted through it and the friends the
+// setting FACEBOOK_FRIENDS lists. Every answer is delivered at once, inside the call.
 using System;
 using System.Collections.Generic;
 
@@ -64,10 +64,15 @@ public class Facebook
 	int myScore = -1;
 	List<Friend> friends = new List<Friend>();
 
-	// A test's own call: a friend of the signed-in user; one who has installed the game has a score.
-	public void addFriend(string id, string name, bool installed, int score = 0)
+	// The signed-in user's friends, read once from FACEBOOK_FRIENDS, e.g. "Ann:120,Bob:300,Zed": a
+	// name with a score has installed the game, a bare name has not.
+	public Facebook()
 	{
-		friends.Add(new Friend { id = id, name = name, installed = installed, score = score });
+		foreach (string entry in (Environment.GetEnvironmentVariable("FACEBOOK_FRIENDS") ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+		{
+			string[] parts = entry.Split(':');
+			friends.Add(new Friend { id = "f" + (friends.Count + 1), name = parts[0].Trim(), installed = parts.Length > 1, score = parts.Length > 1 ? int.Parse(parts[1]) : 0 });
+		}
 	}
 
 	public void graphRequest(string graphPath, Action<string, object> completionHandler)
@@ -112,7 +117,7 @@ public class Facebook
 	static Dictionary<string, object> user(string id, string name)
 	{
 		Dictionary<string, object> picture = new Dictionary<string, object> {
-			{ "data", new Dictionary<string, object> { { "url", "https://graph.facebook.com/" + id + "/picture" } } } };
+			{ "data", new Dictionary<string, object> { { "url", "https://pictures.example/profile/" + id + ".jpg" } } } };
 		return new Dictionary<string, object> { { "id", id }, { "name", name }, { "picture", picture } };
 	}
 

@@ -57,6 +57,7 @@ namespace UnityEngine
 			drawnGuiButtons = new List<string>();
 			Each("OnGUI");
 			GuiButtons = drawnGuiButtons;
+			pressedGuiButtons.Clear();
 			List<KeyValuePair<Object, float>> due = destroyQueue.FindAll(e => e.Value <= Time.time);
 			destroyQueue.RemoveAll(e => e.Value <= Time.time);
 			foreach (KeyValuePair<Object, float> e in due) DestroyNow(e.Key);

@@ -3,48 +3,15 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// The rules the jobs rest on: progress survives a new run, heroes grow with their levels, the combo
-// steps at its thresholds, and the shop credits what is bought.
+// The rules the jobs rest on that no job's test pins down: heroes grow with their levels, and the
+// combo steps at its thresholds.
 public class DataControlTests
 {
-	static string FreshRun()
+	static void FreshRun()
 	{
 		Engine.Reset();
-		string folder = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
-		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", folder);
+		Environment.SetEnvironmentVariable("PERSISTENT_DATA_PATH", Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
 		DataControl.fetchAll(false);
-		return Path.Combine(Application.persistentDataPath, "sd");
-	}
-
-	[Fact]
-	public void GoldAddedAndSavedSurvivesTheNextRun()
-	{
-		string save = FreshRun();
-		Assert.False(File.Exists(save));
-		float gold = DataControl.dataPlayer["gold"].n;
-
-		DataControl.addGold(500, true);
-		Assert.True(File.Exists(save));
-
-		DataControl.dataPlayer = null;
-		DataControl.fetchAll(false);
-		Assert.Equal(gold + 500, DataControl.dataPlayer["gold"].n);
-		DataControl.loadPlayerDataOffline();
-		Assert.Equal(gold + 500, DataControl.dataPlayer["gold"].n);
-	}
-
-	[Fact]
-	public void OldSaveGetsMissingKeysFromTheDefault()
-	{
-		string save = FreshRun();
-		File.WriteAllText(save, "{\"gold\":7,\"heroes\":{\"ASSAULT\":{\"weapon\":3}}}");
-
-		DataControl.loadPlayerDataOffline();
-
-		Assert.Equal(7, DataControl.dataPlayer["gold"].n);
-		Assert.Equal(3, DataControl.dataPlayer["heroes"][0]["weapon"].n);
-		Assert.NotNull(DataControl.dataPlayer["heroes"][0]["skills"]);
-		Assert.Equal(DataControl.dataShop.list.Count, DataControl.dataPlayer["inventory"].list.Count);
 	}
 
 	[Fact]
@@ -86,33 +53,5 @@ public class DataControlTests
 		Assert.Equal(1, DataControl.getComboRate(DataControl.getComboLevel(second - 1)));
 		Assert.Equal(2, DataControl.getComboRate(DataControl.getComboLevel(second)));
 		Assert.Equal(last, DataControl.getComboRate(last));
-	}
-
-	[Fact]
-	public void HeroPackUnlocksItsHeroes()
-	{
-		FreshRun();
-		int pack = DataControl.dataShop.keys.IndexOf("HEROPACK1");
-		int heroID = (int)DataControl.dataShop[pack]["unlockHeroes"][0].n;
-		Assert.False(DataControl.dataPlayer["heroes"][heroID]["unlocked"].b);
-
-		DataControl.addShopItem(pack);
-
-		Assert.True(DataControl.dataPlayer["heroes"][heroID]["unlocked"].b);
-		Assert.Equal(1, DataControl.dataPlayer["inventory"][pack].n);
-	}
-
-	[Fact]
-	public void ItemIsAddedToTheInventory()
-	{
-		FreshRun();
-		int heli = DataControl.dataShop.keys.IndexOf("HELI");
-		float gold = DataControl.dataPlayer["gold"].n;
-
-		DataControl.addShopItem(heli);
-		DataControl.addShopItem(heli);
-
-		Assert.Equal(2, DataControl.dataPlayer["inventory"][heli].n);
-		Assert.Equal(gold, DataControl.dataPlayer["gold"].n);
 	}
 }

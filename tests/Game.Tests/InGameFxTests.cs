@@ -361,18 +361,14 @@ public class InGameFxTests : System.IDisposable
 		Assert.Empty(Engine.Errors);
 	}
 
-	// Nothing hands the flame gun its weapon, so its flame burns nothing; handed one (as the test
-	// does), the flame burns what stays in it.
+	// The host hands the flame gun the leader's weapon, as the weapon owning it would; its flame
+	// burns what stays in it.
 	[Fact]
-	public void FlameBurnsWhatStaysInItOnceTheGunHasAWeapon()
+	public void FlameBurnsWhatStaysInIt()
 	{
 		FlameGunControl gun = AddedToARun<FlameGunControl>();
 		WeaponsOff();
-		float z = gun.transform.position.z;
-		EnemyControl unburnt = WalkThrough(z);
-		Assert.Equal(unburnt.maxHealth, unburnt.health);
-		gun.wc = Leader.wc;
-		EnemyControl burnt = WalkThrough(z);
+		EnemyControl burnt = WalkThrough(gun.transform.position.z);
 		Assert.InRange(burnt.health, 0.01f, burnt.maxHealth - 0.01f);
 		Assert.Empty(Engine.Errors);
 	}

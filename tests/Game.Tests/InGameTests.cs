@@ -53,7 +53,7 @@ public class InGameTests
 		Host.Run("touch 0 320");
 		Host.Run("wait 1.5");
 		Assert.Equal(-4f, Pointer.x, 3);
-		Assert.InRange(Squad.x, -4.01f, -3.9f);
+		Assert.Contains("squad at (-4.0, 0.0, 4.0)\n", Host.Show());
 		foreach (PlayerControl hero in PlayerGroupControl.instance.chars) Assert.InRange(hero.transform.position.x, -4.01f, 4f);
 		Host.Run("release");
 		Assert.Empty(Engine.Errors);
@@ -66,6 +66,7 @@ public class InGameTests
 		Assert.Equal(3000f, Number("GoldLabel"));
 		Assert.True(WaitFor(() => Text("Combo/LabelContainer/LabelKills") != "", 30f));
 		Assert.EndsWith(" K.O", Text("Combo/LabelContainer/LabelKills"));
+		Assert.Matches(@"enemy Mongrel at \(-?\d+\.\d, 0\.0, \d+\.\d\) health \d+\n", Host.Show());
 		Assert.Equal("x1", Text("Combo/LabelContainer/Label"));
 		Assert.True(WaitFor(() => Number("GoldLabel") > 3000f, 30f));
 		// The enemies shoot back: their bullets fly, the heroes lose health.
@@ -86,7 +87,7 @@ public class InGameTests
 		Host.Run("gui Invincible: Off");
 		Host.Run("key escape");
 		Assert.True(WaitFor(() => EventControl.isBossAlive, 120f));
-		Assert.Contains(Engine.AllObjects(), go => go.activeInHierarchy && go.name.StartsWith("Boss "));
+		Assert.Matches(@"enemy Boss(_\d)? at \(.*\) health \d+\n", Host.Show());
 		string[] before = EventControl.instance.aliveEnemies.Select(enemy => enemy.name).ToArray();
 		Host.Run("wait 15");
 		Assert.True(EventControl.isBossAlive);
@@ -131,7 +132,9 @@ public class InGameTests
 		float distance = Number("LabelDistance");
 		Host.Run("wait 1");
 		Assert.Equal(distance, Number("LabelDistance"));
+		Assert.Contains("slider pfGUISensivityBar(Clone): 0.50\n", shown);
 		Host.Run("drag InGameMenu/pfGUISensivityBar(Clone) 30 0");
+		Assert.Contains("slider pfGUISensivityBar(Clone): 0.80\n", Host.Run("show"));
 		Assert.Equal(0.8f, (float)DataControl.dataPlayer["sensivity"].n, 3);
 
 		Host.Run("click InGameMenu/pfGUIQuickSettings(Clone)/ButtonSettingHD");
@@ -158,6 +161,8 @@ public class InGameTests
 	{
 		StartRun();
 		Assert.DoesNotContain("button TEST MENU: Off", Host.Run("show"));
+		// A press no button takes in its frame is dropped, and goes off later neither.
+		Assert.Equal("no button Add gold\n", Host.Run("gui Add gold"));
 		Host.Run("click ButtonMenu");
 		Assert.Contains("button TEST MENU: Off", Host.Run("show"));
 		Host.Run("gui TEST MENU: Off");

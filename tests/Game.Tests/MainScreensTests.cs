@@ -50,10 +50,9 @@ public class MainScreensTests
 	public void LoginListsScoresToFilterPageAndInvite()
 	{
 		Begin();
-		string[] names = { "Alice", "Bob", "Carol", "Dave", "Eve" };
-		int[] scores = { 300, 900, 100, 500, 50 };
-		for (int i = 0; i < names.Length; i++) Facebook.instance.addFriend("f" + i, names[i], true, scores[i]);
-		Facebook.instance.addFriend("z", "Zed", false);
+		System.Environment.SetEnvironmentVariable("FACEBOOK_FRIENDS", "Alice:300,Bob:900,Carol:100,Dave:500,Eve:50,Zed,Yan");
+		Facebook.instance = new Facebook();
+		System.Environment.SetEnvironmentVariable("FACEBOOK_FRIENDS", null);
 
 		Host.Run("click FriendList/ButtonLogin");
 		Assert.Equal("FACEBOOK LOGIN", Text("PopUpMessage/Title"));
@@ -85,11 +84,11 @@ public class MainScreensTests
 		Assert.Equal("BACK", Text("ButtonInvite/Label"));
 		Assert.Contains("1. Zed", Host.Show());
 		Assert.Null(Host.Find("ButtonSendInvite"));
-		Host.Run("click ItemContainer/pfFriendListItem(Clone)");
+		Host.Run("click ItemContainer/pfFriendListItem(Clone)[0]");
+		Host.Run("click ItemContainer/pfFriendListItem(Clone)[1]");
 		Assert.Contains("label LabelScore: SELECTED", Host.Show());
 		Host.Run("click ButtonSendInvite");
-		Assert.Equal("apprequests", FacebookAndroid.shownDialogs[0].Key);
-		Assert.Equal("z", FacebookAndroid.shownDialogs[0].Value["to"]);
+		Assert.Contains("dialog apprequests to f6,f7\n", Host.Show());
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -97,9 +96,11 @@ public class MainScreensTests
 	public void QuickSettingsAreSavedAndReadBack()
 	{
 		Begin();
+		Assert.Contains("sprite Background: ButtonSettingBGM\n", Host.Show());
 		foreach (string setting in new[] { "BGM", "SFX", "Vibration", "HD" })
 			Host.Run("click QuickSettings/ButtonSetting" + setting);
 		Host.Wait(0.2f);
+		Assert.Contains("sprite Background: ButtonSettingBGM RGBA(0.500, 0.500, 0.500, 1.000)\n", Host.Show());
 		Assert.Equal(0f, BGMControl.instance.getVolume());
 		Assert.Equal(QualityLevel.Fastest, QualitySettings.currentLevel);
 		Assert.Contains("\"settings\":[false,false,false,false]", File.ReadAllText(Application.persistentDataPath + "/sd").Replace(" ", ""));

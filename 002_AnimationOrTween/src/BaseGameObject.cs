@@ -26,9 +26,9 @@ public class BaseGameObject : MonoBehaviour {
 		if(isDestroyedOverCam){
 			
 			// The window runs from originZ + near offset to originZ + 100 + far offset. Outside
-			// it, Update stops here.
+			// it, the object is destroyed.
 			if (transform.position.z < _ROOT.originZ + destroyOverCamNearOffset || transform.position.z > _ROOT.originZ + 100 + destroyOverCamFarOffset) {
-				
+				Destroy(gameObject);
 				return;
 			}
 		}

@@ -874,6 +874,7 @@ public class BaseUnit : MonoBehaviour {
 		
 		isUnitInitialized=false;
 		health = maxHealth;
+		lifeTime = maxLifeTime;
 		isDead=false;
 		deathHandled=false;
 		collider.enabled=true;

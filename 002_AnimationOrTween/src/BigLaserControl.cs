@@ -20,6 +20,7 @@ public class BigLaserControl : MonoBehaviour {
 	void OnTriggerExit (Collider other){
 
 		BaseUnit bu = other.gameObject.GetComponent("BaseUnit") as BaseUnit;
+		if (bu == null) return;
 		// Burn values are handed over only when a unit leaves the beam.
 		bu.burnDamage = this.burnDamage;
 		bu.burnDuration = this.burnDuration;
@@ -29,6 +30,7 @@ public class BigLaserControl : MonoBehaviour {
 	void OnTriggerStay (Collider other){
 		
 		BaseUnit bu = other.gameObject.GetComponent("BaseUnit") as BaseUnit;
+		if (bu == null) return;
 		// Damage is scaled by frame time, so a unit standing in the beam loses damagePerSecond
 		// over each second whatever the frame rate.
 		float damageOfTheFrame = damagePerSecond * Time.deltaTime;

@@ -73,8 +73,8 @@ public class CameraControl : MonoBehaviour {
 				cam.fieldOfView -= 2 * zoomTime / maxZoomTime;
 				
 				// Zoom overlay alpha follows FOV progress, e.g. oriFOV 60 and FOV 37.5 give
-				// (60-22.5)/45 = 0.83.
-				GUIHUD.instance.spriteZoom.alpha = (oriFOV - (cam.fieldOfView - minFOV))/ (oriFOV - minFOV);
+				// (60-37.5)/45 = 0.5.
+				GUIHUD.instance.spriteZoom.alpha = (oriFOV - cam.fieldOfView)/ (oriFOV - minFOV);
 
 			}else{
 				GUIHUD.instance.spriteZoom.alpha = 1;
@@ -126,7 +126,7 @@ public class CameraControl : MonoBehaviour {
 		Time.timeScale = timeMult;
 		// fixedDeltaTime is shrunk by the same factor so physics steps stay in proportion under
 		// slow motion.
-		Time.fixedDeltaTime = Time.deltaTime * Time.timeScale;
+		Time.fixedDeltaTime = oriFixedDeltaTime * Time.timeScale;
 		
 	}
 	

@@ -164,7 +164,7 @@ public class EngineerZap : MonoBehaviour {
 				goHit = hit.transform.gameObject;
 				bu = goHit.GetComponent<BaseUnit>();
 					
-				if(bu!=null && !bu.isTargetExcluded && bu.isEnemy && !bu.isDead) {
+				if(bu!=null && !bu.isTargetExcluded && bu.isEnemy && !bu.isDead && goHit != fromTarget && validateTarget(goHit,zappedTargs)) {
 					if(Vector3.Distance(bu.transform.position,fromTarget.transform.position)<=searchDistance)
 						goClosest = goHit;
 				}

@@ -269,7 +269,7 @@ public class EventItem : MonoBehaviour {
                 if (positionX < 0) {
                     newEnemy.transform.localRotation = Quaternion.Euler(0.0f, 90.0f, 0.0f);
                 } else {
-                    newEnemy.transform.localRotation = Quaternion.Euler(0.0f, 180.0f, 0.0f);
+                    newEnemy.transform.localRotation = Quaternion.Euler(0.0f, -90.0f, 0.0f);
                 }
 
                 break;

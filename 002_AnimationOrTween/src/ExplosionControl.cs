@@ -121,8 +121,8 @@ public class ExplosionControl : BaseGameObject {
 			bu.takeDamage(
 				this.damage, 
 				this.wc, 
-				this.wc.knockbackDistance, 
-				this.wc.knockbackChance,
+				this.wc != null ? this.wc.knockbackDistance : 0, 
+				this.wc != null ? this.wc.knockbackChance : 0,
 				"DAMAGE_EXPL"
 			);
 			

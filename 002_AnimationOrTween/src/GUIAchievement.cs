@@ -60,10 +60,9 @@ public class GUIAchievement : MonoBehaviour
 			item.transform.parent = GameObject.Find ("Panel").transform;
 			item.transform.localScale = new Vector3 (scaleMult, scaleMult, scaleMult);
 			// Centres the grid horizontally: with 3 columns and a step of 237, the columns sit at
-			// -237, 0 and 237. The count divided by maxCols is integer division, so rows are
-			// centred on whole rows only.
+			// -237, 0 and 237. Rows are centred the same way, counting a partial last row.
 			item.transform.localPosition = new Vector3 (col * (itemWidth + itemGapX) - (maxCols - 1) * (itemWidth + itemGapX) / 2,
-				-row * (itemHeight + itemGapY) + Mathf.Ceil (DataControl.dataAchievement.list.Count / maxCols - 1) * (itemHeight + itemGapY) / 2, 0);
+				-row * (itemHeight + itemGapY) + Mathf.Ceil ((float) DataControl.dataAchievement.list.Count / maxCols - 1) * (itemHeight + itemGapY) / 2, 0);
 
 			if (col < maxCols - 1) {
 				col++;

@@ -49,7 +49,10 @@ public class GUIAnimRandomText : MonoBehaviour
 				if (dur > 0) {
 						this.maxAnimDur = dur;
 				}
-				this.oriText = this.owner.text;
+				// While a scramble runs the label holds random text, so the original is kept.
+				if (this.animDur <= 0) {
+						this.oriText = this.owner.text;
+				}
 				this.animDur = this.maxAnimDur;
 		
 				// Kills any running fade on the label first, so an earlier tween cannot fight the

@@ -173,12 +173,13 @@ public class GUIFriendList : MonoBehaviour
 		WWW www = new WWW(url);
 		yield return www;
 		// Two rows can request the same URL at once. The second to finish finds the key already
-		// added, and Add would otherwise throw.
-		if(!pictureCache.ContainsKey(url))
+		// added, and Add would otherwise throw. A failed download is not cached, so a later page
+		// asks again.
+		if(!pictureCache.ContainsKey(url) && www.error == null)
 			pictureCache.Add(url, www.texture);
 			
 		if(target != null)
-				target.mainTexture = pictureCache[url];
+				target.mainTexture = www.texture;
 		
 	}
 	
@@ -283,6 +284,7 @@ public class GUIFriendList : MonoBehaviour
 		{
 			for(int i = 0; i < listItems.Count; i++)
 				Destroy(listItems[i].gameObject);
+			listItems.Clear();
 		}
 	}
 	
@@ -290,6 +292,7 @@ public class GUIFriendList : MonoBehaviour
 	{
 		rawListData = data;
 		inputFilter.text = string.Empty;
+		nSelectedItems = 0;
 		
 		if(rawListData != null && rawListData.Count > 0)
 		{
@@ -310,11 +313,9 @@ public class GUIFriendList : MonoBehaviour
 		}
 		else
 		{
-			// On an empty or null result the old rows are destroyed and the selection count is
-			// cleared, so the send button cannot stay visible.
+			// On an empty or null result the old rows are destroyed and the send button is hidden.
 			filteredListData = rawListData;
 			removeAllItems();
-			nSelectedItems = 0;
 			NGUITools.SetActive(buttonSendInvite.gameObject, false);
 		}
 	}
@@ -400,8 +401,8 @@ public class GUIFriendList : MonoBehaviour
 		
 		GUIFriendListItem gofl = go.GetComponent<GUIFriendListItem>();
 		gofl.data.isSelected = !gofl.data.isSelected;
-		// nSelectedItems is only changed by toggles. Selection is stored on the shared
-		// FriendItemData, so it survives paging and filtering, and each row redraws from it.
+		// nSelectedItems is changed by toggles and cleared by initList. Selection is stored on the
+		// shared FriendItemData, so it survives paging and filtering, and each row redraws from it.
 		nSelectedItems += gofl.data.isSelected ? 1 : -1;
 		
 		refreshItemSelection(gofl);

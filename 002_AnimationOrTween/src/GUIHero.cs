@@ -440,6 +440,8 @@ public class GUIHero : MonoBehaviour {
 		// fight the intro.
 		HOTween.Kill(topContainer);
 		HOTween.Kill(bottomContainer);
+		HOTween.Kill(topContainer.transform);
+		HOTween.Kill(bottomContainer.transform);
 		if(!animOnly){
 			Utils.playFlickerAnimation(topMostContainer,9, 0.04f);
 		}

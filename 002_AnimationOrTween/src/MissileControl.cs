@@ -57,7 +57,7 @@ public class MissileControl : MonoBehaviour {
 	void Update () {
 		if (_ROOT.instance.isPaused) return;
 		// Retried every frame; isInitialized is set only once wc is assigned.
-		if (!isInitialized) {
+		if (!isInitialized && wc != null) {
 			if (wc != null) {
 				isInitialized = true;
 				

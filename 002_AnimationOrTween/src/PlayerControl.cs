@@ -379,7 +379,7 @@ public class PlayerControl : BaseUnit {
         
         base.Update ();
 
-        if ((GUIHUD.instance != null))
+        if ((GUIHUD.instance != null) && !isDead)
             GUIHUD.instance.heroButtons[slotID].color = healthTint;
 
         // The EMP waits until the death slow-motion zoom has released the camera.

@@ -312,8 +312,9 @@ public class PlayerGroupControl : MonoBehaviour
 		
 		Ray ray = navCam.ScreenPointToRay(Input.mousePosition);
 		RaycastHit raycastHit;
+		bool isHit = Physics.Raycast(ray, out raycastHit);
 		// A drag begins only when the press lands on a collider; releasing anywhere ends it.
-		if(Physics.Raycast(ray, out raycastHit) && Input.GetMouseButtonDown(0))
+		if(isHit && Input.GetMouseButtonDown(0))
 		{
 			isJoystickDown = true;
 		}
@@ -325,8 +326,8 @@ public class PlayerGroupControl : MonoBehaviour
 		}
 		
 		// This runs before the pause check, so the container follows the finger even while paused.
-		// raycastHit holds the hit from this frame's cast.
-		if(isJoystickDown)
+		// It follows only a frame whose cast hits; off the touch area it stays where it was.
+		if(isJoystickDown && isHit)
 		{
 			_ROOT.playerContainer.transform.position = new Vector3(raycastHit.point.x * senRate * 1.5f, _ROOT.playerContainer.transform.position.y, raycastHit.point.z * senRate * 3.5f);	
 		}
@@ -922,11 +923,10 @@ public class PlayerGroupControl : MonoBehaviour
 	{		
 		if(!VehicleControl.isLive && instance.vehicleActivationCooldown <= 0)
 		{
-			VehicleControl.isLive = true;
 			
 		// A weighted pick: each vehicle takes a range of dropRate width. Rates of 0.3 and 0.7
-		// split the roll at 0.3. If the rates sum to less than the roll, nothing spawns but isLive
-		// stays true.
+		// split the roll at 0.3. If the rates sum to less than the roll, nothing spawns and isLive
+		// stays false.
 		float randomRate = UnityEngine.Random.value;
 		float lowRate = 0;
 		float highRate = 0;
@@ -935,6 +935,7 @@ public class PlayerGroupControl : MonoBehaviour
 			highRate = lowRate + (float)DataControl.dataVehicles[j].GetField("dropRate").n;
 			if(lowRate <= randomRate && highRate >= randomRate)
 			{
+				VehicleControl.isLive = true;
 				GameObject goVehicle = UnityEngine.Object.Instantiate(Prefabs.instance.pfVehicle, instance.transform.position, instance.transform.rotation) as GameObject;
 				VehicleControl vc = goVehicle.GetComponent("VehicleControl") as VehicleControl;
 				vc.unitProps = DataControl.dataVehicles[j];

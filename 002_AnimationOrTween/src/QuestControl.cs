@@ -145,7 +145,7 @@ public class QuestControl : MonoBehaviour {
 	public static void getNextQuests () {
 		int maxQuestInSlots = 3;
 		
-		if (DataControl.dataPlayer["currentQuest"][0].n < 0){
+		if (DataControl.dataPlayer["currentQuest"].list.Count > 0 && DataControl.dataPlayer["currentQuest"][0].n < 0){
 			DataControl.dataPlayer["currentQuest"].list = new System.Collections.ArrayList();
 		} else {
 			//Clear previous completed quests first
@@ -269,8 +269,7 @@ public class QuestControl : MonoBehaviour {
 
 	/// <summary>
 	/// Awards the current-level reward before the level is raised, so the payout and the notice
-	/// match the level just cleared. Progress is reset through setQuestProg, which only raises
-	/// values, so passing 0 leaves the stored progress unchanged.
+	/// match the level just cleared. Progress is reset to 0 for the next level.
 	/// </summary>
 	public static void completeQuest (int questID) {
 		if (instance != null) {
@@ -289,7 +288,7 @@ public class QuestControl : MonoBehaviour {
 			}
 		}
 		
-		setQuestProg(questID, 0f, false);
+		DataControl.dataPlayer["questProg"].list[questID] = new JSONObject(0f);
 		
 		DataControl.dataPlayer["questLevel"].list[questID] = new JSONObject((float)DataControl.dataPlayer["questLevel"][questID].n + 1f);
 		
@@ -337,8 +336,7 @@ public class QuestControl : MonoBehaviour {
 	}
 
 	public static void setQuestProg (int questID, float prog, bool save = false) {
-		// Progress only ever rises. Lower values, including the 0 passed on completion, are
-		// ignored.
+		// Progress only ever rises; lower values are ignored.
 		if (prog > (float)DataControl.dataPlayer["questProg"][questID].n){
 			DataControl.dataPlayer["questProg"].list[questID] = new JSONObject(prog);
 
@@ -688,8 +686,8 @@ public class QuestControl : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Ends the round by removing at most one completed quest, scanning from the last slot. The
-	/// break stops a removal from shifting the indices still being scanned.
+	/// Ends the round by removing every completed quest, scanning from the last slot so a removal
+	/// does not shift the indices still to be scanned.
 	/// </summary>
 	void OnDisable () {
 		if (!isInGame){
@@ -699,7 +697,6 @@ public class QuestControl : MonoBehaviour {
 		for (int i = activeQuests.Count - 1; i >= 0; i--){
 			if (isQuestCompleted(activeQuests[i])){
 				DataControl.dataPlayer["currentQuest"].list.RemoveAt(i);
-				break;
 			}
 		}
 

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Ordered by val; CompareTo accepts only ComparableObject instances and throws ArgumentException
+/// Ordered by val; CompareTo accepts only QuestItemData instances and throws ArgumentException
 /// for anything else.
 /// </summary>
 public class QuestItemData:System.IComparable{
@@ -15,11 +15,11 @@ public class QuestItemData:System.IComparable{
 		go = _go;
 	}
 	public int CompareTo(object obj){
-		if (obj is ComparableObject){
-			return val.CompareTo((obj as ComparableObject).val);		
+		if (obj is QuestItemData){
+			return val.CompareTo((obj as QuestItemData).val);		
 		}
 		else{
-			throw new System.ArgumentException("Object is not a ComparableObject");
+			throw new System.ArgumentException("Object is not a QuestItemData");
 		}	
 	}
 }

@@ -147,9 +147,6 @@ public class SocialManager : MonoBehaviour {
 	
 	void reauthorizationSucceededEvent()
 	{
-		// The handler removes itself after firing, so a later reauthorization in this session is
-		// not handled unless OnEnable runs again.
-		FacebookManager.reauthorizationSucceededEvent -= reauthorizationSucceededEvent;
 		DataControl.isFacebookLoggedIn = true;
 		DataControl.isFacebookConnecting = false;
 		

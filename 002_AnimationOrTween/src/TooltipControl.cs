@@ -54,6 +54,8 @@ public class TooltipControl : MonoBehaviour
 	{
 		if (gameObject.GetComponent<UIPanel>() != null)
 		{
+			// A hide fade still running would deactivate the tooltip when it completes.
+			HOTween.Kill(gameObject.GetComponent<UIPanel>());
 			gameObject.GetComponent<UIPanel>().alpha = 0;
 			HOTween.To(gameObject.GetComponent<UIPanel>(), 0.2f, new TweenParms().Prop("alpha", 1));
 		}

@@ -65,7 +65,7 @@ public class Utils : MonoBehaviour
 
 	public static float getLabelWidth(UILabel label)
 	{
-		return label.relativeSize.x * label.transform.localScale.y;
+		return label.relativeSize.x * label.transform.localScale.x;
 	}
 
 	public static string toStringF1(float n)
@@ -85,8 +85,8 @@ public class Utils : MonoBehaviour
 		{
 			if (useDigit) {
 				// Digit mode draws from Unity's generator with an exclusive upper bound, so it
-				// only ever yields '0' or '1'.
-				ch = Convert.ToChar (UnityEngine.Random.Range (0, 2).ToString ());
+				// yields '0' to '9'.
+				ch = Convert.ToChar (UnityEngine.Random.Range (0, 10).ToString ());
 			} else {
 				// 26 * [0,1) + 65 floors to 65..90, the ASCII range 'A'..'Z'; letters are already
 				// upper case, so toUpper has no visible effect here.

@@ -593,6 +593,10 @@ public class WeaponControl : MonoBehaviour
 
 					remainingCooldown = cooldown / (attackSpeedMult * (isEnemyWeapon? 1f : PlayerGroupControl.instance.itemROFmult * PlayerGroupControl.instance.attackSpeedTeam));
 				}
+				else
+				{
+					b = false;
+				}
 				
 				break;
 			}

@@ -156,6 +156,9 @@ public class GUIEndGame : MonoBehaviour
 	    catch(System.Exception ex)
         {
             SocialManager.log("GETSCORES EX:: " + ex.Message );
+            DataControl.isFacebookConnecting = false;
+            buttonScore.collider.enabled = true;
+            buttonScore.label.text = "["+DataControl.strColorGold+"]" + "FAILED" +"[-]";
         }
 
     }
@@ -170,8 +173,9 @@ public class GUIEndGame : MonoBehaviour
     void postScoreHandler( bool result )
     {
 	    SocialManager.log("POSTSCORE:: " + result );
-	    buttonScore.label.text = "["+DataControl.strColorCyan+"]" + "SCORE POSTED" +"[-]";
-	    isScorePosted = true;
+	    buttonScore.label.text = result ? "["+DataControl.strColorCyan+"]" + "SCORE POSTED" +"[-]" : "["+DataControl.strColorGold+"]" + "FAILED" +"[-]";
+	    isScorePosted = result;
+	    buttonScore.collider.enabled = !result;
         DataControl.isFacebookConnecting = false;
     }
 

@@ -259,6 +259,7 @@ public class HeroTests
 		Assert.Equal(6000 - 4800 + 200 + 1000, saved["gold"].n);
 		Assert.Equal(1, saved["questLevel"][63].n);
 		Assert.Equal(1, saved["questLevel"][33].n);
+		Assert.Equal(0, saved["questProg"][63].n);
 		Assert.Equal(3, saved["currentQuest"].list.Count);
 		Assert.DoesNotContain("63", saved["currentQuest"].ToString());
 		Assert.DoesNotContain("33", saved["currentQuest"].ToString());

@@ -78,17 +78,20 @@ public class InGameFxTests : System.IDisposable
 		Assert.Empty(Engine.Errors);
 	}
 
-	[Fact]
-	public void LaserTurretBeamKillsTheHeroItSweeps()
+	// On either edge the turret faces inward, its beam across the lane.
+	[Theory]
+	[InlineData(-4f, 90f)]
+	[InlineData(4f, 270f)]
+	public void LaserTurretBeamKillsTheHeroItSweeps(float edge, float facing)
 	{
 		StartRun();
 		// The turret stands at the spawn line; the test brings that line just ahead of the squad.
 		float spawnDistance = EventControl.spawnDistance;
 		EventControl.spawnDistance = Leader.transform.position.z + 2f;
-		try { SpecialEvent(2).spawnSpecial(1, 1, -4f, 0f); }
+		try { SpecialEvent(2).spawnSpecial(1, 1, edge, 0f); }
 		finally { EventControl.spawnDistance = spawnDistance; }
 		SpecialLaserTurret turret = Live<SpecialLaserTurret>()[0];
-		Assert.Equal(90f, turret.transform.eulerAngles.y, 1);
+		Assert.Equal(facing, turret.transform.eulerAngles.y, 1);
 		Host.Wait(1f);
 		Assert.True(Leader.isDead);
 		Assert.Empty(Engine.Errors);
@@ -300,6 +303,43 @@ public class InGameFxTests : System.IDisposable
 		Assert.Empty(Engine.Errors);
 	}
 
+	// Three quests met in one run: "Regular" by the third round played, then "Fallen" and "Veteran"
+	// (the fifth hero lost) together when a hero falls as Regular's notice fades. Each notice shows
+	// its full time, one after the other; at the end all three leave their slots, and the hero
+	// screen fills them again.
+	[Fact]
+	public void QuestsMetTogetherInTheRunAllLeaveTheirSlots()
+	{
+		StartRun(player =>
+		{
+			player.SetField("currentQuest", new JSONObject("[30,31,2]"));
+			player.SetField("dieTimes", new JSONObject(4));
+			player.SetField("roundsPlayed", new JSONObject(2));
+		});
+		TooltipControl notice = QuestControl.instance.tooltip;
+		for (int frame = 0; frame < 150 && !(Host.Show().Contains("label Title: Regular") && notice.hideTimer == -1); frame++) Host.Wait(Host.FrameTime);
+		SpecialEvent(1).spawnSpecialRock(Leader.transform.position.x, Leader.transform.position.z + 1.2f, 1);
+		for (int frame = 0; frame < 600 && !Host.Show().Contains("label Title: Veteran"); frame++) Host.Wait(Host.FrameTime);
+		Host.Wait(1f);
+		Assert.Contains("label Title: Veteran", Host.Show());
+		Host.Run("click ButtonMenu");
+		Host.Run("click InGameMenu/pfGUIMenuOption(Clone)[2]");
+		Host.Run("click pfGUIPopUpMessage(Clone)/ButtonYes");
+		Host.Wait(2f);
+		Assert.Equal("endgame", Application.loadedLevelName);
+		Assert.Empty(Saved()["currentQuest"].list);
+		Host.Run("click ButtonRetry");
+		Host.Wait(1.5f);
+		Assert.Equal("hero", Application.loadedLevelName);
+		Assert.Equal(3, Saved()["currentQuest"].list.Count);
+		Assert.Empty(Engine.Errors);
+	}
+
+	static JSONObject Saved()
+	{
+		return new JSONObject(System.IO.File.ReadAllText(Application.persistentDataPath + "/sd"));
+	}
+
 	// The components nothing in the code attaches, added by the host to a running ingame (Host.Start
 	// starts a run from the hero screen, then adds the object that the component's code looks up).
 	static T AddedToARun<T>() where T : Component
@@ -332,6 +372,10 @@ public class InGameFxTests : System.IDisposable
 		Assert.Equal("", trigger.rock.unitType);
 		Host.Wait(1f);
 		Assert.Equal(1, Live<SpecialRock>().Count);
+		// Left behind the camera, it is destroyed.
+		trigger.transform.position = new Vector3(0f, 0f, -5f);
+		Host.Wait(0.1f);
+		Assert.True(trigger == null);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -55,6 +55,10 @@ public class InGameTests
 		Assert.Equal(-4f, Pointer.x, 3);
 		Assert.Contains("squad at (-4.0, 0.0, 4.0)\n", Host.Show());
 		foreach (PlayerControl hero in PlayerGroupControl.instance.chars) Assert.InRange(hero.transform.position.x, -4.01f, 4f);
+		// Dragged off the touch area: the squad stays where it was.
+		Host.Run("touch 480 40000");
+		Host.Run("wait 1");
+		Assert.Contains("squad at (-4.0, 0.0, 4.0)\n", Host.Show());
 		Host.Run("release");
 		Assert.Empty(Engine.Errors);
 	}

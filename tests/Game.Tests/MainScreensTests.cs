@@ -57,6 +57,9 @@ public class MainScreensTests
 		Host.Run("click FriendList/ButtonLogin");
 		Assert.Equal("FACEBOOK LOGIN", Text("PopUpMessage/Title"));
 		Assert.Equal(DataControl.dataLanguage["misc"]["facebookLoginDesc"].str, Text("PopUpMessage/Body"));
+		// The buttons sit 145 below the top of the 355-high background; their scale is kept.
+		Assert.Equal(new Vector3(0f, 210f, 0f), Host.Find("PopUpMessage/ButtonAnchor").transform.localPosition);
+		Assert.Equal(Vector3.one, Host.Find("PopUpMessage/ButtonAnchor").transform.localScale);
 		Host.Run("click PopUpMessage/ButtonNo");
 		Host.Wait(0.1f);
 		Assert.Contains("publish_actions", FacebookAndroid.getSessionPermissions());
@@ -89,6 +92,23 @@ public class MainScreensTests
 		Assert.Contains("label LabelScore: SELECTED", Host.Show());
 		Host.Run("click ButtonSendInvite");
 		Assert.Contains("dialog apprequests to f6,f7\n", Host.Show());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AnEmptyInviteListThenTheScoresAgain()
+	{
+		Begin();
+		System.Environment.SetEnvironmentVariable("FACEBOOK_FRIENDS", "Alice:300,Bob:900");
+		Facebook.instance = new Facebook();
+		System.Environment.SetEnvironmentVariable("FACEBOOK_FRIENDS", null);
+		Host.Run("click FriendList/ButtonLogin");
+		Host.Run("click PopUpMessage/ButtonNo");
+		Host.Wait(0.1f);
+		Host.Run("click ButtonInvite");
+		Assert.DoesNotContain("LabelName", Host.Show());
+		Host.Run("click ButtonInvite");
+		Assert.Contains("label LabelName: 1. Bob\nlabel LabelScore: 900\n", Host.Show());
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -179,6 +199,12 @@ public class MainScreensTests
 	{
 		Begin();
 		EndRun(500);
+		// A session that has lapsed: the request fails, and the button can be pressed again.
+		DataControl.isFacebookLoggedIn = true;
+		Host.Run("click ButtonScore");
+		Assert.Contains("FAILED", Text("ButtonScore/Label"));
+		Assert.False(DataControl.isFacebookConnecting);
+		DataControl.isFacebookLoggedIn = false;
 		Host.Run("click ButtonScore");
 		Assert.Contains("SCORE POSTED", Text("ButtonScore/Label"));
 		Host.Run("click ButtonScore");

@@ -2,7 +2,6 @@
 // upgrade, shop with gold and with billing, unlock a hero, see quests, start the run, quests paid
 // in the menus, and the way back.
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 using static Play;
@@ -12,11 +11,6 @@ public class HeroTests
 	const string PopUp = "pfGUIPopUpMessage(Clone)/";
 	const string ClassButton = "ButtonClassContainer/pfGUIHeroClassButton(Clone)";
 	const string ShopItem = "WingRight/ItemList/pfGUIShopItem(Clone)";
-
-	static JSONObject Saved()
-	{
-		return new JSONObject(File.ReadAllText(Application.persistentDataPath + "/sd"));
-	}
 
 
 	[Fact]

@@ -297,7 +297,7 @@ public class InGameFxTests : System.IDisposable
 		Host.Wait(2f);
 		Assert.Equal("100", Host.Find("Quest0/Value").GetComponent<UILabel>().text);
 		Assert.Equal("INCOMPLETED", Host.Find("Quest1/Value").GetComponent<UILabel>().text);
-		JSONObject saved = new JSONObject(System.IO.File.ReadAllText(Application.persistentDataPath + "/sd"));
+		JSONObject saved = Play.Saved();
 		Assert.Equal(1, saved["questLevel"][30].n);
 		Assert.Equal(new[] { 15f, 65f }, new[] { (float)saved["currentQuest"][0].n, (float)saved["currentQuest"][1].n });
 		Assert.Empty(Engine.Errors);
@@ -327,17 +327,12 @@ public class InGameFxTests : System.IDisposable
 		Host.Run("click pfGUIPopUpMessage(Clone)/ButtonYes");
 		Host.Wait(2f);
 		Assert.Equal("endgame", Application.loadedLevelName);
-		Assert.Empty(Saved()["currentQuest"].list);
+		Assert.Empty(Play.Saved()["currentQuest"].list);
 		Host.Run("click ButtonRetry");
 		Host.Wait(1.5f);
 		Assert.Equal("hero", Application.loadedLevelName);
-		Assert.Equal(3, Saved()["currentQuest"].list.Count);
+		Assert.Equal(3, Play.Saved()["currentQuest"].list.Count);
 		Assert.Empty(Engine.Errors);
-	}
-
-	static JSONObject Saved()
-	{
-		return new JSONObject(System.IO.File.ReadAllText(Application.persistentDataPath + "/sd"));
 	}
 
 	// The components nothing in the code attaches, added by the host to a running ingame (Host.Start

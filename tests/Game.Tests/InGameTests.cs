@@ -1,7 +1,6 @@
 // The run's jobs, each from the hero screen's ButtonDone: move the squad, fight, the leader's skill,
 // the pause menu, the debug menu, the FPS counter and the end of the run.
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -216,7 +215,7 @@ public class InGameTests
 		Assert.Equal(distance, GUIEndGame.gameResult.distanceTraveled);
 		Assert.True(GUIEndGame.gameResult.goldCollected > 0);
 		Assert.Equal(3, GUIEndGame.gameResult.questResult.Count);
-		JSONObject saved = new JSONObject(File.ReadAllText(Application.persistentDataPath + "/sd"));
+		JSONObject saved = Saved();
 		Assert.Equal(gold, (float)saved["gold"].n, 1);
 		string shown = Host.Run("show");
 		Assert.Contains("label Value: " + Mathf.Round(distance) + "m", shown);

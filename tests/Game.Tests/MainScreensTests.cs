@@ -46,15 +46,20 @@ public class MainScreensTests
 		Assert.True(Engine.QuitRequested);
 	}
 
+	// The Facebook stand-in with these friends (FACEBOOK_FRIENDS), then the login button.
+	static void LogInWithFriends(string friends)
+	{
+		System.Environment.SetEnvironmentVariable("FACEBOOK_FRIENDS", friends);
+		Facebook.instance = new Facebook();
+		System.Environment.SetEnvironmentVariable("FACEBOOK_FRIENDS", null);
+		Host.Run("click FriendList/ButtonLogin");
+	}
+
 	[Fact]
 	public void LoginListsScoresToFilterPageAndInvite()
 	{
 		Begin();
-		System.Environment.SetEnvironmentVariable("FACEBOOK_FRIENDS", "Alice:300,Bob:900,Carol:100,Dave:500,Eve:50,Zed,Yan");
-		Facebook.instance = new Facebook();
-		System.Environment.SetEnvironmentVariable("FACEBOOK_FRIENDS", null);
-
-		Host.Run("click FriendList/ButtonLogin");
+		LogInWithFriends("Alice:300,Bob:900,Carol:100,Dave:500,Eve:50,Zed,Yan");
 		Assert.Equal("FACEBOOK LOGIN", Text("PopUpMessage/Title"));
 		Assert.Equal(DataControl.dataLanguage["misc"]["facebookLoginDesc"].str, Text("PopUpMessage/Body"));
 		// The buttons sit 145 below the top of the 355-high background; their scale is kept.
@@ -99,10 +104,7 @@ public class MainScreensTests
 	public void AnEmptyInviteListThenTheScoresAgain()
 	{
 		Begin();
-		System.Environment.SetEnvironmentVariable("FACEBOOK_FRIENDS", "Alice:300,Bob:900");
-		Facebook.instance = new Facebook();
-		System.Environment.SetEnvironmentVariable("FACEBOOK_FRIENDS", null);
-		Host.Run("click FriendList/ButtonLogin");
+		LogInWithFriends("Alice:300,Bob:900");
 		Host.Run("click PopUpMessage/ButtonNo");
 		Host.Wait(0.1f);
 		Host.Run("click ButtonInvite");

@@ -27,6 +27,12 @@ static class Play
 		Host.Run("wait 2.5");
 	}
 
+	// The player's data as last saved.
+	public static JSONObject Saved()
+	{
+		return new JSONObject(File.ReadAllText(Application.persistentDataPath + "/sd"));
+	}
+
 	// The text of the label at path (Host.Find).
 	public static string Text(string path)
 	{

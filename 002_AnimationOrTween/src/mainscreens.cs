@@ -156,9 +156,7 @@ public class GUIEndGame : MonoBehaviour
 	    catch(System.Exception ex)
         {
             SocialManager.log("GETSCORES EX:: " + ex.Message );
-            DataControl.isFacebookConnecting = false;
-            buttonScore.collider.enabled = true;
-            buttonScore.label.text = "["+DataControl.strColorGold+"]" + "FAILED" +"[-]";
+            postScoreHandler(false);
         }
 
     }

@@ -241,73 +241,73 @@ public class BaseUnit : MonoBehaviour {
 					
 					switch (_unitProps.keys[i].ToString()){
 					case "exp":
-						exp = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						exp = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 						
 					case "health":
-						maxHealth = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
-						health = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						maxHealth = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						health = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 						
 					case "manaRegen":
-						manaRegen = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						manaRegen = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 					case "moveSpeed":
-						moveSpeed = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						moveSpeed = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 					case "attackSpeed":
-						attackSpeed = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						attackSpeed = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 					case "bulletSpeed":
-						bulletSpeed = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						bulletSpeed = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 					case "pieceSpeed":
-						pieceSpeed = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						pieceSpeed = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 					case "damage":
-						damage = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						damage = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 						
 					case "dropGoldChance":
-						dropGoldChance = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						dropGoldChance = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 					case "dropGold":
-						dropGold = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						dropGold = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 						
 					case "dropHeal":
-						dropHeal = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						dropHeal = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 					case "dropVehicle":
-						dropVehicle = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						dropVehicle = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 					case "dropBomb":
-						dropBomb= (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						dropBomb= _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 					case "dropHealBig":
-						dropHealBig = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						dropHealBig = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 					case "dropMagnet":
-						dropMagnet = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						dropMagnet = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 					case "dropRapid":
-						dropRapid = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						dropRapid = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 					case "dropRevive":
-						dropRevive = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						dropRevive = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 					case "dropRhino":
-						dropRhino = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						dropRhino = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 						
 					case "weapLevel":
 						weapLevel = (int)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 					case "unitScale":
-						unitScale = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						unitScale = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 					case "lifeTime":
-						lifeTime = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						lifeTime = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						// The vehicle lifetime multiplier is applied before maxLifeTime is stored,
 						// so the drain rate in Update matches the extended lifetime.
 						if (isVehicle)
@@ -316,11 +316,11 @@ public class BaseUnit : MonoBehaviour {
 						break;
 						
 					case "knockbackDistance":
-						causeKnockbackDistance = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						causeKnockbackDistance = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 						
 					case "knockbackChance":
-						causeKnockbackChance = (float)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
+						causeKnockbackChance = _unitProps.GetField(_unitProps.keys[i].ToString()).n;
 						break;
 					case "typeID":
 						typeID = (int)_unitProps.GetField(_unitProps.keys[i].ToString()).n;
@@ -581,12 +581,12 @@ public class BaseUnit : MonoBehaviour {
 		// and saved, so all three places use the same number.
 		goldValue *= PlayerGroupControl.instance.goldDropMult*ShopItemControl.instance.itemGoldMult*DataControl.getComboRate(comboLevel);
 		showFloatText("$"+(int)goldValue);
-		DataControl.dataPlayer.SetField("gold", new JSONObject((float)DataControl.dataPlayer.GetField("gold").n+goldValue));
+		DataControl.dataPlayer.SetField("gold", new JSONObject(DataControl.dataPlayer.GetField("gold").n+goldValue));
 		// The shared end-game result must exist here; unlike in takeDamage, there is no null
 		// check.
 		GUIEndGame.gameResult.goldCollected+=goldValue;
 		if (QuestControl.instance.isValidToCheck(10)){
-			DataControl.dataPlayer.SetField("goldCollected", new JSONObject((float)DataControl.dataPlayer.GetField("goldCollected").n+goldValue));
+			DataControl.dataPlayer.SetField("goldCollected", new JSONObject(DataControl.dataPlayer.GetField("goldCollected").n+goldValue));
 		}
 		Sound2D.instance.play(DataControl.dataSounds["misc"]["goldDrop"].str, false, false);
 	}
@@ -724,12 +724,12 @@ public class BaseUnit : MonoBehaviour {
 						}
 						if (QuestControl.instance.isValidToCheck(21+typeID)){
 							DataControl.dataPlayer["enemiesDestroyed"].list[typeID] = 
-								new JSONObject((float)(DataControl.dataPlayer["enemiesDestroyed"][typeID].n+1));
+								new JSONObject(DataControl.dataPlayer["enemiesDestroyed"][typeID].n+1);
 						}
 					}
 					
 					if (lastHitter!=null && lastHitter.isVehicle && QuestControl.instance.isValidToCheck(27+lastHitter.typeID)){
-						DataControl.dataPlayer["killsByVehicle"].list[lastHitter.typeID] = new JSONObject((float)(DataControl.dataPlayer["killsByVehicle"][lastHitter.typeID].n+1)); 
+						DataControl.dataPlayer["killsByVehicle"].list[lastHitter.typeID] = new JSONObject(DataControl.dataPlayer["killsByVehicle"][lastHitter.typeID].n+1); 
 					}
 					
 					if (unitType=="SpecialLaserTurret"){
@@ -737,7 +737,7 @@ public class BaseUnit : MonoBehaviour {
 							QuestControl.instance.inRoundTurretsDestroyed++;
 						}
 						if (QuestControl.instance.isValidToCheck(67)){
-							DataControl.dataPlayer.SetField("turretsDestroyed", new JSONObject((float)(DataControl.dataPlayer["turretsDestroyed"].n+1)));
+							DataControl.dataPlayer.SetField("turretsDestroyed", new JSONObject(DataControl.dataPlayer["turretsDestroyed"].n+1));
 						}
 					}
 					if (unitType=="SpecialRock"){
@@ -745,13 +745,13 @@ public class BaseUnit : MonoBehaviour {
 							QuestControl.instance.inRoundRocksDestroyed++;
 						}
 						if (QuestControl.instance.isValidToCheck(62)){
-							DataControl.dataPlayer.SetField("rocksDestroyed", new JSONObject((float)(DataControl.dataPlayer["rocksDestroyed"].n+1)));
+							DataControl.dataPlayer.SetField("rocksDestroyed", new JSONObject(DataControl.dataPlayer["rocksDestroyed"].n+1));
 						}
 					}
 					
 					
 					if (QuestControl.instance.isValidToCheck(66)){
-						DataControl.dataPlayer.SetField("enemyKills", new JSONObject((float)DataControl.dataPlayer.GetField("enemyKills").n+1));
+						DataControl.dataPlayer.SetField("enemyKills", new JSONObject(DataControl.dataPlayer.GetField("enemyKills").n+1));
 					}
 					
 					if (GUIEndGame.gameResult!=null)

@@ -57,7 +57,7 @@ public class DropControl : MonoBehaviour {
 			case "DROP_SHEAL":
 			case "DROP_LHEAL":
 				// The medkit skill raises every heal.
-				pgc.addHealthPercent((float)values[0].n * pgc.medkitHealMult);
+				pgc.addHealthPercent(values[0].n * pgc.medkitHealMult);
 				break;
 			case "DROP_VEHICLE":
 				pgc.spawnVehicle();
@@ -66,14 +66,14 @@ public class DropControl : MonoBehaviour {
 				pgc.spawnRhino();
 				break;
 			case "DROP_BOMB":
-				pgc.skc.skillBombAll((float)values[0].n);
+				pgc.skc.skillBombAll(values[0].n);
 				break;
 			case "DROP_MAGNET":
-				pgc.itemMagnetDur = (float)values[0].n;
+				pgc.itemMagnetDur = values[0].n;
 				break;
 			case "DROP_RAPID":
-				pgc.itemROFdur = (float)values[0].n;
-				pgc.itemROFmult = (float)values[1].n;
+				pgc.itemROFdur = values[0].n;
+				pgc.itemROFmult = values[1].n;
 				break;
 			case "DROP_REVIVE":
 				foreach (PlayerControl pc in pgc.chars)
@@ -86,7 +86,7 @@ public class DropControl : MonoBehaviour {
 		if (QuestControl.instance.isValidToCheck(41 + i))
 			QuestControl.instance.inRoundDropsPickedUp[i]++;
 		if (QuestControl.instance.isValidToCheck(49 + i))
-			DataControl.dataPlayer["dropsPickedUp"].list[i] = new JSONObject((float)DataControl.dataPlayer["dropsPickedUp"][i].n + 1);
+			DataControl.dataPlayer["dropsPickedUp"].list[i] = new JSONObject(DataControl.dataPlayer["dropsPickedUp"][i].n + 1);
 	}
 
 	void remove(){

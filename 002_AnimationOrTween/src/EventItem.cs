@@ -64,18 +64,18 @@ public class EventItem : MonoBehaviour {
 		for (int i=0; i<_eventData.keys.Count; i++) {
 			switch (_eventData.keys[i].ToString()) {
 				case "eventType" : this.eventType = (int) _eventData[_eventData.keys[i].ToString()].n; break;
-				case "startDistanceMin" : this.startDistanceMin = (float) _eventData[_eventData.keys[i].ToString()].n; break;
-				case "startDistanceMax" : this.startDistanceMax = (float) _eventData[_eventData.keys[i].ToString()].n; break;
+				case "startDistanceMin" : this.startDistanceMin = _eventData[_eventData.keys[i].ToString()].n; break;
+				case "startDistanceMax" : this.startDistanceMax = _eventData[_eventData.keys[i].ToString()].n; break;
 				case "unitType" : this.unitType = (int) _eventData[_eventData.keys[i].ToString()].n; break;
-				case "positionX" : this.positionX = (float) _eventData[_eventData.keys[i].ToString()].n; break;
-				case "positionZ" : this.positionZ = (float) _eventData[_eventData.keys[i].ToString()].n; break;
+				case "positionX" : this.positionX = _eventData[_eventData.keys[i].ToString()].n; break;
+				case "positionZ" : this.positionZ = _eventData[_eventData.keys[i].ToString()].n; break;
 				case "quantityMin" : this.quantityMin = (int) _eventData[_eventData.keys[i].ToString()].n; break;
 				case "quantityMax" : this.quantityMax = (int) _eventData[_eventData.keys[i].ToString()].n; break;
 				case "formation" : this.formation = (int) _eventData[_eventData.keys[i].ToString()].n; break;
-				case "varZ" : this.varZ = (float) _eventData[_eventData.keys[i].ToString()].n; break;
-				case "repeatDelayMin" : this.repeatDelayMin = (float) _eventData[_eventData.keys[i].ToString()].n; break;
-				case "repeatDelayMax" : this.repeatDelayMax = (float) _eventData[_eventData.keys[i].ToString()].n; break;
-				case "endDistance" : this.endDistance = (float) _eventData[_eventData.keys[i].ToString()].n; break;
+				case "varZ" : this.varZ = _eventData[_eventData.keys[i].ToString()].n; break;
+				case "repeatDelayMin" : this.repeatDelayMin = _eventData[_eventData.keys[i].ToString()].n; break;
+				case "repeatDelayMax" : this.repeatDelayMax = _eventData[_eventData.keys[i].ToString()].n; break;
+				case "endDistance" : this.endDistance = _eventData[_eventData.keys[i].ToString()].n; break;
 				case "formWidth" : this.formWidth = (int) _eventData[_eventData.keys[i].ToString()].n; break;
 			}
 		}
@@ -161,7 +161,7 @@ public class EventItem : MonoBehaviour {
 				
 				// positions the enemies in formation
 				// Z Position
-				float posZ = EventControl.spawnDistance + offsetZ + this.varZ * Random.value * (float) DataControl.dataEnemies[unitType]["unitScale"].n * 2;
+				float posZ = EventControl.spawnDistance + offsetZ + this.varZ * Random.value * DataControl.dataEnemies[unitType]["unitScale"].n * 2;
 				
 				// X Position
 				float posX = positionX;
@@ -241,9 +241,9 @@ public class EventItem : MonoBehaviour {
 						// and left from the right side; each meteor starts gap seconds after the
 						// previous one.
 						if (positionX < 0) {
-							spawnSpecialMeteor(positionX + i * formHspace, positionZ + i * formVspace, unitType, (float) DataControl.dataSpecials[unitType]["gap"].n * i);
+							spawnSpecialMeteor(positionX + i * formHspace, positionZ + i * formVspace, unitType, DataControl.dataSpecials[unitType]["gap"].n * i);
 						} else {
-							spawnSpecialMeteor(positionX - i * formHspace, positionZ + i * formVspace, unitType, (float) DataControl.dataSpecials[unitType]["gap"].n * i);
+							spawnSpecialMeteor(positionX - i * formHspace, positionZ + i * formVspace, unitType, DataControl.dataSpecials[unitType]["gap"].n * i);
 						}
 	                }
 	            }
@@ -282,9 +282,9 @@ public class EventItem : MonoBehaviour {
 				newEnemy.transform.position = new Vector3(0, 0.8f, 80.0f);
 				newEnemy.transform.rotation = Quaternion.Euler(0, 180, 0);
 				SpecialMissile spm = newEnemy.GetComponent<SpecialMissile>();
-				spm.moveSpeed = (float) DataControl.dataSpecials[unitType]["moveSpeed"].n;
-				spm.trackSpeed = (float) DataControl.dataSpecials[unitType]["trackSpeed"].n;
-				spm.prewarmDur = (float) DataControl.dataSpecials[unitType]["countdown"].n;
+				spm.moveSpeed = DataControl.dataSpecials[unitType]["moveSpeed"].n;
+				spm.trackSpeed = DataControl.dataSpecials[unitType]["trackSpeed"].n;
+				spm.prewarmDur = DataControl.dataSpecials[unitType]["countdown"].n;
 				
 				break;
         }

@@ -208,7 +208,7 @@ public class GUICircleMenu:MonoBehaviour
 				// bought, is special. For example, maxLevel 20 with specialWeaponMaxLevel 5 gives
 				// step 5, so buying levels 5, 10, 15 and 20 is special. specialWeaponMaxLevel must
 				// be at least 2, and maxLevel at least that minus one, or this divides by zero.
-				bool isSpecial = currentLevel > 0 && (currentLevel+1)%((int)(maxLevel / (DataControl.specialWeaponMaxLevel - 1))) == 0;
+				bool isSpecial = currentLevel > 0 && (currentLevel+1)%(maxLevel / (DataControl.specialWeaponMaxLevel - 1)) == 0;
 				DataBaseUnit hero = DataControl.calcHeroData(GUIHero.instance.selectedHeroSlot);
 				GUIHero.instance.upgradeType = 0;
 				// Cost is (costIncr * nextLevel) squared, times specialMult on special levels. For
@@ -217,7 +217,7 @@ public class GUICircleMenu:MonoBehaviour
 				GUIHero.instance.getHeroStats();
 				// damageIncr * rofIncr is the DPS multiplier for one level. For example, 1.1 * 1.2
 				// = 1.32, shown as +32.0%.
-				float upDPS = (float) (dataLeveling["damageIncr"].n * dataLeveling["rofIncr"].n);
+				float upDPS = dataLeveling["damageIncr"].n * dataLeveling["rofIncr"].n;
 				GUIHero.instance.upgradeDesc = "DPS: "+Utils.toStringF2(GUIHero.instance.selectedHero_nDPS * upDPS)
 					+ " [00D7FF][+"+Utils.toStringF1(upDPS*100 - 100)+"%][-]"
 					+(isSpecial?"\n[00D7FF][BONUS] "+DataControl.dataLanguage["heroes"][GUIHero.instance.selectedHeroSlot]["specialWeap"].str+"[-]":string.Empty);
@@ -250,22 +250,22 @@ public class GUICircleMenu:MonoBehaviour
 			// entry, and any other level shows its own entry at index level-1.
 			if(currentLevel <= 0)
 			{
-				labelDesc.text = getSkillDesc(DataControl.dataLanguage["skills"][GUIHero.instance.selectedHeroSlot][currentItem.itemID-2]["desc"].str, (float) DataControl.dataSkills[GUIHero.instance.selectedHeroSlot][currentItem.itemID-2]["upMod"][currentLevel].n);
+				labelDesc.text = getSkillDesc(DataControl.dataLanguage["skills"][GUIHero.instance.selectedHeroSlot][currentItem.itemID-2]["desc"].str, DataControl.dataSkills[GUIHero.instance.selectedHeroSlot][currentItem.itemID-2]["upMod"][currentLevel].n);
 			}
 			else
 			{
-				labelDesc.text = getSkillDesc(DataControl.dataLanguage["skills"][GUIHero.instance.selectedHeroSlot][currentItem.itemID-2]["desc"].str, (float) DataControl.dataSkills[GUIHero.instance.selectedHeroSlot][currentItem.itemID-2]["upMod"][currentLevel-1].n);
+				labelDesc.text = getSkillDesc(DataControl.dataLanguage["skills"][GUIHero.instance.selectedHeroSlot][currentItem.itemID-2]["desc"].str, DataControl.dataSkills[GUIHero.instance.selectedHeroSlot][currentItem.itemID-2]["upMod"][currentLevel-1].n);
 			}
 			// The skill's level cap is the length of upMod. upCostGold is indexed by the current
 			// level, so it needs at least that many entries.
-			maxLevel = (int) DataControl.dataSkills[GUIHero.instance.selectedHeroSlot][currentItem.itemID-2]["upMod"].list.Count;
+			maxLevel = DataControl.dataSkills[GUIHero.instance.selectedHeroSlot][currentItem.itemID-2]["upMod"].list.Count;
 			if(currentLevel < maxLevel)
 			{
 				GUIHero.instance.upgradeType = 2;
 				GUIHero.instance.upgradeSkillID = currentItem.itemID-2;
 				GUIHero.instance.upgradeCost = DataControl.dataSkills[GUIHero.instance.selectedHeroSlot][currentItem.itemID-2]["upCostGold"][currentLevel].n;
 				labelPrice.text = GUIHero.instance.upgradeCost+" GOLD";
-				GUIHero.instance.upgradeDesc = getSkillDesc(DataControl.dataLanguage["skills"][GUIHero.instance.selectedHeroSlot][currentItem.itemID-2]["desc"].str, (float) DataControl.dataSkills[GUIHero.instance.selectedHeroSlot][currentItem.itemID-2]["upMod"][currentLevel].n);
+				GUIHero.instance.upgradeDesc = getSkillDesc(DataControl.dataLanguage["skills"][GUIHero.instance.selectedHeroSlot][currentItem.itemID-2]["desc"].str, DataControl.dataSkills[GUIHero.instance.selectedHeroSlot][currentItem.itemID-2]["upMod"][currentLevel].n);
 			}
 			break;
 		}

@@ -181,10 +181,10 @@ public class GUIHUD : MonoBehaviour
 
 		if(resolveWithHero)
 		{
-			DataControl.dataPlayer["inventory"].list[2] = new JSONObject((float)DataControl.dataPlayer["inventory"][2].n - 1);
+			DataControl.dataPlayer["inventory"].list[2] = new JSONObject(DataControl.dataPlayer["inventory"][2].n - 1);
 			if(QuestControl.instance.isValidToCheck(36))
 			{
-				DataControl.dataPlayer["shopItemsUsed"].list[2] = new JSONObject((float)DataControl.dataPlayer["shopItemsUsed"][2].n + 1);
+				DataControl.dataPlayer["shopItemsUsed"].list[2] = new JSONObject(DataControl.dataPlayer["shopItemsUsed"][2].n + 1);
 			}
 
 			// The leader (chars[0]) is preferred when it is dying. Otherwise a single dying hero
@@ -201,14 +201,14 @@ public class GUIHUD : MonoBehaviour
 		}
 		else
 		{
-			DataControl.dataPlayer["inventory"].list[3] = new JSONObject((float)DataControl.dataPlayer["inventory"][3].n - 1);
+			DataControl.dataPlayer["inventory"].list[3] = new JSONObject(DataControl.dataPlayer["inventory"][3].n - 1);
 			if(QuestControl.instance.isValidToCheck(37))
 			{
-				DataControl.dataPlayer["shopItemsUsed"].list[3] = new JSONObject((float)DataControl.dataPlayer["shopItemsUsed"][3].n + 1);
+				DataControl.dataPlayer["shopItemsUsed"].list[3] = new JSONObject(DataControl.dataPlayer["shopItemsUsed"][3].n + 1);
 			}
 
 			// The final run reuses the rhino drop duration, so both item timers start equal.
-			PlayerGroupControl.instance.itemRhinoDur = (float)DataControl.dataDrops["DROP_RHINO"][0].n;
+			PlayerGroupControl.instance.itemRhinoDur = DataControl.dataDrops["DROP_RHINO"][0].n;
 			PlayerGroupControl.instance.itemFinalRunDur = PlayerGroupControl.instance.itemRhinoDur;
 			PlayerGroupControl.instance.itemFinalRunUsed = true;
 			Sound2D.instance.play(DataControl.dataSounds["shop"]["FINALRUN"].str);
@@ -386,7 +386,7 @@ public class GUIHUD : MonoBehaviour
 		labelSensivity = sensivityBar.transform.Find("Label").GetComponent<UILabel>();
 		// The slider is set before onValueChange is assigned, so this initial value does not
 		// trigger a save.
-		sensivityBar.sliderValue = (float)DataControl.dataPlayer["sensivity"].n;
+		sensivityBar.sliderValue = DataControl.dataPlayer["sensivity"].n;
 		sensivityBar.onValueChange = onSensivityChange;
 	}
 
@@ -625,7 +625,7 @@ public class GUIHUD : MonoBehaviour
 		{
 			// The gold record is raised only when it is beaten. Quit saves before
 			// Application.Quit.
-			if((float)DataControl.dataPlayer["mostGoldCollected"].n < GUIEndGame.gameResult.goldCollected)
+			if(DataControl.dataPlayer["mostGoldCollected"].n < GUIEndGame.gameResult.goldCollected)
 				DataControl.dataPlayer.SetField("mostGoldCollected", new JSONObject(GUIEndGame.gameResult.goldCollected));
 			GUIEndGame.gameResult.distanceTraveled = DataControl.currentTraveledDistance;
 			GUIEndGame.gameResult.expGained = PlayerGroupControl.instance.totalExp;

@@ -856,13 +856,13 @@ public class GUIHero : MonoBehaviour {
 	/// goldSpent is only tracked while quest 63 is checkable.
 	/// </summary>
 	public bool spendGold(float amount){
-		if((float)DataControl.dataPlayer["gold"].n >= amount){
+		if(DataControl.dataPlayer["gold"].n >= amount){
 			DataControl.dataPlayer.SetField("gold", new JSONObject(
-				(float)DataControl.dataPlayer["gold"].n - amount)
+				DataControl.dataPlayer["gold"].n - amount)
 			);	
     		if(QuestControl.instance.isValidToCheck(63)){
     			DataControl.dataPlayer.SetField("goldSpent", new JSONObject(
-    				(float)DataControl.dataPlayer["goldSpent"].n + amount)
+    				DataControl.dataPlayer["goldSpent"].n + amount)
     			);	
     		}
 			
@@ -1062,7 +1062,7 @@ public class GUIHero : MonoBehaviour {
 	/// stats from the new data.
 	/// </summary>
 	public void upgradeSkill(int heroIndex, int skillIndex){
-		DataControl.dataPlayer["heroes"][heroIndex]["skills"].list[skillIndex] = new JSONObject((float)DataControl.dataPlayer["heroes"][heroIndex]["skills"][skillIndex].n + 1);
+		DataControl.dataPlayer["heroes"][heroIndex]["skills"].list[skillIndex] = new JSONObject(DataControl.dataPlayer["heroes"][heroIndex]["skills"][skillIndex].n + 1);
 
 		DataControl.savePlayerData();
 		DataControl.fetchAll();
@@ -1075,7 +1075,7 @@ public class GUIHero : MonoBehaviour {
 
 	public void upgradeWeapon(int heroIndex){
 		DataControl.dataPlayer["heroes"][heroIndex].SetField("weapon", 
-			new JSONObject((float)DataControl.dataPlayer["heroes"][heroIndex]["weapon"].n + 1));
+			new JSONObject(DataControl.dataPlayer["heroes"][heroIndex]["weapon"].n + 1));
 
 		DataControl.savePlayerData();
 		DataControl.fetchAll();
@@ -1087,7 +1087,7 @@ public class GUIHero : MonoBehaviour {
 
 	public void upgradeArmor(int heroIndex){
 		DataControl.dataPlayer["heroes"][heroIndex].SetField("armor", 
-			new JSONObject((float)DataControl.dataPlayer["heroes"][heroIndex]["armor"].n + 1));
+			new JSONObject(DataControl.dataPlayer["heroes"][heroIndex]["armor"].n + 1));
 
 		DataControl.savePlayerData();
 		DataControl.fetchAll();

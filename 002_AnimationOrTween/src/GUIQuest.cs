@@ -84,9 +84,9 @@ public class GUIQuest : MonoBehaviour
             {
                 // reward = reward * (1 + (level-1) * rewardMult), rounded up. Example: reward 100,
                 // mult 0.5, level 3 gives 200.
-                int rewardQ =   (int) Mathf.Ceil((float) (
+                int rewardQ =   (int) Mathf.Ceil(
                                     dataQ["reward"].n + 
-                                    (DataControl.dataPlayer["questLevel"][index].n - 1) * dataQ["rewardMult"].n * dataQ["reward"].n));
+                                    (DataControl.dataPlayer["questLevel"][index].n - 1) * dataQ["rewardMult"].n * dataQ["reward"].n);
 
                 guiItem.level.text = DataControl.dataPlayer["questLevel"][index].n.ToString();
 
@@ -99,13 +99,13 @@ public class GUIQuest : MonoBehaviour
                 // Records the level shown now, so later rebuilds can detect completion against it.
                 startLevelsGQ[i] = (int) (DataControl.dataPlayer["questLevel"][index].n + 1);
 
-                int rewardQ =   (int) Mathf.Ceil((float) (
+                int rewardQ =   (int) Mathf.Ceil(
                                     dataQ["reward"].n + 
-                                    DataControl.dataPlayer["questLevel"][index].n * dataQ["rewardMult"].n * dataQ["reward"].n));
+                                    DataControl.dataPlayer["questLevel"][index].n * dataQ["rewardMult"].n * dataQ["reward"].n);
                                     
-                int requireQ =	(int) Mathf.Ceil((float) (
+                int requireQ =	(int) Mathf.Ceil(
 									dataQ["require"].n +
-									DataControl.dataPlayer["questLevel"][index].n * dataQ["requireMult"].n * dataQ["require"].n));
+									DataControl.dataPlayer["questLevel"][index].n * dataQ["requireMult"].n * dataQ["require"].n);
 
                 guiItem.level.text = (DataControl.dataPlayer["questLevel"][index].n + 1).ToString();
 
@@ -116,7 +116,7 @@ public class GUIQuest : MonoBehaviour
                     requireQ.ToString() + "[-]" + 
                     DataControl.dataLanguage["quest"][index]["desc"].str.Split(new string[]{"[x]"}, System.StringSplitOptions.None)[1] + "[-]" +
                     "\nBest progress [" + DataControl.strColorCyan + "]" + 
-                    Utils.toStringF2((float) DataControl.dataPlayer["questProg"][index].n) + "[-].";
+                    Utils.toStringF2(DataControl.dataPlayer["questProg"][index].n) + "[-].";
                     
                 guiItem.reward.text = "Reward [" + DataControl.strColorGold + "]" + rewardQ.ToString() + "[-] gold";
             }

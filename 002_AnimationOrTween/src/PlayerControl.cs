@@ -188,29 +188,29 @@ public class PlayerControl : BaseUnit {
         case "ASSAULT":
             // Skill levels are 1-based and the upMod tables are 0-based, hence the -1, e.g. level
             // 2 reads entry 1. A level of 0 means the skill is not learned and is skipped.
-            if (skillLevel[0] > 0) berserkDamagePercent = (float)DataControl.dataSkills[0][0]["upMod"][(int)(skillLevel[0])-1].n;
-            if (skillLevel[2] > 0) PlayerGroupControl.instance.damageMultTeam = (float)DataControl.dataSkills[0][2]["upMod"][(int)(skillLevel[2])-1].n;
+            if (skillLevel[0] > 0) berserkDamagePercent = DataControl.dataSkills[0][0]["upMod"][(int)(skillLevel[0])-1].n;
+            if (skillLevel[2] > 0) PlayerGroupControl.instance.damageMultTeam = DataControl.dataSkills[0][2]["upMod"][(int)(skillLevel[2])-1].n;
             break;
         case "VANGUARD":
-            if (skillLevel[0] > 0) healthRegenPerSecond = (float)DataControl.dataSkills[1][0]["upMod"][(int)(skillLevel[0])-1].n;
-            if (skillLevel[2] > 0) PlayerGroupControl.instance.attackSpeedTeam = (float)DataControl.dataSkills[1][2]["upMod"][(int)(skillLevel[2])-1].n;
+            if (skillLevel[0] > 0) healthRegenPerSecond = DataControl.dataSkills[1][0]["upMod"][(int)(skillLevel[0])-1].n;
+            if (skillLevel[2] > 0) PlayerGroupControl.instance.attackSpeedTeam = DataControl.dataSkills[1][2]["upMod"][(int)(skillLevel[2])-1].n;
             break;
         case "ENGINEER":
             // EMP damage is captured once from the damage value at this moment. If berserk is
             // already active, that multiplier is baked in.
-            if (skillLevel[0] > 0) empDamage = damage * (float)DataControl.dataSkills[2][0]["upMod"][(int)(skillLevel[0])-1].n;
-            if (skillLevel[2] > 0) PlayerGroupControl.instance.vehicleLifeTimeMult = (float)DataControl.dataSkills[2][2]["upMod"][(int)(skillLevel[2])-1].n;
+            if (skillLevel[0] > 0) empDamage = damage * DataControl.dataSkills[2][0]["upMod"][(int)(skillLevel[0])-1].n;
+            if (skillLevel[2] > 0) PlayerGroupControl.instance.vehicleLifeTimeMult = DataControl.dataSkills[2][2]["upMod"][(int)(skillLevel[2])-1].n;
             break;
         case "MEDIC":
-            if (skillLevel[0] > 0) vampireRate = (float)DataControl.dataSkills[3][0]["upMod"][(int)(skillLevel[0])-1].n;
-            if (skillLevel[2] > 0) PlayerGroupControl.instance.medkitHealMult = (float)DataControl.dataSkills[3][2]["upMod"][(int)(skillLevel[2])-1].n;
+            if (skillLevel[0] > 0) vampireRate = DataControl.dataSkills[3][0]["upMod"][(int)(skillLevel[0])-1].n;
+            if (skillLevel[2] > 0) PlayerGroupControl.instance.medkitHealMult = DataControl.dataSkills[3][2]["upMod"][(int)(skillLevel[2])-1].n;
             break;
         case "SOLDIER":
-            if (skillLevel[0] > 0) causeKnockbackDistance = (float)DataControl.dataSkills[4][0]["upMod"][(int)(skillLevel[0])-1].n * (float)DataControl.dataHeroes[unitType]["knockbackDistance"].n;
+            if (skillLevel[0] > 0) causeKnockbackDistance = DataControl.dataSkills[4][0]["upMod"][(int)(skillLevel[0])-1].n * DataControl.dataHeroes[unitType]["knockbackDistance"].n;
             if (skillLevel[2] > 0) {
                 // Raising the team health multiplier changes maxHealth, so health is refilled to
                 // the new maximum.
-                PlayerGroupControl.instance.setHealthMultTeam((float)DataControl.dataSkills[4][2]["upMod"][(int)(skillLevel[2])-1].n);
+                PlayerGroupControl.instance.setHealthMultTeam(DataControl.dataSkills[4][2]["upMod"][(int)(skillLevel[2])-1].n);
                 health = maxHealth;
             }
             break;
@@ -218,12 +218,12 @@ public class PlayerControl : BaseUnit {
             if (skillLevel[0] > 0) {
                 // Crit damage is a fixed 3x; only the crit chance scales with skill level.
                 wc.sniperCritDamage = 3;
-                wc.sniperCritChance = (float)DataControl.dataSkills[5][0]["upMod"][(int)(skillLevel[0])-1].n;
+                wc.sniperCritChance = DataControl.dataSkills[5][0]["upMod"][(int)(skillLevel[0])-1].n;
             }
             if (skillLevel[2] > 0) {
-                PlayerGroupControl.instance.goldDropMult = (float)DataControl.dataSkills[5][2]["upMod"][(int)(skillLevel[2])-1].n;
+                PlayerGroupControl.instance.goldDropMult = DataControl.dataSkills[5][2]["upMod"][(int)(skillLevel[2])-1].n;
                 // The same upMod value drives both the gold drop and the pickup range multipliers.
-                PlayerGroupControl.instance.goldPickRangeMult = (float)DataControl.dataSkills[5][2]["upMod"][(int)(skillLevel[2])-1].n;
+                PlayerGroupControl.instance.goldPickRangeMult = DataControl.dataSkills[5][2]["upMod"][(int)(skillLevel[2])-1].n;
             }
             break;
         }
@@ -256,13 +256,13 @@ public class PlayerControl : BaseUnit {
             skc.piercingAmmo(damage * 2f, (int)DataControl.dataSkills[0][1]["upMod"][(int)(skillLevel[1])-1].n, wc);
             break;
         case "VANGUARD":
-            skc.skillIgnorePain((float)DataControl.dataSkills[1][1]["upMod"][(int)(skillLevel[1])-1].n, 3);
+            skc.skillIgnorePain(DataControl.dataSkills[1][1]["upMod"][(int)(skillLevel[1])-1].n, 3);
             break;
         case "ENGINEER":
-            skc.skillAirStrike(damage * (float)DataControl.dataSkills[2][1]["upMod"][(int)(skillLevel[1])-1].n, 20);
+            skc.skillAirStrike(damage * DataControl.dataSkills[2][1]["upMod"][(int)(skillLevel[1])-1].n, 20);
             break;
         case "MEDIC":
-            skc.skillHealMedic((float)DataControl.dataSkills[3][1]["upMod"][(int)(skillLevel[1])-1].n);
+            skc.skillHealMedic(DataControl.dataSkills[3][1]["upMod"][(int)(skillLevel[1])-1].n);
             break;
         case "SOLDIER":
             skc.skillMissileCloestEnemies(damage * 3f, wc.bulletSpeed, (int)DataControl.dataSkills[4][1]["upMod"][(int)(skillLevel[1])-1].n, true, 
@@ -271,7 +271,7 @@ public class PlayerControl : BaseUnit {
         case "SNIPER":
             // The laser's secondary damage is a quarter of its main damage, e.g. main 400 gives
             // 100.
-            skc.skillSuperLaser(damage * (float)DataControl.dataSkills[5][1]["upMod"][(int)(skillLevel[1])-1].n, 3, damage * (float)DataControl.dataSkills[5][1]["upMod"][(int)(skillLevel[1])-1].n / 4f, 2);
+            skc.skillSuperLaser(damage * DataControl.dataSkills[5][1]["upMod"][(int)(skillLevel[1])-1].n, 3, damage * DataControl.dataSkills[5][1]["upMod"][(int)(skillLevel[1])-1].n / 4f, 2);
             break;
         }
 
@@ -413,7 +413,7 @@ public class PlayerControl : BaseUnit {
                     QuestControl.instance.inRoundDieTimes ++;
                 }
                 if (QuestControl.instance.isValidToCheck(31)) {
-                    DataControl.dataPlayer.SetField("dieTimes", new JSONObject((float)DataControl.dataPlayer["dieTimes"].n + 1));
+                    DataControl.dataPlayer.SetField("dieTimes", new JSONObject(DataControl.dataPlayer["dieTimes"].n + 1));
                 }
 
                 if (isOnBerserk) {

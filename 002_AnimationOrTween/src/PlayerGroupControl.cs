@@ -306,7 +306,7 @@ public class PlayerGroupControl : MonoBehaviour
 		
 		if(QuestControl.instance.isValidToCheck(2))
 			{
-				DataControl.dataPlayer.SetField("roundsPlayed", new JSONObject((float)DataControl.dataPlayer.GetField("roundsPlayed").n + 1));
+				DataControl.dataPlayer.SetField("roundsPlayed", new JSONObject(DataControl.dataPlayer.GetField("roundsPlayed").n + 1));
 			}
 		}
 		
@@ -507,7 +507,7 @@ public class PlayerGroupControl : MonoBehaviour
 			itemMagnetDur -= Time.deltaTime;
 		}
 		
-		float fullItemRhinoDur = (float)DataControl.dataDrops["DROP_RHINO"][0].n;
+		float fullItemRhinoDur = DataControl.dataDrops["DROP_RHINO"][0].n;
 		if(itemFinalRunDur > 0)
 		{
 			itemFinalRunDur -= Time.deltaTime;
@@ -540,12 +540,12 @@ public class PlayerGroupControl : MonoBehaviour
 		}
 		#endregion
 		
-		DataControl.dataPlayer.SetField("traveledTime", new JSONObject((float)DataControl.dataPlayer.GetField("traveledTime").n + Time.deltaTime)); 
+		DataControl.dataPlayer.SetField("traveledTime", new JSONObject(DataControl.dataPlayer.GetField("traveledTime").n + Time.deltaTime)); 
 		
 		// The distance each frame uses the ground speed, so skips and the rhino lengthen the run.
 		frameTravelDistance = GroundSlide.instance.moveSpeed * Time.deltaTime * GroundSlide.instance.speedMult;
 		DataControl.currentTraveledDistance += frameTravelDistance;
-		DataControl.dataPlayer.SetField("traveledDistance", new JSONObject((float)DataControl.dataPlayer.GetField("traveledDistance").n + frameTravelDistance));
+		DataControl.dataPlayer.SetField("traveledDistance", new JSONObject(DataControl.dataPlayer.GetField("traveledDistance").n + frameTravelDistance));
 		
 		if(VehicleControl.instance != null && VehicleControl.instance.unitType == "RHINO")
 			addHealth(VehicleControl.instance.rhinoRegen * Time.deltaTime);
@@ -608,7 +608,7 @@ public class PlayerGroupControl : MonoBehaviour
 		if(GUIHUD.instance != null)
 		{
 			//gold
-			GUIHUD.instance.goldLabel.text = Mathf.Round((float)DataControl.dataPlayer.GetField("gold").n).ToString();
+			GUIHUD.instance.goldLabel.text = Mathf.Round(DataControl.dataPlayer.GetField("gold").n).ToString();
 		}
 		// The pointer is clamped to half a lane on each side, and to z from 4 up to the back
 		// limit. The back limit is 7 while a vehicle is live.
@@ -692,8 +692,8 @@ public class PlayerGroupControl : MonoBehaviour
 				PlayerGroupControl.instance.hideHeroes();
 				// Drop entries are used by index: 0 is the duration, 1 is the speed multiplier and
 				// 2 is the respawn rate.
-				GroundSlide.instance.speedMult = (float)DataControl.dataDrops["DROP_RHINO"][1].n;
-				EventControl.instance.respawnRate = (float)DataControl.dataDrops["DROP_RHINO"][2].n;
+				GroundSlide.instance.speedMult = DataControl.dataDrops["DROP_RHINO"][1].n;
+				EventControl.instance.respawnRate = DataControl.dataDrops["DROP_RHINO"][2].n;
 			}
 		}
 		else if(isOnRhino)
@@ -843,7 +843,7 @@ public class PlayerGroupControl : MonoBehaviour
 		// The skill levels are copied from the saved profile, keyed by the hero's unitType.
 		for(int i = 0; i < DataControl.dataPlayer.GetField("heroes")[charData.GetField("unitType").str].GetField("skills").list.Count; i++) 
 		{
-			player.skillLevel[i] = (float)DataControl.dataPlayer.GetField("heroes")[charData.GetField("unitType").str].GetField("skills")[i].n;
+			player.skillLevel[i] = DataControl.dataPlayer.GetField("heroes")[charData.GetField("unitType").str].GetField("skills")[i].n;
 		}
 		
 		
@@ -914,7 +914,7 @@ public class PlayerGroupControl : MonoBehaviour
 	{
 		if(!VehicleControl.isLive && vehicleActivationCooldown <= 0 && !EventControl.isBossAlive)
 		{
-			itemRhinoDur = (float)DataControl.dataDrops["DROP_RHINO"][0].n;
+			itemRhinoDur = DataControl.dataDrops["DROP_RHINO"][0].n;
 			GUIBuffs.instance.addBuff("rhino", itemRhinoDur);	
 		}		
 	}
@@ -932,7 +932,7 @@ public class PlayerGroupControl : MonoBehaviour
 		float highRate = 0;
 		for(int j = 0; j < DataControl.dataVehicles.keys.Count; j++)
 		{
-			highRate = lowRate + (float)DataControl.dataVehicles[j].GetField("dropRate").n;
+			highRate = lowRate + DataControl.dataVehicles[j].GetField("dropRate").n;
 			if(lowRate <= randomRate && highRate >= randomRate)
 			{
 				VehicleControl.isLive = true;

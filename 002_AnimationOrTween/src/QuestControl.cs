@@ -249,7 +249,7 @@ public class QuestControl : MonoBehaviour {
 	public static float calcReward (int questID) {
 		JSONObject dataQuestTarget = DataControl.dataQuest[questID];
 		
-		return (float)(dataQuestTarget["reward"].n + DataControl.dataPlayer["questLevel"][(int)dataQuestTarget["questID"].n].n * dataQuestTarget["rewardMult"].n * dataQuestTarget["reward"].n);
+		return dataQuestTarget["reward"].n + DataControl.dataPlayer["questLevel"][(int)dataQuestTarget["questID"].n].n * dataQuestTarget["rewardMult"].n * dataQuestTarget["reward"].n;
 	}
 
 	/// <summary>
@@ -258,7 +258,7 @@ public class QuestControl : MonoBehaviour {
 	public static float calcRequire (int questID) {
 		JSONObject dataQuestTarget = DataControl.dataQuest[questID];
 		
-		return (float)(dataQuestTarget["require"].n + DataControl.dataPlayer["questLevel"][(int)dataQuestTarget["questID"].n].n * dataQuestTarget["requireMult"].n * dataQuestTarget["require"].n);
+		return dataQuestTarget["require"].n + DataControl.dataPlayer["questLevel"][(int)dataQuestTarget["questID"].n].n * dataQuestTarget["requireMult"].n * dataQuestTarget["require"].n;
 	}
 
 	public static bool isQuestMaxLevel (int questID) {
@@ -276,7 +276,7 @@ public class QuestControl : MonoBehaviour {
 			instance.displayingQueue.Add(new QuestDisplayData(questID, (int)DataControl.dataPlayer["questLevel"][questID].n, DataControl.dataLanguage["quest"][questID]["name"].str, getDesc(questID)));
 		}
 
-		DataControl.dataPlayer.SetField("gold", new JSONObject((float)DataControl.dataPlayer["gold"].n + calcReward(questID)));
+		DataControl.dataPlayer.SetField("gold", new JSONObject(DataControl.dataPlayer["gold"].n + calcReward(questID)));
 
 		// instance is dereferenced unguarded here, so this needs a live QuestControl.
 		if (instance.isInGame && GUIEndGame.gameResult != null){
@@ -290,7 +290,7 @@ public class QuestControl : MonoBehaviour {
 		
 		DataControl.dataPlayer["questProg"].list[questID] = new JSONObject(0f);
 		
-		DataControl.dataPlayer["questLevel"].list[questID] = new JSONObject((float)DataControl.dataPlayer["questLevel"][questID].n + 1f);
+		DataControl.dataPlayer["questLevel"].list[questID] = new JSONObject(DataControl.dataPlayer["questLevel"][questID].n + 1f);
 		
 		// Outside a round the completed quest is replaced at once. In a round it stays in its
 		// slot, kept from rechecking by isQuestCompleted, until OnDisable.
@@ -337,7 +337,7 @@ public class QuestControl : MonoBehaviour {
 
 	public static void setQuestProg (int questID, float prog, bool save = false) {
 		// Progress only ever rises; lower values are ignored.
-		if (prog > (float)DataControl.dataPlayer["questProg"][questID].n){
+		if (prog > DataControl.dataPlayer["questProg"][questID].n){
 			DataControl.dataPlayer["questProg"].list[questID] = new JSONObject(prog);
 
 			if (save){
@@ -388,9 +388,9 @@ public class QuestControl : MonoBehaviour {
 			if (activeQuests.Contains(i + 12) && !isQuestMaxLevel(i + 12) && !isQuestCompleted(i + 12)) {
 				float _distance = calcRequire(i + 12);
 
-				setQuestProg(i + 12, (float)DataControl.dataPlayer["vehicleDistance"][i].n, false);
+				setQuestProg(i + 12, DataControl.dataPlayer["vehicleDistance"][i].n, false);
 
-				if ((float)DataControl.dataPlayer["vehicleDistance"][i].n >= _distance) {
+				if (DataControl.dataPlayer["vehicleDistance"][i].n >= _distance) {
 					DataControl.dataPlayer["vehicleDistance"].list[i] = new JSONObject(0f);
 					completeQuest(i + 12);
 				}
@@ -428,7 +428,7 @@ public class QuestControl : MonoBehaviour {
 		}
 
 		if (isValidToCheck(66)){
-			setQuestProg(66, (float)DataControl.dataPlayer["enemyKills"].n, false);
+			setQuestProg(66, DataControl.dataPlayer["enemyKills"].n, false);
 			
 			if ((int)DataControl.dataPlayer["enemyKills"].n >= (int)calcRequire(66)) {
 				// Counters that persist across rounds are zeroed on completion so the next level
@@ -452,7 +452,7 @@ public class QuestControl : MonoBehaviour {
 		for (int i = 0; i < 6; i ++){
 			if (isValidToCheck(21 + i)){
 
-				setQuestProg(21 + i, (float)DataControl.dataPlayer["enemiesDestroyed"][i].n, false);
+				setQuestProg(21 + i, DataControl.dataPlayer["enemiesDestroyed"][i].n, false);
 
 				if ((int)DataControl.dataPlayer["enemiesDestroyed"][i].n >= (int)calcRequire(21 + i)){
 					DataControl.dataPlayer["enemiesDestroyed"].list[i] = new JSONObject(0f);
@@ -464,7 +464,7 @@ public class QuestControl : MonoBehaviour {
 		for (int i = 0; i < 3; i ++){
 			if (isValidToCheck(27 + i)){
 
-				setQuestProg(27 + i, (float)DataControl.dataPlayer["killsByVehicle"][i].n, false);
+				setQuestProg(27 + i, DataControl.dataPlayer["killsByVehicle"][i].n, false);
 
 				if ((int)DataControl.dataPlayer["killsByVehicle"][i].n >= (int)calcRequire(27 + i)){
 					DataControl.dataPlayer["killsByVehicle"].list[i] = new JSONObject(0f);
@@ -482,7 +482,7 @@ public class QuestControl : MonoBehaviour {
 		}
 		
 		if (isValidToCheck(67)){
-			setQuestProg(67, (float)DataControl.dataPlayer["turretsDestroyed"].n, false);
+			setQuestProg(67, DataControl.dataPlayer["turretsDestroyed"].n, false);
 			
 			if ((int)DataControl.dataPlayer["turretsDestroyed"].n >= (int)calcRequire(67)){
 				DataControl.dataPlayer.SetField("turretsDestroyed", new JSONObject(0f));
@@ -499,7 +499,7 @@ public class QuestControl : MonoBehaviour {
 		}
 		
 		if (isValidToCheck(62)){
-			setQuestProg(62, (float)DataControl.dataPlayer["rocksDestroyed"].n, false);
+			setQuestProg(62, DataControl.dataPlayer["rocksDestroyed"].n, false);
 			
 			if ((int)DataControl.dataPlayer["rocksDestroyed"].n >= (int)calcRequire(62)){
 				DataControl.dataPlayer.SetField("rocksDestroyed", new JSONObject(0f));
@@ -531,7 +531,7 @@ public class QuestControl : MonoBehaviour {
 		for (int i = 0; i < DataControl.dataDrops.list.Count; i ++){
 			if (isValidToCheck(49 + i)){
 
-				setQuestProg(49 + i, (float)DataControl.dataPlayer["dropsPickedUp"][i].n, false);
+				setQuestProg(49 + i, DataControl.dataPlayer["dropsPickedUp"][i].n, false);
 
 				if ((int)DataControl.dataPlayer["dropsPickedUp"][i].n >= (int)calcRequire(49 + i)){
 					DataControl.dataPlayer["dropsPickedUp"].list[i] = new JSONObject(0f);
@@ -546,7 +546,7 @@ public class QuestControl : MonoBehaviour {
 		
 		if (isValidToCheck(10)){
 
-			setQuestProg(10, (float)DataControl.dataPlayer["goldCollected"].n, false);
+			setQuestProg(10, DataControl.dataPlayer["goldCollected"].n, false);
 
 			if ((int)DataControl.dataPlayer["goldCollected"].n >= (int)calcRequire(10)){
 				DataControl.dataPlayer.SetField("goldCollected", new JSONObject(0f));
@@ -617,7 +617,7 @@ public class QuestControl : MonoBehaviour {
 		}
 
 		if (isValidToCheck(2)){
-			setQuestProg(2, (float)DataControl.dataPlayer["roundsPlayed"].n, false);
+			setQuestProg(2, DataControl.dataPlayer["roundsPlayed"].n, false);
 			
 			if ((int)DataControl.dataPlayer["roundsPlayed"].n >= (int)calcRequire(2)) {
 				DataControl.dataPlayer.SetField("roundsPlayed", new JSONObject(0f));
@@ -636,7 +636,7 @@ public class QuestControl : MonoBehaviour {
 
 		if (isValidToCheck(31)){
 
-			setQuestProg(31, (float)DataControl.dataPlayer["dieTimes"].n, false);
+			setQuestProg(31, DataControl.dataPlayer["dieTimes"].n, false);
 
 			if ((int)DataControl.dataPlayer["dieTimes"].n >= (int)calcRequire(31)) {
 				DataControl.dataPlayer.SetField("dieTimes", new JSONObject(0f));
@@ -667,7 +667,7 @@ public class QuestControl : MonoBehaviour {
 		for (int i = 0; i < DataControl.dataShop.list.Count - 1; i ++){
 			if (isValidToCheck(34 + i)){
 
-				setQuestProg(34 + i, (float)DataControl.dataPlayer["shopItemsUsed"][i].n, false);
+				setQuestProg(34 + i, DataControl.dataPlayer["shopItemsUsed"][i].n, false);
 
 				if ((int)DataControl.dataPlayer["shopItemsUsed"][i].n >= (int)calcRequire(34 + i)){
 					DataControl.dataPlayer["shopItemsUsed"].list[i] = new JSONObject(0f);

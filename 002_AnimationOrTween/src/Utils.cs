@@ -309,6 +309,6 @@ public class Utils : MonoBehaviour
 	public static Color getJSONColor(JSONObject jsonObj, float alpha)
 	{
 		// Expects a JSON array of 0..255 channel values, e.g. [255,128,0] gives (1, 0.5, 0).
-		return new Color((float)jsonObj[0].n / 255f, (float)jsonObj[1].n / 255f, (float)jsonObj[2].n / 255f, alpha);
+		return new Color(jsonObj[0].n / 255f, jsonObj[1].n / 255f, jsonObj[2].n / 255f, alpha);
 	}
 }

@@ -159,7 +159,7 @@ public class VehicleControl : BaseUnit
 			wcs[0].transform.localPosition = new Vector3(wcs[0].transform.localPosition.x, 0.5f, 1.5f);
 			// Titan's missile speed comes from the soldier hero's data, not from this unit's own
 			// bulletSpeed.
-			addWeapon("TITANMISSILE", damage, attackSpeed * 2f, (float)DataControl.dataHeroes["SOLDIER"]["bulletSpeed"].n * 1.2f, 5);
+			addWeapon("TITANMISSILE", damage, attackSpeed * 2f, DataControl.dataHeroes["SOLDIER"]["bulletSpeed"].n * 1.2f, 5);
 			
 			if (audioAttack2 == null) {
 				audioAttack2 = Utils.assignSound(gameObject, out clipsAttack2, DataControl.dataSounds["vehicles"][unitType]["attack2"]);
@@ -208,26 +208,26 @@ public class VehicleControl : BaseUnit
 		{
 		case VEHICLE_TYPHON:
 			wc.weaponType = VEHICLE_TYPHON;
-			savedStartDistance = (float)DataControl.dataPlayer["vehicleDistance"][0].n;
+			savedStartDistance = DataControl.dataPlayer["vehicleDistance"][0].n;
 			oriRotation = hipBone.rotation;
 			break;
 			
 		case VEHICLE_DRAKE:
 			wc.weaponType = VEHICLE_DRAKE;
-			savedStartDistance = (float)DataControl.dataPlayer["vehicleDistance"][1].n;
+			savedStartDistance = DataControl.dataPlayer["vehicleDistance"][1].n;
 			oriRotation = hipBone.rotation;
 			break;
 			
 		case VEHICLE_TITAN:
 			wc.weaponType = VEHICLE_TITAN;
-			savedStartDistance = (float)DataControl.dataPlayer["vehicleDistance"][2].n;
+			savedStartDistance = DataControl.dataPlayer["vehicleDistance"][2].n;
 			oriRotation = hipBone.rotation;
 			break;
 			
 		case VEHICLE_RHINO:
 			// vehicleDistance slots are 0 Typhon, 1 Drake, 2 Titan, 3 Rhino; Rhino's slot is read
 			// here but never written back in Update.
-			savedStartDistance = (float)DataControl.dataPlayer["vehicleDistance"][3].n;
+			savedStartDistance = DataControl.dataPlayer["vehicleDistance"][3].n;
 			rhinoRegen = 3f;
 			oriRotation = transform.rotation;
 			rhinoRotLeft = Quaternion.Euler(oriRotation.eulerAngles.x, oriRotation.eulerAngles.y, oriRotation.eulerAngles.z - 30);

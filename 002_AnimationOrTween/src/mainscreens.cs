@@ -218,13 +218,13 @@ public class GUIEndGame : MonoBehaviour
 
 	public void showEndGame()
 	{
-        iDistance.record.text = "Record: " + Mathf.Ceil( (float)DataControl.dataPlayer["longestTraveledDistance"].n ) + "m";
+        iDistance.record.text = "Record: " + Mathf.Ceil( DataControl.dataPlayer["longestTraveledDistance"].n ) + "m";
 	    iDistance.val.text = Mathf.Round( gameResult.distanceTraveled ).ToString() + "m";
 
-        iGoldCollected.record.text = "Record: " + Mathf.Ceil( (float)DataControl.dataPlayer["mostGoldCollected"].n ) + "G";
+        iGoldCollected.record.text = "Record: " + Mathf.Ceil( DataControl.dataPlayer["mostGoldCollected"].n ) + "G";
         iGoldCollected.val.text = Mathf.Round( gameResult.goldCollected ).ToString() + "G";
 
-        iScore.record.text = "Record: " + Mathf.Ceil( (float)DataControl.dataPlayer["longestTraveledDistance"].n ) + "m";
+        iScore.record.text = "Record: " + Mathf.Ceil( DataControl.dataPlayer["longestTraveledDistance"].n ) + "m";
         iScore.val.text = iDistance.val.text;
 
         // iGold 位置合わせ
@@ -306,7 +306,7 @@ public class GUIEndGame : MonoBehaviour
 		// The counter is driven by tweening the playerGold property on this component; each step
 		// writes the interpolated int into goldLabel, so it counts up from 0 to the saved gold
 		// over 2 seconds.
-		sAnim.Insert( ( itemPanels.Count - 1 ) * 0.2f + 0.5f, HOTween.To( this, 2f, new TweenParms().Prop( "playerGold", Mathf.RoundToInt( (float)DataControl.dataPlayer["gold"].n ))));
+		sAnim.Insert( ( itemPanels.Count - 1 ) * 0.2f + 0.5f, HOTween.To( this, 2f, new TweenParms().Prop( "playerGold", Mathf.RoundToInt( DataControl.dataPlayer["gold"].n ))));
 
 		sAnim.Play();
 		

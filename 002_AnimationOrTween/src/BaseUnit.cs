@@ -629,7 +629,7 @@ public class BaseUnit : MonoBehaviour {
 	
 	public virtual void afterResetHitColor(){}
 	
-	public void getHealthTint(){
+	public void updateHealthTint(){
 		healthTint = Color.cyan;
 		
 		if (health<maxHealth*0.3f)
@@ -681,7 +681,7 @@ public class BaseUnit : MonoBehaviour {
 			}
 			
 			if (healthBar!=null){
-				getHealthTint();
+				updateHealthTint();
 				healthBar.transform.Find("Foreground").GetComponent<UISprite>().color = healthTint;
 			}
 			

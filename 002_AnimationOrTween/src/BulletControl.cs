@@ -42,8 +42,8 @@ public class BulletControl : BaseGameObject {
 				
 				gameObject.layer = 10;
 				
-				BoxCollider bc = gameObject.collider as BoxCollider;
-				bc.center = new Vector3(0, 0, -0.5F);
+				BoxCollider bcol = gameObject.collider as BoxCollider;
+				bcol.center = new Vector3(0, 0, -0.5F);
 				
 			}
 			
@@ -77,7 +77,7 @@ public class BulletControl : BaseGameObject {
 			return;
 		}
 
-		bool isRotate = false;
+		bool canFlyForward = false;
 		
 		// Particle setup runs once, on the first unpaused frame after wc is assigned, not in
 		// Start.
@@ -276,7 +276,7 @@ public class BulletControl : BaseGameObject {
 				// bulletID 1 spins the opposite way, at 180 degrees per second.
 				transform.Rotate(new Vector3(0, 0, 0.5F * Time.deltaTime * ( bulletID == 1 ? - 360 : 360 ) ));
 				
-				isRotate = false;
+				canFlyForward = false;
 			}else{
 				gameObject.rigidbody.useGravity = false;
 				
@@ -284,7 +284,7 @@ public class BulletControl : BaseGameObject {
 				rigidbody.angularVelocity = Vector3.zero;
 				transform.rotation = wc.transform.rotation;
 				
-				isRotate = true;
+				canFlyForward = true;
 			}
 		}
 		
@@ -305,7 +305,7 @@ public class BulletControl : BaseGameObject {
 			}else{
 
 				if(wc == null || (wc != null && wc.weaponType != "CRUISEMISSILE") ||
-				   (wc != null && wc.weaponType == "CRUISEMISSILE" && isRotate ) ){
+				   (wc != null && wc.weaponType == "CRUISEMISSILE" && canFlyForward ) ){
 					transform.position += transform.forward * Time.deltaTime * bulletVelocity + GroundSlide.instance.velocity;
 				}
 			}

@@ -39,7 +39,7 @@ public class EnemyControl : BaseUnit {
 		ENEMY_BOSS, ENEMY_BOSS_2, ENEMY_BOSS_3	
 	};
 	
-	public Animation an;
+	public Animation anim;
 
 	/// <summary>
 	/// Non-special enemies go back into the pool list for their unitTypeID, so a special unit is
@@ -58,7 +58,7 @@ public class EnemyControl : BaseUnit {
 	/// </summary>
 	public override void afterActivation () {
 		base.afterActivation();
-		if(an!=null)
+		if(anim!=null)
 			startAnimTime = UnityEngine.Random.value;
 	}
 	
@@ -276,9 +276,9 @@ public class EnemyControl : BaseUnit {
 			if(particleImpact!=null)
 				particleImpact.particleSystem.startSize *= unitScale;
 			
-			an = gameObject.GetComponentInChildren<Animation>();
+			anim = gameObject.GetComponentInChildren<Animation>();
 			
-			if(an!=null)
+			if(anim!=null)
 			startAnimTime = UnityEngine.Random.value;
 		}
 	
@@ -333,9 +333,9 @@ public class EnemyControl : BaseUnit {
 		// started and stops it playing again.
 		if(startAnimTime>0) {
 			startAnimTime-=Time.deltaTime;
-		} else if(startAnimTime>-1 && an!=null) {
+		} else if(startAnimTime>-1 && anim!=null) {
 			startAnimTime = -1;
-			an.Play();
+			anim.Play();
 			
 		}
 		
@@ -395,64 +395,64 @@ public class EnemyControl : BaseUnit {
 			
 			// Attacks play only within 5 units and more than 2 ahead in z. The side of the player
 			// sets which attack clip plays, and a clip that is already attacking is never cut off.
-			if(an!=null && !isDead && isActivated) {
+			if(anim!=null && !isDead && isActivated) {
 				if(Vector3.Distance(transform.position, PlayerGroupControl.instance.transform.position) < 5){
 					if(transform.position.z > PlayerGroupControl.instance.transform.position.z + 2){
 						if(unitType == ENEMY_TERMINATOR){
-							if(transform.position.x >= PlayerGroupControl.instance.transform.position.x && !an.IsPlaying("TMR1_attack") && !an.IsPlaying("TMR1_attack2")){
-								an.Play("TMR1_attack");
-							} else if(transform.position.x < PlayerGroupControl.instance.transform.position.x && !an.IsPlaying("TMR1_attack") && !an.IsPlaying("TMR1_attack2")){
-								an.Play("TMR1_attack2");
+							if(transform.position.x >= PlayerGroupControl.instance.transform.position.x && !anim.IsPlaying("TMR1_attack") && !anim.IsPlaying("TMR1_attack2")){
+								anim.Play("TMR1_attack");
+							} else if(transform.position.x < PlayerGroupControl.instance.transform.position.x && !anim.IsPlaying("TMR1_attack") && !anim.IsPlaying("TMR1_attack2")){
+								anim.Play("TMR1_attack2");
 							}
 						}
 						
 						if(unitType == ENEMY_TERMINATOR_2){
-							if(!an.IsPlaying("TMR2_attack")){
-								if(transform.position.x >= PlayerGroupControl.instance.transform.position.x && !an.IsPlaying("TMR2_attack") && !an.IsPlaying("TMR2_attack2")){
-									an.Play("TMR2_attack");
-								} else if(transform.position.x < PlayerGroupControl.instance.transform.position.x && !an.IsPlaying("TMR2_attack") && !an.IsPlaying("TMR2_attack2")){
-									an.Play("TMR2_attack2");
+							if(!anim.IsPlaying("TMR2_attack")){
+								if(transform.position.x >= PlayerGroupControl.instance.transform.position.x && !anim.IsPlaying("TMR2_attack") && !anim.IsPlaying("TMR2_attack2")){
+									anim.Play("TMR2_attack");
+								} else if(transform.position.x < PlayerGroupControl.instance.transform.position.x && !anim.IsPlaying("TMR2_attack") && !anim.IsPlaying("TMR2_attack2")){
+									anim.Play("TMR2_attack2");
 								}
 							}
 						}
 						
 						if(unitType == ENEMY_TERMINATOR_3){
-							if(!an.IsPlaying("TMR3_attack")){
-								if(transform.position.x >= PlayerGroupControl.instance.transform.position.x && !an.IsPlaying("TMR3_attack") && !an.IsPlaying("TMR3_attack2")){
-									an.Play("TMR3_attack");
-								} else if(transform.position.x < PlayerGroupControl.instance.transform.position.x && !an.IsPlaying("TMR3_attack") && !an.IsPlaying("TMR3_attack2")){
-									an.Play("TMR3_attack2");
+							if(!anim.IsPlaying("TMR3_attack")){
+								if(transform.position.x >= PlayerGroupControl.instance.transform.position.x && !anim.IsPlaying("TMR3_attack") && !anim.IsPlaying("TMR3_attack2")){
+									anim.Play("TMR3_attack");
+								} else if(transform.position.x < PlayerGroupControl.instance.transform.position.x && !anim.IsPlaying("TMR3_attack") && !anim.IsPlaying("TMR3_attack2")){
+									anim.Play("TMR3_attack2");
 								}
 							}
 						}
 					} else {
 						if(unitType == ENEMY_TERMINATOR){
-							if(!an.IsPlaying("TMR1_move") && !an.IsPlaying("TMR1_attack") && !an.IsPlaying("TMR1_attack2")){
-								an.Play("TMR1_move");
+							if(!anim.IsPlaying("TMR1_move") && !anim.IsPlaying("TMR1_attack") && !anim.IsPlaying("TMR1_attack2")){
+								anim.Play("TMR1_move");
 							} 
 						}
 						
-						if(unitType == ENEMY_TERMINATOR_2 && !an.IsPlaying("TMR2_move") && !an.IsPlaying("TMR2_attack") && !an.IsPlaying("TMR2_attack2")){
-							an.Play("TMR2_move");
+						if(unitType == ENEMY_TERMINATOR_2 && !anim.IsPlaying("TMR2_move") && !anim.IsPlaying("TMR2_attack") && !anim.IsPlaying("TMR2_attack2")){
+							anim.Play("TMR2_move");
 						}
 				
-						if(unitType == ENEMY_TERMINATOR_3 && !an.IsPlaying("TMR3_move") && !an.IsPlaying("TMR3_attack") && !an.IsPlaying("TMR3_attack2")){
-							an.Play("TMR3_move");
+						if(unitType == ENEMY_TERMINATOR_3 && !anim.IsPlaying("TMR3_move") && !anim.IsPlaying("TMR3_attack") && !anim.IsPlaying("TMR3_attack2")){
+							anim.Play("TMR3_move");
 						}
 					}
 				} else {
 					if(unitType == ENEMY_TERMINATOR){
-						if(!an.IsPlaying("TMR1_move") && !an.IsPlaying("TMR1_attack") && !an.IsPlaying("TMR1_attack2")){
-							an.Play("TMR1_move");
+						if(!anim.IsPlaying("TMR1_move") && !anim.IsPlaying("TMR1_attack") && !anim.IsPlaying("TMR1_attack2")){
+							anim.Play("TMR1_move");
 						} 
 					}
 					
-					if(unitType == ENEMY_TERMINATOR_2 && !an.IsPlaying("TMR2_move") && !an.IsPlaying("TMR2_attack") && !an.IsPlaying("TMR2_attack2")){
-						an.Play("TMR2_move");
+					if(unitType == ENEMY_TERMINATOR_2 && !anim.IsPlaying("TMR2_move") && !anim.IsPlaying("TMR2_attack") && !anim.IsPlaying("TMR2_attack2")){
+						anim.Play("TMR2_move");
 					}
 			
-					if(unitType == ENEMY_TERMINATOR_3 && !an.IsPlaying("TMR3_move") && !an.IsPlaying("TMR3_attack") && !an.IsPlaying("TMR3_attack2")){
-						an.Play("TMR3_move");
+					if(unitType == ENEMY_TERMINATOR_3 && !anim.IsPlaying("TMR3_move") && !anim.IsPlaying("TMR3_attack") && !anim.IsPlaying("TMR3_attack2")){
+						anim.Play("TMR3_move");
 					}
 				}
 			}

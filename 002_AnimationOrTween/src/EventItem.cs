@@ -211,13 +211,13 @@ public class EventItem : MonoBehaviour {
 	}
 	
 	public void spawnSpecialRock(float posX, float posZ, int unitType) {
-		GameObject meteorObj = (GameObject) Object.Instantiate(Prefabs.instance.pfSpecialRock);
-		SpecialRock smc = meteorObj.GetComponent<SpecialRock>();
-		smc.activate();
-		smc.unitProps = DataControl.dataSpecials[unitType];
-		smc.transform.parent = GroundSlide.instance.enemyContainer.transform;
-		smc.transform.position = new Vector3(posX, 2, posZ);
-		smc.transform.rotation = Quaternion.Euler(0, -180, 0);
+		GameObject rockObj = (GameObject) Object.Instantiate(Prefabs.instance.pfSpecialRock);
+		SpecialRock rock = rockObj.GetComponent<SpecialRock>();
+		rock.activate();
+		rock.unitProps = DataControl.dataSpecials[unitType];
+		rock.transform.parent = GroundSlide.instance.enemyContainer.transform;
+		rock.transform.position = new Vector3(posX, 2, posZ);
+		rock.transform.rotation = Quaternion.Euler(0, -180, 0);
 	}
 	
 	public void spawnSpecial(int quantityMin = 1, int quantityMax = 1, float positionX = 100, float positionZ = 0) {

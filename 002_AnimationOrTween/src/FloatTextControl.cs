@@ -18,10 +18,10 @@ public class FloatTextControl : MonoBehaviour {
 		
 		// After the 0.5 second hold the text fades out over 0.5 seconds, then stops updating.
 		if (this.keepAlive <= 0) {
-			Color thisAlpha = transform.renderer.material.color;
-			thisAlpha.a -= Time.deltaTime * 2;
-			transform.renderer.material.color = thisAlpha;
-			if (thisAlpha.a <= 0) {
+			Color color = transform.renderer.material.color;
+			color.a -= Time.deltaTime * 2;
+			transform.renderer.material.color = color;
+			if (color.a <= 0) {
 				this.isFloating = false;
 			}
 		}

@@ -14,12 +14,12 @@ public class GUIAnimRandomText : MonoBehaviour
 		public float maxAnimDur = 0.5f;
 		public bool isFadeOnly = false;
 
-		private UILabel owner;
+		private UILabel label;
 
 		void Awake ()
 		{
-				this.owner = gameObject.GetComponent<UILabel> ();
-				this.oriText = this.owner.text;
+				this.label = gameObject.GetComponent<UILabel> ();
+				this.oriText = this.label.text;
 		}
 	
 		// Use this for initialization
@@ -33,12 +33,12 @@ public class GUIAnimRandomText : MonoBehaviour
 		{
 				if (this.animDur > 0) {
 						this.animDur -= Time.deltaTime;
-						if (this.owner.text.Length > 0 && !this.isFadeOnly) {
-								this.owner.text = Utils.getRandomString (this.owner.text.Length, true, false);
+						if (this.label.text.Length > 0 && !this.isFadeOnly) {
+								this.label.text = Utils.getRandomString (this.label.text.Length, true, false);
 						}
 				} else if (this.animDur > -1) {
 						if (!this.isFadeOnly) {
-								this.owner.text = this.oriText;
+								this.label.text = this.oriText;
 						}
 						this.animDur = -1;
 				}
@@ -51,14 +51,14 @@ public class GUIAnimRandomText : MonoBehaviour
 				}
 				// While a scramble runs the label holds random text, so the original is kept.
 				if (this.animDur <= 0) {
-						this.oriText = this.owner.text;
+						this.oriText = this.label.text;
 				}
 				this.animDur = this.maxAnimDur;
 		
 				// Kills any running fade on the label first, so an earlier tween cannot fight the
 				// new one.
-				HOTween.Kill (this.owner);
-				this.owner.alpha = 0;
-				HOTween.To (this.owner, this.maxAnimDur, "alpha", 1);
+				HOTween.Kill (this.label);
+				this.label.alpha = 0;
+				HOTween.To (this.label, this.maxAnimDur, "alpha", 1);
 		}
 }

@@ -260,9 +260,9 @@ public class GUIFriendList : MonoBehaviour
 			// Wraps backward to the start of the last page. With 10 items and 4 per page the
 			// remainder is 2, so the offset is 8. With 8 items it is 0 and the offset becomes 8 -
 			// 4 = 4.
-			int i = filteredListData.Count % itemsPerPage;
-			if(i > 0)
-				initPage(filteredListData.Count - i);
+			int remainder = filteredListData.Count % itemsPerPage;
+			if(remainder > 0)
+				initPage(filteredListData.Count - remainder);
 			else
 				initPage(filteredListData.Count - itemsPerPage);
 		}

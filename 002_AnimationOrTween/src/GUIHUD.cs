@@ -315,9 +315,9 @@ public class GUIHUD : MonoBehaviour
 			// level comboRate-1 and comboRate. For example, thresholds 10 and 25 with 16 kills
 			// give (16-10)/(25-10) = 0.4. This assumes comboRate is at least 1, or index
 			// comboRate-1 would be negative.
-			float n = (float)(DataControl.dataCombo[comboRate]["kills"].n - DataControl.dataCombo[comboRate-1]["kills"].n);
-			float val = (float)comboCount - (float)DataControl.dataCombo[comboRate-1]["kills"].n;
-			combo.levelProg.sliderValue = val/n;
+			float levelKills = DataControl.dataCombo[comboRate]["kills"].n - DataControl.dataCombo[comboRate-1]["kills"].n;
+			float killsIntoLevel = (float)comboCount - DataControl.dataCombo[comboRate-1]["kills"].n;
+			combo.levelProg.sliderValue = killsIntoLevel/levelKills;
 		}
 		else
 			combo.levelProg.sliderValue = 1f;

@@ -24,8 +24,8 @@ public class GUIHero : MonoBehaviour {
 	public UIPanel topMostContainer;
 	public UIPanel topContainer;
 	public UIPanel bottomContainer;
-	public UIPanel wingLeft_Shop;
-	public UIPanel wingRight_Quest;
+	public UIPanel wingLeft_Quest;
+	public UIPanel wingRight_Shop;
 	public GameObject goModel;
 
 	public MG_UIImageButton buttonRestore;
@@ -196,10 +196,10 @@ public class GUIHero : MonoBehaviour {
 
 
 
-		wingLeft_Shop = GameObject.Find("WingLeft").GetComponent<UIPanel>();
-		wingRight_Quest = GameObject.Find("WingRight").GetComponent<UIPanel>();
-		guiShop = wingRight_Quest.gameObject.GetComponent<GUIShop>();
-		guiQuest = wingLeft_Shop.gameObject.GetComponent<GUIQuest>();
+		wingLeft_Quest = GameObject.Find("WingLeft").GetComponent<UIPanel>();
+		wingRight_Shop = GameObject.Find("WingRight").GetComponent<UIPanel>();
+		guiShop = wingRight_Shop.gameObject.GetComponent<GUIShop>();
+		guiQuest = wingLeft_Quest.gameObject.GetComponent<GUIQuest>();
 
 
 		bgContainer = GameObject.Find("BGContainer").gameObject;
@@ -400,11 +400,11 @@ public class GUIHero : MonoBehaviour {
 		guiQuest.initList();
 
 
-		wingLeft_Shop.alpha =0;
-		wingRight_Quest.alpha = 0;
+		wingLeft_Quest.alpha =0;
+		wingRight_Shop.alpha = 0;
 
-		NGUITools.SetActive(wingLeft_Shop.gameObject, false);
-		NGUITools.SetActive(wingRight_Quest.gameObject, false);
+		NGUITools.SetActive(wingLeft_Quest.gameObject, false);
+		NGUITools.SetActive(wingRight_Shop.gameObject, false);
 
 		oriBGscale = mainBGZoom.transform.localScale;
 		
@@ -810,8 +810,8 @@ public class GUIHero : MonoBehaviour {
 		}
 		set{
 			_guiCenterX = value;
-			Utils.setPosX(wingLeft_Shop.transform, _guiCenterX - screenWidth/relativeScale);	
-			Utils.setPosX(wingRight_Quest.transform, _guiCenterX + screenWidth/relativeScale);	
+			Utils.setPosX(wingLeft_Quest.transform, _guiCenterX - screenWidth/relativeScale);	
+			Utils.setPosX(wingRight_Shop.transform, _guiCenterX + screenWidth/relativeScale);	
 		}
 	}
 
@@ -1164,8 +1164,8 @@ public class GUIHero : MonoBehaviour {
 			NGUITools.SetActive(bottomContainer.gameObject, true);
 			NGUITools.SetActive(topContainer.gameObject, true);
 
-			NGUITools.SetActive(wingLeft_Shop.gameObject, true);
-			NGUITools.SetActive(wingRight_Quest.gameObject, true);
+			NGUITools.SetActive(wingLeft_Quest.gameObject, true);
+			NGUITools.SetActive(wingRight_Shop.gameObject, true);
 
 			// The comparisons read _currentState before it is overwritten, so they check the old
 			// state against the new value.
@@ -1177,11 +1177,11 @@ public class GUIHero : MonoBehaviour {
 			}			
 
 			if(_currentState == 1 && value != 1){
-				HOTween.To(wingLeft_Shop, 0.5f, "alpha", 0);
+				HOTween.To(wingLeft_Quest, 0.5f, "alpha", 0);
 			}
 
 			if(_currentState == 2 && value != 2){
-				HOTween.To(wingRight_Quest, 0.5f, "alpha", 0);
+				HOTween.To(wingRight_Shop, 0.5f, "alpha", 0);
 			}
 			// The drag sound plays only on a real change. Setting the same state again still
 			// replays the state's tweens.
@@ -1204,7 +1204,7 @@ public class GUIHero : MonoBehaviour {
 				case 1:
 					guiQuest.oriPosX = screenWidth/relativeScale;
 					HOTween.To(this, 0.6f, new TweenParms().Prop("guiCenterX", screenWidth/relativeScale).OnComplete(onComplete_changeState).Ease(EaseType.EaseOutBack));
-					HOTween.To(wingLeft_Shop, 0.5f, "alpha", 1);
+					HOTween.To(wingLeft_Quest, 0.5f, "alpha", 1);
 
 					HOTween.To(panel3D.transform, 0.5f, "localPosition", new Vector3(15,0,0));
 					HOTween.To(bgContainer.transform, 0.5f, "localPosition", new Vector3(25,0,0));
@@ -1216,7 +1216,7 @@ public class GUIHero : MonoBehaviour {
 				case 2:
 					guiShop.oriPosX = -screenWidth/relativeScale;
 					HOTween.To(this, 0.6f, new TweenParms().Prop("guiCenterX", -screenWidth/relativeScale).OnComplete(onComplete_changeState).Ease(EaseType.EaseOutBack));
-					HOTween.To(wingRight_Quest, 0.5f, "alpha", 1);
+					HOTween.To(wingRight_Shop, 0.5f, "alpha", 1);
 
 					HOTween.To(panel3D.transform, 0.5f, "localPosition", new Vector3(-15,0,0));
 					HOTween.To(bgContainer.transform, 0.5f, "localPosition", new Vector3(-25,0,0));
@@ -1236,8 +1236,8 @@ public class GUIHero : MonoBehaviour {
 		NGUITools.SetActive(bottomContainer.gameObject, currentState == 0);
 		NGUITools.SetActive(topContainer.gameObject, currentState == 0);
 
-		NGUITools.SetActive(wingLeft_Shop.gameObject, currentState == 1);
-		NGUITools.SetActive(wingRight_Quest.gameObject, currentState == 2);
+		NGUITools.SetActive(wingLeft_Quest.gameObject, currentState == 1);
+		NGUITools.SetActive(wingRight_Shop.gameObject, currentState == 2);
 	}
 
 }

@@ -131,9 +131,9 @@ public class GUIHeroSlotButton : MonoBehaviour {
 			// Swaps when both slots hold heroes, otherwise moves the hero and empties the source.
 			if(GUIHero.instance.teamSlots[slotID] >= 0)
 			{
-				int tempSlot = GUIHero.instance.teamSlots[script.slotID];
+				int tempHeroID = GUIHero.instance.teamSlots[script.slotID];
 				GUIHero.instance.teamSlots[script.slotID] = GUIHero.instance.teamSlots[slotID];
-				GUIHero.instance.teamSlots[slotID] = tempSlot;
+				GUIHero.instance.teamSlots[slotID] = tempHeroID;
 			}
 			else
 			{

@@ -116,13 +116,13 @@ public class GUIHeroStatItem : MonoBehaviour {
 		
 		for(int i=0; i < _maxLevel; i++)
 		{
-			GameObject pfItem = Instantiate(Prefabs.instance.pfGUIHeroStatLevelItem) as GameObject;
-			UISprite pfItemSprite = pfItem.GetComponent<UISprite>();
-			pfItemSprite.transform.parent = levelList;
-			pfItemSprite.MakePixelPerfect();
+			GameObject levelItem = Instantiate(Prefabs.instance.pfGUIHeroStatLevelItem) as GameObject;
+			UISprite levelItemSprite = levelItem.GetComponent<UISprite>();
+			levelItemSprite.transform.parent = levelList;
+			levelItemSprite.MakePixelPerfect();
 			// Pips are laid out one scale-width plus 1 apart from x=3; with width 10: 3, 14, 25.
-			pfItemSprite.transform.localPosition = new Vector3((pfItemSprite.transform.localScale.x + 1)*i + 3f, 0f, 0f);
-			items.Add(pfItemSprite);
+			levelItemSprite.transform.localPosition = new Vector3((levelItemSprite.transform.localScale.x + 1)*i + 3f, 0f, 0f);
+			items.Add(levelItemSprite);
 		}
 	}
 	

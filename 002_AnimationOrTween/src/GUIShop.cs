@@ -20,7 +20,7 @@ public class GUIShop : MonoBehaviour
 	
 	private float 					itemWidth = 150f;
 	private float 					itemHeight = 140f;
-	private int 					maxRowWidth = 4;
+	private int 					itemsPerRow = 4;
 	
 	private float					goldBarPosY = -370f;
 	
@@ -77,9 +77,9 @@ public class GUIShop : MonoBehaviour
 			guiItem.transform.localScale = new Vector3(1, 1, 1);
             guiItem.transform.localPosition = new Vector3(itemPosX, itemPosY, 0);
 
-			// Wraps after maxRowWidth items. Example: with 4 per row, item 3 ends row 0 and item 4
+			// Wraps after itemsPerRow items. Example: with 4 per row, item 3 ends row 0 and item 4
 			// starts at y -140.
-			if(itemPosCount >= maxRowWidth - 1)
+			if(itemPosCount >= itemsPerRow - 1)
 			{
 				itemPosY -= itemHeight;
 				itemPosX = 0f;

@@ -10,7 +10,7 @@ public class QuestControl : MonoBehaviour {
 	public static QuestControl instance;
 
 	// Quest ids by name; the shop-item quests start at 34, one per shop item.
-	public enum QUEST_DATE { ITEM_COBMOTIME_USED = 34 }
+	public enum QUEST_ID { ITEM_COBMOTIME_USED = 34 }
 
 	public TooltipControl tooltip;
 
@@ -205,8 +205,8 @@ public class QuestControl : MonoBehaviour {
 
 		if (DataControl.dataPlayer["currentQuest"].list.Count > 0){
 			for (int i = quests.Count - 1; i >= 0; i--){
-				foreach (JSONObject j in DataControl.dataPlayer["currentQuest"].list){
-					if (j.n == quests[i]["questID"].n){
+				foreach (JSONObject currentQuestID in DataControl.dataPlayer["currentQuest"].list){
+					if (currentQuestID.n == quests[i]["questID"].n){
 						quests.RemoveAt(i);
 						break;
 					}
@@ -219,9 +219,9 @@ public class QuestControl : MonoBehaviour {
 		quests.Sort(delegate(JSONObject x, JSONObject y) { return calcReward((int)x["questID"].n).CompareTo(calcReward((int)y["questID"].n)); });
 		
 		float lowestCompositeReward = -1;
-		foreach (JSONObject i in quests) {
-			if (i["maxLevel"].n >= DataControl.dataPlayer["questLevel"][(int)i["questID"].n].n) {
-				float compositeReward = (float)(i["reward"].n + DataControl.dataPlayer["questLevel"][(int)i["questID"].n].n * i["rewardMult"].n * i["reward"].n);
+		foreach (JSONObject quest in quests) {
+			if (quest["maxLevel"].n >= DataControl.dataPlayer["questLevel"][(int)quest["questID"].n].n) {
+				float compositeReward = quest["reward"].n + DataControl.dataPlayer["questLevel"][(int)quest["questID"].n].n * quest["rewardMult"].n * quest["reward"].n;
 				
 				if (lowestCompositeReward == -1) {
 					lowestCompositeReward = compositeReward;
@@ -230,7 +230,7 @@ public class QuestControl : MonoBehaviour {
 				if (compositeReward > lowestCompositeReward){
 					break;
 				} else {
-					pickableQuests.Add(i);
+					pickableQuests.Add(quest);
 				}
 			}
 		}
@@ -586,20 +586,20 @@ public class QuestControl : MonoBehaviour {
 	public void checkShopBasedQuests () {
 		if (isValidToCheck(63)){
 
-			setQuestProg(63, (float)DataControl.dataPlayer["goldSpent"].n, false);
+			setQuestProg(63, DataControl.dataPlayer["goldSpent"].n, false);
 
-			if ((float)DataControl.dataPlayer["goldSpent"].n >= calcRequire(63)){
+			if (DataControl.dataPlayer["goldSpent"].n >= calcRequire(63)){
 				DataControl.dataPlayer.SetField("goldSpent", new JSONObject(0f));
 				completeQuest(63);
 			}
 		}
 
 		if (isValidToCheck(33)){
-			int _fullyUpgradeesHero = calcFullyUpgradedHeroes();
+			int fullyUpgradedHeroes = calcFullyUpgradedHeroes();
 
-			setQuestProg(33, _fullyUpgradeesHero, false);
+			setQuestProg(33, fullyUpgradedHeroes, false);
 
-			if (_fullyUpgradeesHero >= (int)calcRequire(33)){
+			if (fullyUpgradedHeroes >= (int)calcRequire(33)){
 				completeQuest(33);
 			}
 		}

@@ -46,7 +46,7 @@ public class ShopItemControl : MonoBehaviour {
 	public void useItem(int itemID){
 		// The quest counter index is offset by itemID, so each item maps to its own quest entry
 		// starting at ITEM_COBMOTIME_USED.
-		if (QuestControl.instance.isValidToCheck((int)QuestControl.QUEST_DATE.ITEM_COBMOTIME_USED + itemID)){
+		if (QuestControl.instance.isValidToCheck((int)QuestControl.QUEST_ID.ITEM_COBMOTIME_USED + itemID)){
 			DataControl.dataPlayer["shopItemsUsed"].list[itemID] = new JSONObject(DataControl.dataPlayer["shopItemsUsed"][itemID].n + 1);
 		}
 		// Only items 0, 1, 4 and 5 have an effect here; any other ID is still counted and deducted

@@ -236,18 +236,18 @@ public class Utils : MonoBehaviour
 		sourceObject.transform.rotation = Quaternion.Slerp(sourceObject.transform.rotation, targetRotation, Time.deltaTime * rotationSpeed);
 	}
 
-	public static void multiplyParticleSize(GameObject particleExplosion, float radius)
+	public static void multiplyParticleSize(GameObject particleExplosion, float scale)
 	{
 		if (particleExplosion.particleSystem != null) {
 			// Only the root and direct children are scaled; deeper descendants keep their size.
-			particleExplosion.particleSystem.startSize *= radius;
-			particleExplosion.particleSystem.startSpeed *= radius;
+			particleExplosion.particleSystem.startSize *= scale;
+			particleExplosion.particleSystem.startSpeed *= scale;
 		}
 		for (int i = 0; i < particleExplosion.transform.GetChildCount(); i++) {
 			GameObject currentChild = particleExplosion.transform.GetChild(i).gameObject;
 			if(currentChild.particleSystem != null) {
-				currentChild.particleSystem.startSize *= radius;
-				currentChild.particleSystem.startSpeed *= radius;
+				currentChild.particleSystem.startSize *= scale;
+				currentChild.particleSystem.startSpeed *= scale;
 			}
 		}
 	}

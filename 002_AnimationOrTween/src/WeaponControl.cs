@@ -235,9 +235,9 @@ public class WeaponControl : MonoBehaviour
 		}
 		else
 		{			
-			// b records whether a shot fired and gates the attack sound. Target-seeking weapons
+			// isShotFired records whether a shot fired and gates the attack sound. Target-seeking weapons
 			// clear it when they find no target.
-			bool b = true;
+			bool isShotFired = true;
 			GameObject b_go = null;
 			
 			switch(weaponType)
@@ -282,21 +282,21 @@ public class WeaponControl : MonoBehaviour
 				}
 				// Plain assault fires one bullet per weapon level. Piercing always fires 5
 				// bullets.
-				int numOfBullets__ = weaponType == TYPE_ASSAULT? weapLevel : 5;
-				List<GameObject> newBs = EventControl.instance.getAvailableBullets(bulletTypes.IndexOf(weaponType), numOfBullets__);
-				for(int i = 0; i < numOfBullets__; i++)
+				int numOfBullets = weaponType == TYPE_ASSAULT? weapLevel : 5;
+				List<GameObject> newBs = EventControl.instance.getAvailableBullets(bulletTypes.IndexOf(weaponType), numOfBullets);
+				for(int i = 0; i < numOfBullets; i++)
 				{
-					float oriAngle__ = 0f;
+					float angleOffset = 0f;
 					
 					// Spreads the bullets evenly around the aim. With 3 bullets and a 2.5 degree
 					// gap the offsets are -2.5, 0 and +2.5 degrees.
-					oriAngle__ = i * assaultBulletAngleGap - assaultBulletAngleGap * (numOfBullets__-1)/2f;
+					angleOffset = i * assaultBulletAngleGap - assaultBulletAngleGap * (numOfBullets-1)/2f;
 					
 					b_go = newBs[i];
 					Utils.setActive(b_go, true);
 					b_go.transform.position = transform.position;
 					b_go.transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x,
-						transform.rotation.eulerAngles.y + oriAngle__, transform.rotation.eulerAngles.z);
+						transform.rotation.eulerAngles.y + angleOffset, transform.rotation.eulerAngles.z);
 					
 					BulletControl bc = b_go.GetComponent<BulletControl>();
 					bc.activate();
@@ -385,7 +385,7 @@ public class WeaponControl : MonoBehaviour
 				}
 				else
 				{
-					b = false;
+					isShotFired = false;
 				}
 					
 				break;
@@ -405,29 +405,29 @@ public class WeaponControl : MonoBehaviour
 				
 				for(int i = 0; i< 2; i++)
 				{
-					GameObject theBullet__ = newB[i];
-					theBullet__.transform.rotation = transform.rotation;
+					GameObject bulletGO = newB[i];
+					bulletGO.transform.rotation = transform.rotation;
 					
 					switch(i)
 					{
 					case 0:
-						theBullet__.transform.position = transform.position - 0.5f*transform.right;
+						bulletGO.transform.position = transform.position - 0.5f*transform.right;
 						break;
 					case 1:
-						theBullet__.transform.position = transform.position + 0.5f*transform.right;
+						bulletGO.transform.position = transform.position + 0.5f*transform.right;
 						break;
 					}
 					
-					if(theBullet__)
+					if(bulletGO)
 					{
-						BulletControl bc__ = theBullet__.GetComponent<BulletControl>();		
-						Utils.setActive(theBullet__, true);	
-						bc__.activate();
-						bc__.wc = this;
-						bc__.isEnemyWeapon = isEnemyWeapon;
+						BulletControl bc = bulletGO.GetComponent<BulletControl>();		
+						Utils.setActive(bulletGO, true);	
+						bc.activate();
+						bc.wc = this;
+						bc.isEnemyWeapon = isEnemyWeapon;
 						
-						bc__.bulletVelocity = bulletSpeed;
-						bc__.damage = damage;
+						bc.bulletVelocity = bulletSpeed;
+						bc.damage = damage;
 					}
 					remainingCooldown = cooldown / (attackSpeedMult * (isEnemyWeapon? 1f : PlayerGroupControl.instance.itemROFmult * PlayerGroupControl.instance.attackSpeedTeam));
 				}					
@@ -442,9 +442,9 @@ public class WeaponControl : MonoBehaviour
 				{
 					// Assumes the owner has a SkillControl. Damage and missile speed grow 25% per
 					// level past 1, so level 3 gives 1.5 times damage.
-					SkillControl MECHAskill = weaponOwner.GetComponent(typeof(SkillControl)) as SkillControl;
-					MECHAskill.wc = this;
-					MECHAskill.launchMissile(target,
+					SkillControl skc = weaponOwner.GetComponent(typeof(SkillControl)) as SkillControl;
+					skc.wc = this;
+					skc.launchMissile(target,
 					                     damage * (1f + 0.25f * (weapLevel - 1)),
 					                     bulletSpeed,
 					                     false,
@@ -456,7 +456,7 @@ public class WeaponControl : MonoBehaviour
 				}
 				else
 				{
-					b = false;
+					isShotFired = false;
 				}
 				break;
 			}
@@ -484,8 +484,8 @@ public class WeaponControl : MonoBehaviour
 							string weapLvname = "01";
 							if(ownerBU.gameObject.GetComponent<PlayerControl>() != null)
 							{
-								int weapLv__ = ownerBU.gameObject.GetComponent<PlayerControl>().dataBaseUnit.weaponLevel + 1;
-								weapLvname = weapLv__.ToString();
+								int weapLv = ownerBU.gameObject.GetComponent<PlayerControl>().dataBaseUnit.weaponLevel + 1;
+								weapLvname = weapLv.ToString();
 							}
 							// Pads the level to two digits to match the resource name. Level 1
 							// becomes "01".
@@ -537,7 +537,7 @@ public class WeaponControl : MonoBehaviour
 				}
 				else
 				{
-					b = false;
+					isShotFired = false;
 				}
 				break;
 			}
@@ -595,7 +595,7 @@ public class WeaponControl : MonoBehaviour
 				}
 				else
 				{
-					b = false;
+					isShotFired = false;
 				}
 				
 				break;
@@ -607,32 +607,32 @@ public class WeaponControl : MonoBehaviour
 				List<GameObject> newB = EventControl.instance.getAvailableBullets(bulletTypes.IndexOf(weaponType),3);
 				for(int i = 0; i< 3; i++)
 				{
-					GameObject theBullet__ = newB[i];
-					Utils.setActive(theBullet__, true);
-					theBullet__.transform.rotation = transform.rotation;
+					GameObject bulletGO = newB[i];
+					Utils.setActive(bulletGO, true);
+					bulletGO.transform.rotation = transform.rotation;
 					
 					switch(i)
 					{
 					case 0:
-						theBullet__.transform.position = transform.position - 0.8f*transform.right;
+						bulletGO.transform.position = transform.position - 0.8f*transform.right;
 						break;
 					case 1:
-						theBullet__.transform.position = transform.position;
+						bulletGO.transform.position = transform.position;
 						break;
 					case 2:
-						theBullet__.transform.position = transform.position + 0.8f*transform.right;
+						bulletGO.transform.position = transform.position + 0.8f*transform.right;
 						break;
 					}
 					
-					if(theBullet__)
+					if(bulletGO)
 					{
-						BulletControl bc__ = theBullet__.GetComponent<BulletControl>();
-						bc__.activate();
-						bc__.wc = this;
-						bc__.isEnemyWeapon = isEnemyWeapon;
+						BulletControl bc = bulletGO.GetComponent<BulletControl>();
+						bc.activate();
+						bc.wc = this;
+						bc.isEnemyWeapon = isEnemyWeapon;
 						
-						bc__.bulletVelocity = bulletSpeed;
-						bc__.damage = damage;
+						bc.bulletVelocity = bulletSpeed;
+						bc.damage = damage;
 					}
 				}
 				
@@ -648,33 +648,33 @@ public class WeaponControl : MonoBehaviour
 				List<GameObject> newB = EventControl.instance.getAvailableBullets(bulletTypes.IndexOf(weaponType),2);
 				for (int i = 0; i< 2; i++)
 				{
-					GameObject theBullet__ = newB[i];
-					Utils.setActive(theBullet__, true);
+					GameObject bulletGO = newB[i];
+					Utils.setActive(bulletGO, true);
 					
-					BulletControl bc__ = theBullet__.GetComponent<BulletControl>();
-					bc__.activate();
+					BulletControl bc = bulletGO.GetComponent<BulletControl>();
+					bc.activate();
 					
-					bc__.bulletID = i;
-					bc__.wc = this;
-					bc__.isEnemyWeapon = isEnemyWeapon;
+					bc.bulletID = i;
+					bc.wc = this;
+					bc.isEnemyWeapon = isEnemyWeapon;
 					
-					bc__.bulletVelocity = bulletSpeed;
-					bc__.damage = damage;
-					bc__.explosionRadius = (1f + 1.04f * (weapLevel-1));
+					bc.bulletVelocity = bulletSpeed;
+					bc.damage = damage;
+					bc.explosionRadius = (1f + 1.04f * (weapLevel-1));
 					
 					// The two missiles are thrown out tilted 45 degrees to each side and fall
 					// under gravity. bulletID tells the bullet which side it is.
-					theBullet__.rigidbody.useGravity = true;
+					bulletGO.rigidbody.useGravity = true;
 					
 					switch(i)
 					{
 					case 0:
-						theBullet__.transform.position = transform.position - 0.5f*transform.right;
-						theBullet__.transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x,transform.rotation.eulerAngles.y,45f);
+						bulletGO.transform.position = transform.position - 0.5f*transform.right;
+						bulletGO.transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x,transform.rotation.eulerAngles.y,45f);
 						break;
 					case 1:
-						theBullet__.transform.position = transform.position + 0.5f*transform.right;
-						theBullet__.transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x,transform.rotation.eulerAngles.y,-45f);
+						bulletGO.transform.position = transform.position + 0.5f*transform.right;
+						bulletGO.transform.rotation = Quaternion.Euler(transform.rotation.eulerAngles.x,transform.rotation.eulerAngles.y,-45f);
 						break;
 					}
 
@@ -693,36 +693,36 @@ public class WeaponControl : MonoBehaviour
 				List<GameObject> newB = EventControl.instance.getAvailableBullets(bulletTypes.IndexOf(weaponType),5);
 				for (int i = 0; i< 5; i++)
 				{
-					GameObject theBullet__ = newB[i];
-					Utils.setActive(theBullet__, true);
-					theBullet__.transform.rotation = transform.rotation;
+					GameObject bulletGO = newB[i];
+					Utils.setActive(bulletGO, true);
+					bulletGO.transform.rotation = transform.rotation;
 					
-					if(theBullet__)
+					if(bulletGO)
 					{
-						BulletControl bc__ = theBullet__.GetComponent<BulletControl>();
-						bc__.activate();
-						bc__.wc = this;
-						bc__.isEnemyWeapon = isEnemyWeapon;
+						BulletControl bc = bulletGO.GetComponent<BulletControl>();
+						bc.activate();
+						bc.wc = this;
+						bc.isEnemyWeapon = isEnemyWeapon;
 						
-						bc__.bulletVelocity = bulletSpeed;
-						bc__.damage = damage/3f;
+						bc.bulletVelocity = bulletSpeed;
+						bc.damage = damage/3f;
 						
 						switch(i)
 						{
 						case 0:
-							theBullet__.transform.position = transform.position + 0 * transform.forward - (i-2) * transform.right;
+							bulletGO.transform.position = transform.position + 0 * transform.forward - (i-2) * transform.right;
 							break;
 						case 1:
-							theBullet__.transform.position = transform.position + 1 * transform.forward - (i-2) * transform.right;
+							bulletGO.transform.position = transform.position + 1 * transform.forward - (i-2) * transform.right;
 							break;
 						case 2:
-							theBullet__.transform.position = transform.position + 2 * transform.forward - (i-2) * transform.right;
+							bulletGO.transform.position = transform.position + 2 * transform.forward - (i-2) * transform.right;
 							break;
 						case 3:
-							theBullet__.transform.position = transform.position + 1 * transform.forward - (i-2) * transform.right;
+							bulletGO.transform.position = transform.position + 1 * transform.forward - (i-2) * transform.right;
 							break;
 						case 4:
-							theBullet__.transform.position = transform.position + 0 * transform.forward - (i-2) * transform.right;
+							bulletGO.transform.position = transform.position + 0 * transform.forward - (i-2) * transform.right;
 							break;
 						}
 
@@ -743,7 +743,7 @@ public class WeaponControl : MonoBehaviour
 					// Switches sides on every shot, so missiles launch 1.2 to the left and right
 					// of the weapon in turn.
 					isOnLeftTitanMissile = !isOnLeftTitanMissile;
-					Vector3 tmp1112 = new Vector3((isOnLeftTitanMissile? -1.2f : 1.2f) + transform.position.x,transform.position.y,transform.position.z);
+					Vector3 launchPos = new Vector3((isOnLeftTitanMissile? -1.2f : 1.2f) + transform.position.x,transform.position.y,transform.position.z);
 					particleExplosionPrefab = Prefabs.instance.pfParticle_Vanguard_bullet_imp;
 					// Adds a SkillControl to the owner the first time one is needed.
 					if(ownerBU.skc == null) ownerBU.skc = ownerBU.gameObject.AddComponent<SkillControl>();
@@ -754,21 +754,21 @@ public class WeaponControl : MonoBehaviour
 					                         bulletSpeed * (1f + 0.25f * (weapLevel - 1)) * 200f,
 					                         
 					                         Quaternion.Euler(-60f, 0f, 0f),
-					                         tmp1112,
+					                         launchPos,
 					                         this);
 					
 					remainingCooldown = cooldown / (attackSpeedMult * (isEnemyWeapon? 1f : PlayerGroupControl.instance.itemROFmult * PlayerGroupControl.instance.attackSpeedTeam));
 				}
 				else
 				{
-					b = false;
+					isShotFired = false;
 				}
 				break;
 			}	
 		}
 			
 			// sound modification on player weapons
-			if(b)
+			if(isShotFired)
 			{
 				// weaponIndex picks which of the owner's three attack sound slots plays. Any other
 				// index plays no sound.
@@ -824,21 +824,21 @@ public class WeaponControl : MonoBehaviour
 			return null;
 		}
 		
-		GameObject closestEnemy = null;
+		GameObject randomEnemy = null;
 		
 		BaseUnit bu = EventControl.instance.aliveEnemies[UnityEngine.Random.Range(0,EventControl.instance.aliveEnemies.Count)];
 		
 		if(bu != null && 
 		   !bu.isTargetExcluded &&
 		   !bu.isDead)
-			closestEnemy = bu.gameObject;
+			randomEnemy = bu.gameObject;
 		
-		if(closestEnemy != null)
+		if(randomEnemy != null)
 		{
-			transform.LookAt(closestEnemy.transform.position);
+			transform.LookAt(randomEnemy.transform.position);
 		}
 		
-		return closestEnemy;
+		return randomEnemy;
 	}
 	
 	/// <summary>
@@ -856,9 +856,9 @@ public class WeaponControl : MonoBehaviour
 			
 			Debug.DrawLine(PlayerGroupControl.instance.transform.position, hit.point);
 			
-			GameObject hitRay = hit.transform.gameObject;
+			GameObject hitGO = hit.transform.gameObject;
 			
-			BaseUnit bu = hitRay.GetComponent<BaseUnit>();
+			BaseUnit bu = hitGO.GetComponent<BaseUnit>();
 			
 			if(bu != null && 
 			   !bu.isTargetExcluded &&
@@ -867,11 +867,11 @@ public class WeaponControl : MonoBehaviour
 			{
 				 // Only enemies within playerHitDistance of originZ along z can be hit. Those
 				 // farther ahead are ignored.
-				 if(hitRay.transform.position.z <= _ROOT.originZ + playerHitDistance)
+				 if(hitGO.transform.position.z <= _ROOT.originZ + playerHitDistance)
 				 {
-					if(!noBack || hitRay.transform.position.z > transform.position.z + nearOffset)
+					if(!noBack || hitGO.transform.position.z > transform.position.z + nearOffset)
 					{
-						closestEnemy = hitRay;
+						closestEnemy = hitGO;
 					
 						if(closestEnemy != null)
 						{

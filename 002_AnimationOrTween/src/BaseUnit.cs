@@ -395,7 +395,7 @@ public class BaseUnit : MonoBehaviour {
 	
 	public void showEffectParticle(GameObject particlePrefab, float pLifeTime=1){
 		GameObject go = (GameObject)Instantiate(particlePrefab);
-		FloatEffectControl fec = go.AddComponent<FloatEffectControl>();
+		go.AddComponent<FloatEffectControl>();
 		go.transform.position = new Vector3(
 			transform.position.x+iconOffsetX, 
 			transform.position.y+iconOffsetY, 
@@ -637,8 +637,6 @@ public class BaseUnit : MonoBehaviour {
 		else if (health<maxHealth*0.6f)
 			healthTint = new Color(1f, 0.66f, 0);
 	}
-	
-	static Dictionary<string, int> av;
 	
 	protected virtual void Update(){
 		

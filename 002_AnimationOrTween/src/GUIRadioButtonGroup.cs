@@ -8,8 +8,6 @@ using System.Collections.Generic;
 /// </summary>
 public class GUIRadioButtonGroup : MonoBehaviour
 {
-    private float       _height;
-    
     public float        height
     {
         get
@@ -18,8 +16,7 @@ public class GUIRadioButtonGroup : MonoBehaviour
                 
             // Total height is count*height + (count-1)*gap. Example: 3 buttons at 40 and 5 give
             // 130.
-            _height = radioButtons.Count * radioButtonHeight + (radioButtons.Count - 1) * radioButtonGap;
-            return _height;
+            return radioButtons.Count * radioButtonHeight + (radioButtons.Count - 1) * radioButtonGap;
         }
     }
     

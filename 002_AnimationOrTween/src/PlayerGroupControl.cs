@@ -236,14 +236,13 @@ public class PlayerGroupControl : MonoBehaviour
 	
 	public JSONObject getHero(string heroName){
 		
-		JSONObject heroData = DataControl.dataHeroes[heroName];
-		return heroData;
+		return DataControl.dataHeroes[heroName];
 	}
 	
 	void Start ()
 	{
 		// The saved sensitivity is tripled, so a stored 0.5 gives senRate 1.5.
-		senRate = (float)DataControl.dataPlayer["sensivity"].n * 3f;
+		senRate = DataControl.dataPlayer["sensivity"].n * 3f;
 		
 		Utils.setActive(goShield, false);		
 		metterCount = 0;

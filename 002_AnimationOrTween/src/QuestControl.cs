@@ -678,11 +678,7 @@ public class QuestControl : MonoBehaviour {
 	}
 
 	public bool isValidToCheck (int questID) {
-		bool isQuestValid;
-		
-		isQuestValid = activeQuests.Contains(questID) && !isQuestMaxLevel(questID) && !isQuestCompleted(questID);
-		
-		return isQuestValid;
+		return activeQuests.Contains(questID) && !isQuestMaxLevel(questID) && !isQuestCompleted(questID);
 	}
 
 	/// <summary>

@@ -29,8 +29,7 @@ public class Utils : MonoBehaviour
 
 	public static Dictionary<string, object> getChildDict(Dictionary<string, object> src, string key)
 	{
-		Dictionary<string, object> item = src[key] as Dictionary<string, object>;
-		return item;
+		return src[key] as Dictionary<string, object>;
 	}
 
 	public static Dictionary<string, object> getChildDictWPath(Dictionary<string, object> src, string keys)
@@ -268,9 +267,7 @@ public class Utils : MonoBehaviour
 		saveFile = sr.ReadToEnd();
 		sr.Close();
 
-		JSONNode p = JSON.Parse (saveFile);
-
-		return p;
+		return JSON.Parse (saveFile);
 	}
 
 	public static void setNGUIalphaMult(GameObject target, float aMult)

@@ -352,10 +352,4 @@ public class VehicleControl : BaseUnit
 
 	private Vector3 velocity = Vector3.zero;
 	private int destroyFrames = -1;
-
-	private static Dictionary<string, int> bn;
-	
-	private static Dictionary<string, int> bo;
-	
-	private static Dictionary<string, int> bp;
 }

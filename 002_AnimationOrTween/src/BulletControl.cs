@@ -87,7 +87,7 @@ public class BulletControl : BaseGameObject {
 
 			// Default suffix for the numbered bullet prefabs; a player owner replaces it with
 			// weaponLevel + 1, padded to two digits, e.g. weaponLevel 4 gives "05".
-			string s = "01";
+			string weapLvname = "01";
 
 
 			// When isNoHDBullet is set, the simple bullet fills particleFly first, so the
@@ -120,15 +120,15 @@ public class BulletControl : BaseGameObject {
 
 					if(particleFly == null){
 						if(wc.ownerBU.gameObject.GetComponent<PlayerControl>() != null){
-							s = (wc.ownerBU.gameObject.GetComponent<PlayerControl>().dataBaseUnit.weaponLevel + 1).ToString();
+							weapLvname = (wc.ownerBU.gameObject.GetComponent<PlayerControl>().dataBaseUnit.weaponLevel + 1).ToString();
 						}
 
-						if(s.Length < 2){
-							s = "0" + s;
+						if(weapLvname.Length < 2){
+							weapLvname = "0" + weapLvname;
 						}
 
 
-						particleFly = (GameObject) Instantiate( Resources.Load("Particles/Prefabs/HeroBullet/Assault/Assault_bullet_" + s));
+						particleFly = (GameObject) Instantiate( Resources.Load("Particles/Prefabs/HeroBullet/Assault/Assault_bullet_" + weapLvname));
 					}
 
 					if(particleImpact == null){
@@ -163,15 +163,15 @@ public class BulletControl : BaseGameObject {
 
 					if(particleFly == null){
 						if(wc.ownerBU.gameObject.GetComponent<PlayerControl>() != null){
-							s = (wc.ownerBU.gameObject.GetComponent<PlayerControl>().dataBaseUnit.weaponLevel + 1).ToString();
+							weapLvname = (wc.ownerBU.gameObject.GetComponent<PlayerControl>().dataBaseUnit.weaponLevel + 1).ToString();
 						}
 						
-						if(s.Length < 2){
-							s = "0" + s;
+						if(weapLvname.Length < 2){
+							weapLvname = "0" + weapLvname;
 						}
 						
 						
-						particleFly = (GameObject) Instantiate( Resources.Load("Particles/Prefabs/HeroBullet/Medic/Medic_bullet_" + s));
+						particleFly = (GameObject) Instantiate( Resources.Load("Particles/Prefabs/HeroBullet/Medic/Medic_bullet_" + weapLvname));
 					}
 					
 					if(particleImpact == null){
@@ -205,15 +205,15 @@ public class BulletControl : BaseGameObject {
 						}else{
 							if(particleFly == null){
 								if(wc.ownerBU.gameObject.GetComponent<PlayerControl>() != null){
-									s = (wc.ownerBU.gameObject.GetComponent<PlayerControl>().dataBaseUnit.weaponLevel + 1).ToString();
+									weapLvname = (wc.ownerBU.gameObject.GetComponent<PlayerControl>().dataBaseUnit.weaponLevel + 1).ToString();
 								}
 								
-								if(s.Length < 2){
-									s = "0" + s;
+								if(weapLvname.Length < 2){
+									weapLvname = "0" + weapLvname;
 								}
 								
 								
-								particleFly = (GameObject) Instantiate( Resources.Load("Particles/Prefabs/HeroBullet/Vanguard/Vanguard_bullet_" + s));
+								particleFly = (GameObject) Instantiate( Resources.Load("Particles/Prefabs/HeroBullet/Vanguard/Vanguard_bullet_" + weapLvname));
 							}
 						}
 

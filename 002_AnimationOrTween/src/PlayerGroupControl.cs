@@ -612,14 +612,14 @@ public class PlayerGroupControl : MonoBehaviour
 		// The pointer is clamped to half a lane on each side, and to z from 4 up to the back
 		// limit. The back limit is 7 while a vehicle is live.
 		float topBoundary = 4f;
-		Vector3 movingPointerBounds = _ROOT.movementPointer.transform.position;
+		Vector3 clampedPointerPos = _ROOT.movementPointer.transform.position;
         if (_ROOT.movementPointer.transform.position.x > GroundSlide.instance.laneWidth / 2)         
         {
-			movingPointerBounds.x = GroundSlide.instance.laneWidth / 2 ;
+			clampedPointerPos.x = GroundSlide.instance.laneWidth / 2 ;
         }
         if (_ROOT.movementPointer.transform.position.x < -GroundSlide.instance.laneWidth / 2)         
         {
-            movingPointerBounds.x = -GroundSlide.instance.laneWidth / 2 ;
+            clampedPointerPos.x = -GroundSlide.instance.laneWidth / 2 ;
         }
 		
 		float backBoundary = GroundSlide.instance.groundLength * 1.2f + 2f;
@@ -628,14 +628,14 @@ public class PlayerGroupControl : MonoBehaviour
 		}
         if (_ROOT.movementPointer.transform.position.z > backBoundary) 
         {
-			movingPointerBounds.z = backBoundary;
+			clampedPointerPos.z = backBoundary;
         }
 		
 		if (_ROOT.movementPointer.transform.position.z < topBoundary) 
         {
-			movingPointerBounds.z = topBoundary;
+			clampedPointerPos.z = topBoundary;
         }		
-		_ROOT.movementPointer.transform.position = movingPointerBounds;
+		_ROOT.movementPointer.transform.position = clampedPointerPos;
 		
 		if(aliveHeroes.Count == 1)
 		{

@@ -143,7 +143,7 @@ public class QuestControl : MonoBehaviour {
 	/// It stops early when no quest is left.
 	/// </summary>
 	public static void getNextQuests () {
-		int maxQuestInSlots = 3;
+		int freeSlots = 3;
 		
 		if (DataControl.dataPlayer["currentQuest"].list.Count > 0 && DataControl.dataPlayer["currentQuest"][0].n < 0){
 			DataControl.dataPlayer["currentQuest"].list = new System.Collections.ArrayList();
@@ -155,10 +155,10 @@ public class QuestControl : MonoBehaviour {
 				}
 			}
 			
-			maxQuestInSlots -= DataControl.dataPlayer["currentQuest"].list.Count;
+			freeSlots -= DataControl.dataPlayer["currentQuest"].list.Count;
 		}
 		
-		for (int i = 0; i < maxQuestInSlots; i++){
+		for (int i = 0; i < freeSlots; i++){
 			int nextQuestToAdd = getNextQuest();
 			
 			if (nextQuestToAdd >= 0) {
@@ -169,7 +169,7 @@ public class QuestControl : MonoBehaviour {
 		}
 		
 		// Saves when any slot was free, even if no quest could be added.
-		if (maxQuestInSlots > 0) {
+		if (freeSlots > 0) {
 			DataControl.savePlayerData(false);
 		}
 

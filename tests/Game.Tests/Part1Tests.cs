@@ -1,4 +1,4 @@
-// The two components of 001_part, each hosted alone: the FPS counter and the colour cycler.
+// The FPS counter and the colour cycler, each hosted alone.
 using UnityEngine;
 using Xunit;
 

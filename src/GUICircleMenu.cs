@@ -208,7 +208,7 @@ public class GUICircleMenu:MonoBehaviour
 				// bought, is special. For example, maxLevel 20 with specialWeaponMaxLevel 5 gives
 				// step 5, so buying levels 5, 10, 15 and 20 is special. specialWeaponMaxLevel must
 				// be at least 2, and maxLevel at least that minus one, or this divides by zero.
-				bool isSpecial = currentLevel > 0 && (currentLevel+1)%(maxLevel / (DataControl.specialWeaponMaxLevel - 1)) == 0;
+				bool isSpecial = currentLevel > 0 && (currentLevel+1)%((int)(maxLevel / (DataControl.specialWeaponMaxLevel - 1))) == 0;
 				DataBaseUnit hero = DataControl.calcHeroData(GUIHero.instance.selectedHeroSlot);
 				GUIHero.instance.upgradeType = 0;
 				// Cost is (costIncr * nextLevel) squared, times specialMult on special levels. For

@@ -856,13 +856,13 @@ public class GUIHero : MonoBehaviour {
 	/// goldSpent is only tracked while quest 63 is checkable.
 	/// </summary>
 	public bool spendGold(float amount){
-		if(DataControl.dataPlayer["gold"].n >= amount){
+		if((float)DataControl.dataPlayer["gold"].n >= amount){
 			DataControl.dataPlayer.SetField("gold", new JSONObject(
-				DataControl.dataPlayer["gold"].n - amount)
+				(float)DataControl.dataPlayer["gold"].n - amount)
 			);	
     		if(QuestControl.instance.isValidToCheck(63)){
     			DataControl.dataPlayer.SetField("goldSpent", new JSONObject(
-    				DataControl.dataPlayer["goldSpent"].n + amount)
+    				(float)DataControl.dataPlayer["goldSpent"].n + amount)
     			);	
     		}
 			

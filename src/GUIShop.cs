@@ -196,7 +196,7 @@ public class GUIShop : MonoBehaviour
         if (_selectedIndex < 0) return;
         
         GUIHero.instance.onPurchaseItem(items[_selectedIndex].itemID, 
-                                        DataControl.dataShop[_selectedIndex]["cost"].n, 
+                                        (float) DataControl.dataShop[_selectedIndex]["cost"].n, 
                                         DataControl.dataLanguage["shop"][_selectedIndex]["desc"].str,
                                         DataControl.dataLanguage["shop"][_selectedIndex]["name"].str);
     }
